@@ -1,0 +1,112 @@
+using UnityEngine;
+
+
+public class Music : MonoBehaviour {
+
+	static Music _instance;
+	public static Music instance {
+		get { return _instance; }
+	}
+	
+	public ObjectListAsset clips;
+	
+	AudioSource _audioSource;
+	
+
+	static int _currentClipNum;
+	
+	float _volumeScale = 1f;
+	
+	void Awake()
+	{
+		_instance = this;
+	}
+	
+	void OnDestroy()
+	{
+		_instance = null;
+	}
+	
+	void Start() 
+	{
+		_audioSource = GetComponent<AudioSource>();
+		_currentClipNum = 0;
+	}
+
+	public void Play(string clipName = null)
+	{
+		AudioClip clip = clips.GetObject<AudioClip>(clipName);
+
+		AudioClip ac = _audioSource.clip;
+		if (ac != clip)
+		{
+			_audioSource.clip = clip;
+		}
+		
+		SetVolume();
+		_audioSource.Play();
+	}
+
+	void PlayRandom()
+	{
+		// The integer range excludes its upper bound. A repeat of the current clip is stepped to
+		// the next index, wrapping to 0.
+		int randomnumber = Random.Range (0,clips.objects.Length - 1);
+		if (randomnumber == _currentClipNum) 
+		{
+			randomnumber++;
+			if (randomnumber >= clips.objects.Length)
+				randomnumber = 0;
+		}
+		_currentClipNum = randomnumber;
+
+		AudioClip clip = (AudioClip)clips.objects[randomnumber];
+		AudioClip ac = _audioSource.clip;
+		if (ac != clip)
+		{
+			_audioSource.clip = clip;
+		}
+		
+		SetVolume();
+		_audioSource.Play();
+	}
+	
+	void Update()
+	{
+		// Whenever nothing is playing, a new random track starts on the next frame. This includes
+		// after Stop or Pause.
+		if (!_audioSource.isPlaying)
+		{
+			PlayRandom();
+		}
+	}
+	
+	public void Stop()
+	{
+		_audioSource.Stop();
+	}
+	
+	public void Pause()
+	{
+		_audioSource.Pause();
+	}
+
+	public void Resume()
+	{
+		SetVolume();
+		_audioSource.Play();
+	}
+
+	public void SetVolume()
+	{
+		_audioSource.volume = _volumeScale * Example.comp.musicVolume;
+	}
+
+	public void Mute()
+	{
+		// Mute only zeroes the volume, and playback continues. Play, PlayRandom and Resume restore
+		// the volume through SetVolume.
+		_audioSource.volume = 0.0f;
+	}
+
+}
