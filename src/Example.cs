@@ -16,6 +16,7 @@ public class Example : MonoBehaviour
 	public const int START_MENU = 0;
 	public const int PLAYING_GAME = 1;
 	public const int MAP_SELECTION = 2;
+	public const float MENUBOX_BASE_Z = 0f;
 	public static bool DoneTapjoyPlacementOnBootup = false;
 	static float DelayOnTapjoyPlacementOnBootup=2;
 	/// <summary>
@@ -96,6 +97,7 @@ public class Example : MonoBehaviour
 	
 	public enum PRODUCTSStatus
 	{
+		PRODUCTS_NONE,
 		PRODUCTS_KICK_FAIL,
 		PRODUCTS_GETTING_PRODUCTS,
 		PRODUCTS_FAIL,
@@ -1036,9 +1038,9 @@ EtceteraAndroid.showToast("Final steps...", false);
 			int trueAgeInDays = tdate-lastdate;
 			eventParams.Add("Days since first played", trueAgeInDays.ToString());
 			eventParams.Add("PurchaseID", Popup.comp.PurchaseID);
-			eventParams.Add("Lifetime Tokens Purchased", PlayerProgress.TotalTokensPurchased);
-			eventParams.Add("Lifetime Coins Purchased", PlayerProgress.TotalCoinsPurchased);
-			eventParams.Add("Lifetime IAP Value", PlayerProgress.GetlifetimeIAPvalue());
+			eventParams.Add("Lifetime Tokens Purchased", PlayerProgress.TotalTokensPurchased.ToString());
+			eventParams.Add("Lifetime Coins Purchased", PlayerProgress.TotalCoinsPurchased.ToString());
+			eventParams.Add("Lifetime IAP Value", PlayerProgress.GetlifetimeIAPvalue().ToString());
 			FAAManager.system.LogEvent("FE_PURCHASE_MADE",eventParams,false);
 			// Purchase events are also sent to the Facebook logger with the same parameters.
 			FacebookWBCW.comp.LogEvent("FE_PURCHASE_MADE", eventParams);
@@ -1294,7 +1296,7 @@ EtceteraAndroid.showToast("Final steps...", false);
 			{
 				int lastdate=-1;
 				DateTime dt = DateTime.Now;
-				
+				int year = dt.Year;
 				int tdate = 10000*year + 100 * dt.Month+dt.Day;
 				
 				//seeing if second chance coins popup can be shown

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Dravevia;
+using VGL = VGLPluginNameSpace.VGLPlugin;
 
 public class Main : MonoBehaviour 
 {

@@ -18,7 +18,7 @@ public partial class Popup : MonoBehaviour
 						 EVERYTHING_FOUND, USED_UP_FLURRY_ADS,FLURRY_ADS_NOT_AVAILABLE,FLURRY_ADS_ERROR, 
 						 USED_UP_FREECOIN_ADS,
 						 MAIN_MENU_RETURN};
-	public enum popupstatus {PRESTART, START,WAITING_FOR_INPUT,DISMISS_POPUP,GOTO_MENU};
+	public enum popupstatus {PRESTART, START,WAITING_FOR_INPUT,DISMISS_POPUP,GOTO_MENU,DONE};
 	public struct achievement {public NuiMultiPicture trophyPic; public NuiText textTitle; public NuiText textTask;}
 	public struct volumeControls {public NuiSlider slider; public NuiPicture backBar; public NuiPicture slideBar; public NuiText title;}
 	public struct TrophySet {public NuiButton button; public NuiText trophysetTitle;
@@ -511,7 +511,7 @@ public partial class Popup : MonoBehaviour
 	/// the same index so the two stay paired. The loop has no bound, so a full queue runs past the
 	/// array and throws.
 	/// </summary>
-	public void QueueAPopup(popupid type, bool includehelp)
+	public void QueueAPopup(popupid type, bool includehelp = false)
 	{
 		// The help-button choice applies to whatever is shown next, not to each queued entry.
 		includehelpbutton=includehelp;
@@ -584,6 +584,17 @@ public partial class Popup : MonoBehaviour
 
 	}
 	
+	/// <summary>
+	/// Puts the store's watch-advert and free-tokens buttons side by side when both are on, or
+	/// centres the one that is on.
+	/// </summary>
+	void awPositionAdButtonsDependingOnSettings ()
+	{
+		bool tapjoyOn = PlayerProgress.GetTapjoyOn () && !Exchange.comp.AreTokensOnSpecialOffer ();
+		watchadvertButton.localPositionX = tapjoyOn ? 150f : 0f;
+		freetokensButton.localPositionX = watchadvertButton.hidden ? 0f : -150f;
+	}
+
 	public int GetAdClickedStatus()
 	{
 		return AdClickedStatus;

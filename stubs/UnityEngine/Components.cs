@@ -1,0 +1,113 @@
+// Stand-in for the Unity engine's built-in components and assets: Camera, AudioSource, AudioClip, Mesh, MeshFilter, Renderer, TextAsset.
+using System;
+
+namespace UnityEngine
+{
+	public class Camera : Component
+	{
+		float _aspect;
+		public float orthographicSize = 5f;
+		public Rect rect = new Rect(0f, 0f, 1f, 1f);
+
+		// Until set, the width over height of the camera's part of the screen.
+		public float aspect
+		{
+			get { return _aspect > 0f ? _aspect : Screen.width * rect.width / (Screen.height * rect.height); }
+			set { _aspect = value; }
+		}
+	}
+
+	public class AudioClip : Object
+	{
+	}
+
+	// Plays nothing; keeps what it was told, and the last one-shot for the host to see.
+	public class AudioSource : Component
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public AudioClip lastOneShot;
+		public float lastOneShotVolume;
+
+		public bool isPlaying { get; private set; }
+
+		public void Play()
+		{
+			isPlaying = clip != null;
+		}
+
+		public void Stop()
+		{
+			isPlaying = false;
+		}
+
+		public void Pause()
+		{
+			isPlaying = false;
+		}
+
+		public void PlayOneShot(AudioClip clip, float volumeScale)
+		{
+			lastOneShot = clip;
+			lastOneShotVolume = volumeScale;
+		}
+	}
+
+	public class Mesh : Object
+	{
+		Vector3[] _vertices = new Vector3[0];
+		Vector2[] _uv = new Vector2[0];
+		Color[] _colors = new Color[0];
+		int[] _triangles = new int[0];
+
+		public Vector3[] vertices { get { return (Vector3[])_vertices.Clone(); } set { _vertices = (Vector3[])value.Clone(); } }
+		public Vector2[] uv { get { return (Vector2[])_uv.Clone(); } set { _uv = (Vector2[])value.Clone(); } }
+		public Color[] colors { get { return (Color[])_colors.Clone(); } set { _colors = (Color[])value.Clone(); } }
+
+		// As in Unity, indices past the vertex count are refused.
+		public int[] triangles
+		{
+			get { return (int[])_triangles.Clone(); }
+			set
+			{
+				if (Array.Exists(value, i => i < 0 || i >= _vertices.Length))
+					Debug.Log("Mesh.triangles: an index is out of bounds");
+				else
+					_triangles = (int[])value.Clone();
+			}
+		}
+
+		public void Clear()
+		{
+			_vertices = new Vector3[0];
+			_uv = new Vector2[0];
+			_colors = new Color[0];
+			_triangles = new int[0];
+		}
+
+		// Bounds only serve culling, which is not done here.
+		public void RecalculateBounds()
+		{
+		}
+	}
+
+	public class MeshFilter : Component
+	{
+		public Mesh sharedMesh;
+	}
+
+	public class Renderer : Component
+	{
+		public bool castShadows = true;
+		public bool receiveShadows = true;
+	}
+
+	public class MeshRenderer : Renderer
+	{
+	}
+
+	public class TextAsset : Object
+	{
+		public string text { get; internal set; }
+	}
+}

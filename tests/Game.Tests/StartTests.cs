@@ -1,0 +1,56 @@
+using System.IO;
+using Dravevia;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+	// Job 1: Boot downloads every table and opens "Main".
+	[Fact]
+	public void BootDownloadsTheDataAndOpensTheGame()
+	{
+		Run.Start();
+		Assert.NotNull(Example.comp);
+		Assert.Contains("Toast: Welcome", Run.log.ToString());
+		foreach (string name in DataDownload.tableNames)
+			Assert.Equal(File.ReadAllText(Path.Combine(Scenes.DataFolder(), name + ".txt")), Data.instance.GetText(name));
+		Assert.Equal("1.0", Data.instance.GetVersion());
+		Run.NoErrors();
+	}
+
+	// Job 2 and 4: the tables are read as Example reads them; the main menu shows their texts.
+	[Fact]
+	public void MainMenuShowsTheTextsOfTheData()
+	{
+		Run.Start();
+		string screen = Run.Screen();
+		Assert.Contains("mainmenulabel \"" + TextHandler.GetString("worldsbiggestMess") + "\"", screen);
+		Assert.Contains("mainmenulabel2 \"" + TextHandler.GetString("wbadMess") + "\"", screen);
+		Assert.Equal(PlayerProgress.GetTokens().ToString(), "" + NuiText(screen, "tokensText"));
+		Run.NoErrors();
+	}
+
+	static string NuiText(string screen, string name)
+	{
+		foreach (string line in screen.Split('\n'))
+			if (line.StartsWith(name + " \""))
+				return line.Substring(name.Length + 2).TrimEnd('"');
+		return null;
+	}
+
+	// Job 3: coins and tokens come back after a restart from the same save folder.
+	[Fact]
+	public void ProgressComesBackAfterARestart()
+	{
+		string save = Run.Start();
+		PlayerProgress.SetCoins(321);
+		PlayerProgress.SetTokens(7);
+		Player.RunFrames(2);
+		Scenes.Quit();
+		PlayerProgress.SetCoins(0);
+		PlayerProgress.SetTokens(0);
+		Run.Start(save);
+		Assert.Equal(321, PlayerProgress.GetCoins());
+		Assert.Equal(7, PlayerProgress.GetTokens());
+	}
+}
