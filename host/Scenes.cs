@@ -134,7 +134,10 @@ public static class Scenes
 		Add<FacebookWBCW>("FacebookWBCW");
 		Twitter twitter = Add<Twitter>("Twitter");
 		twitter.twitterConfig = new Twitter.Config();
-		Add<TapjoyAssistant>("TapjoyAssistant").placements = new List<TapjoyAssistant.Placement>();
+		TapjoyAssistant tapjoy = Add<TapjoyAssistant>("TapjoyAssistant");
+		tapjoy.placements = new List<TapjoyAssistant.Placement>();
+		tapjoy.AddPlacement("offerwall");
+		tapjoy.AddPlacement("MainMenuAfterBootup");
 		Add<AndroidQuit>("AndroidQuit");
 		Add<NativeMessageHandler>("NativeMessageHandler");
 	}

@@ -956,6 +956,7 @@ public class FrontEnd : MonoBehaviour
                 PlayerProgress.DDcurrentstreak = 0;
             }
             PlayerProgress.zeroDailyDiamondProgress();
+            PlayerProgress.SaveProgress();
             PlayerProgress.SetLastDailyDiamondPlayDate(ndt);
         }
         // Wraps back to the first daily puzzle when the index reaches the puzzle count, and stamps

@@ -2109,7 +2109,7 @@ public class Grid : MonoBehaviour
                 }
             }
 
-            Example.comp.updateTimeFlag = false;
+            Example.comp.updateTimeFlag = !PlayerProgress.IsThisPuzzleLocked(gridnum);
         }
         else
         {

@@ -2998,7 +2998,7 @@ public class PlayerProgress {
 						numwords++;
 					}
 					tempposx++;
-					lengthofstring = 0;
+					lengthofstring = (c == '*') ? 0 : -11;
 				}
 			}
 			if(lengthofstring > 1)
@@ -3027,7 +3027,7 @@ public class PlayerProgress {
 						num++;
 					}
 					tempposx++;
-					lengthofstring = 0;
+					lengthofstring = (c == '*') ? 0 : -11;
 				}
 			}
 			if(lengthofstring > 1)

@@ -1609,7 +1609,7 @@ public partial class Popup : MonoBehaviour
 						saleLabelPicture [0].hiddenRecursive = true;
 					}
 					if ((!Exchange.comp.AreTokensOnSale ()) && (!Exchange.comp.AreTokensOnSpecialOffer ())) {
-						saleLabelPicture [0].hiddenRecursive = true;
+						saleLabelPicture [1].hiddenRecursive = true;
 					}
 					break;
 				case Popup.popupid.STORE_COINS:
@@ -1699,7 +1699,7 @@ public partial class Popup : MonoBehaviour
 
 					int num;
 					if (popupID == Popup.popupid.SHOW_SECTION_REWARD) {
-					num = TextDataCreator.comp.getSectionReward (PlayerProgress.GetLastThemedPuzzleCompleted ());
+					num = sectionReward;
 					} else {
 						num=TextDataCreator.comp.getQuestReward(questGroup);
 					}
@@ -2711,7 +2711,7 @@ public partial class Popup : MonoBehaviour
 
 					int num;
 					if (popupMenuArray [popupMenuArrayIndex] == Popup.popupid.SHOW_SECTION_REWARD) {
-						num = TextDataCreator.comp.getSectionReward (PlayerProgress.GetLastThemedPuzzleCompleted ());
+						num = sectionReward = TextDataCreator.comp.getSectionReward (PlayerProgress.GetLastThemedPuzzleCompleted ());
 						popupTitle.text = Dravevia.TextHandler.GetString ("sectionrewardMess");//"Section Reward!";	
 						popuptext1.text = Dravevia.TextHandler.GetString ("sectionreward2Mess");
 					} else {

@@ -217,6 +217,7 @@ public partial class Popup : MonoBehaviour {
     private float popupTimer = 0.0f;
     public static int trophytobuy = 0;
     private bool updatedRewards = false;
+    private int sectionReward = 0;
     private int questGroup = 0;
     private bool gBeatenGroup = false;
     private int whichTokenPack = 0;

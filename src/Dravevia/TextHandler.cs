@@ -112,6 +112,7 @@ namespace Dravevia
 			
 			m_Dictionary 	 = new Dictionary<string, string>();
 			m_DictionaryList = new List<Dictionary<string, string>>(1);
+			m_LastDictionary = null;
 			
 			string[] lines = TextUtils.Lines(filetext);
 			

@@ -79,10 +79,15 @@ public class NuiElement
 		}
 	}
 
-	// On screen when neither this node nor an ancestor is hidden and its root is alive.
+	// On screen when this node is not hidden and its root is alive: each node draws alone, hiddenRecursive reaches the children.
 	public virtual bool onScreen
 	{
-		get { return !hidden && _parent != null && _parent.onScreen; }
+		get { return !hidden && _parent != null && _parent.live; }
+	}
+
+	internal virtual bool live
+	{
+		get { return _parent != null && _parent.live; }
 	}
 
 	// Whether a touch reaches this node now.
@@ -108,10 +113,8 @@ public class NuiElement
 		foreach (NuiElement c in children)
 		{
 			if (!c.hidden)
-			{
 				list.Add(c);
-				c.Collect(list);
-			}
+			c.Collect(list);
 		}
 	}
 
@@ -148,6 +151,11 @@ public class NuiRoot : NuiElement
 	public override bool onScreen
 	{
 		get { return !hidden && holder != null; }
+	}
+
+	internal override bool live
+	{
+		get { return onScreen; }
 	}
 }
 

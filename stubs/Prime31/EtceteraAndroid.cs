@@ -48,7 +48,7 @@ namespace Prime31
 		{
 			dialogTitle = title;
 			dialogMessage = message;
-			dialogButtons = new List<string> { "Rate now", "Cancel" };
+			dialogButtons = new List<string> { "OK!", "Cancel" };
 			dialogAmazon = isAmazonAppStore;
 			Player.Log.WriteLine("Dialog: " + title + " [" + string.Join("] [", dialogButtons) + "]");
 		}
@@ -63,6 +63,7 @@ namespace Prime31
 			}
 		}
 
+		// The answer is reported once, as the button's label; the first button opens the store.
 		public static bool AnswerDialog(string label)
 		{
 			if (dialogButtons == null || !dialogButtons.Contains(label))
@@ -74,8 +75,6 @@ namespace Prime31
 				Player.Log.WriteLine("Opens the store: " + (dialogAmazon ? "Amazon Appstore" : "Google Play"));
 			if (EtceteraAndroidManager.alertButtonClickedEvent != null)
 				EtceteraAndroidManager.alertButtonClickedEvent(label);
-			if (market && EtceteraAndroidManager.askForReviewWillOpenMarketEvent != null)
-				EtceteraAndroidManager.askForReviewWillOpenMarketEvent();
 			return true;
 		}
 	}

@@ -1,0 +1,272 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Playing the first section (9,8), number 161: its words are in data/WBCW_Puzzle.txt.
+public class PlayTests
+{
+	const int Door = 89 * 209 + 106; // map cell of DOOR's first letter: row 1, column 7 of the section
+
+	// Touches cell (col, row) of the 11x11 puzzle view, inverting Grid's gridtouch mapping.
+	static void Cell(int col, int row)
+	{
+		Camera cam = Example.comp.referenceCamera;
+		float step = Grid.comp.m_xStep * 13f / 11f;
+		Assert.True(NuiScreen.Touch((col - 5f) * step / (cam.orthographicSize * cam.aspect), (40f + (5f - row) * step - Grid.comp.GridBoxOffset) / cam.orthographicSize));
+		Player.RunSeconds(0.5f);
+	}
+
+	// Taps the first shown answer tile holding letter; again if a lesson took the tap.
+	static void Place(char letter)
+	{
+		int i = Array.FindIndex(Titles.comp.answertile, t => !t.answerbutton.hidden && t.label.text == letter.ToString());
+		Assert.True(i >= 0, "no tile " + letter + "\n" + Run.Screen());
+		for (int k = 0; k < 3 && !Titles.comp.answertile[i].answerbutton.hidden; k++)
+		{
+			while (NuiScreen.Tap("tutorialOK"))
+				Player.RunSeconds(0.5f);
+			Run.Tap("answertile" + i);
+		}
+	}
+
+	// Selects the word through (col, row) and places the letters of its unsolved cells.
+	static void Solve(int col, int row, string word)
+	{
+		Cell(col, row);
+		int start = Grid.comp.starthighlightedLetter;
+		for (int i = 0; i < word.Length; i++)
+		{
+			int c = start + (Grid.comp.horizontalhighlight ? i : i * 11);
+			if (PlayerProgress.GetSolvedGridStatus(88 * 209 + 99 + c / 11 * 209 + c % 11) == 0)
+				Place(word[i]);
+		}
+	}
+
+	static void Dismiss()
+	{
+		Player.RunSeconds(1f);
+		while (NuiScreen.Tap("tutorialOK") || NuiScreen.Tap("popupxbutton") || NuiScreen.Tap("popupbutton"))
+			Player.RunSeconds(1f);
+	}
+
+	static string Given()
+	{
+		return new string(Grid.comp.answergiven).TrimEnd('*');
+	}
+
+	static string Tiles()
+	{
+		return string.Concat(Titles.comp.answertile.Where(t => !t.answerbutton.hidden).Select(t => t.label.text).OrderBy(s => s));
+	}
+
+	// Taps section (gx, gy) on the map, inverting Grid's map-tap test against the icon positions.
+	static void MapTap(int gx, int gy)
+	{
+		Camera cam = Example.comp.referenceCamera;
+		SuSprite[] icons = FrontEnd.comp.puzzleMapIconSprites;
+		float m = Grid.comp.m_xStep * 13f / 19f * (1f + Grid.comp.mapzoomMode) * 0.5f;
+		float x = (icons[gx].transform.localPosition.x + icons[gx + 1].transform.localPosition.x) / 2f - m;
+		float y = (icons[gy * 19].transform.localPosition.y + icons[gy * 19 + 19].transform.localPosition.y) / 2f + 2.5f * m;
+		Assert.True(NuiScreen.Touch(x / (cam.orthographicSize * cam.aspect), (y - Grid.comp.GridBoxOffset) / cam.orthographicSize + 0.02f));
+		Player.RunSeconds(1f);
+	}
+
+	// Job 7: touch a cell, place the tiles, take one back; the right word is solved, paid, counted, a trophy
+	// word is recognised, and the solved cells come back after a restart.
+	[Fact]
+	public void SolvingAWordPaysCountsAndIsKept()
+	{
+		string save = Run.Start();
+		PlayerProgress.OpenMiniPuzzle(162); // word quests count once the next section is open
+		Run.Tap("mainmenubutton");
+		int coins = PlayerProgress.GetCoins();
+		Cell(7, 1);
+		Assert.Contains("label \"You open it to go in\"", Run.Screen());
+		Assert.Equal(Grid.entercol, Grid.comp.tile[18].textback.color);
+		Assert.Equal(Grid.entercol, Grid.comp.tile[21].textback.color);
+		Assert.NotEqual(Grid.entercol, Grid.comp.tile[30].textback.color);
+		Assert.Equal(12, Tiles().Length);
+		Assert.True("DOOR".All(c => Tiles().Count(t => t == c) >= "DOOR".Count(d => d == c)));
+		Place('D');
+		Place('O');
+		Assert.Equal("DO", Given());
+		Cell(8, 1);
+		Assert.Equal("D", Given());
+		Place('O');
+		Place('O');
+		Assert.Equal(0, (int)PlayerProgress.GetSolvedGridStatus(Door));
+		Place('R');
+		for (int i = 0; i < 4; i++)
+			Assert.Equal(1, (int)PlayerProgress.GetSolvedGridStatus(Door + i));
+		Assert.Equal(coins + PlayerProgress.getRewardForFindingWord(), PlayerProgress.GetCoins());
+		Assert.Equal(1, PlayerProgress.GetNumberOfWordsFound());
+		Assert.Contains("progressText \"1/", Run.Screen());
+		Assert.Equal(1, PlayerProgress.GetHasPlayerBeatenQuests(0)); // find 5 words
+		Assert.Equal(1, PlayerProgress.GetHasPlayerBeatenQuests(1)); // find 3 across words
+		Achievements.comp.getAchievementPerCent();
+		Assert.Equal(10, Achievements.achievementPerCent[0]); // find 10 words
+
+		coins = PlayerProgress.GetCoins();
+		Solve(5, 3, "GOAT");
+		Assert.Equal(1, PlayerProgress.GetDoesPlayerOwnTrophy(2));
+		Assert.Equal(coins + PlayerProgress.getRewardForFindingWord() + PlayerProgress.getRewardForTrophyWord(), PlayerProgress.GetCoins());
+		Player.RunSeconds(1f);
+		Assert.Contains("popupTitle \"Trophy word found!\"", Run.Screen());
+		Assert.Contains("popuptext2 \"GOAT\"", Run.Screen());
+		Run.NoErrors();
+
+		Player.RunFrames(2);
+		Scenes.Quit();
+		Run.Start(save);
+		Assert.Equal(1, (int)PlayerProgress.GetSolvedGridStatus(Door + 3));
+		Assert.Equal(1, (int)PlayerProgress.GetSolvedGridStatus(91 * 209 + 104));
+		Assert.Equal(2, PlayerProgress.GetNumberOfWordsFound());
+		Assert.Equal(1, PlayerProgress.GetDoesPlayerOwnTrophy(2));
+	}
+
+	// Job 8: the bin and reveal hints, each explained the first time, then paid in coins.
+	[Fact]
+	public void HintsRemoveWrongTilesAndRevealALetterForCoins()
+	{
+		Run.Start();
+		Run.Tap("mainmenubutton");
+		Cell(7, 1);
+		int coins = PlayerProgress.GetCoins();
+		Run.Tap("BinLettersButton");
+		Assert.Contains("popupTitle \"Remove letters\"", Run.Screen());
+		Run.Tap("popupbutton", 1);
+		Assert.Equal("DOOR", Tiles());
+		Assert.Equal(coins - PlayerProgress.getcostperbin(), PlayerProgress.GetCoins());
+
+		Run.Tap("RevealALetterButton");
+		Assert.Contains("popupTitle \"Reveal a letter\"", Run.Screen());
+		Run.Tap("popupbutton", 1);
+		Assert.Equal("D", Given());
+		Assert.Equal(1, (int)PlayerProgress.GetSolvedGridStatus(Door));
+		Assert.Equal("OOR", Tiles());
+		coins -= PlayerProgress.getcostperbin() + PlayerProgress.getcostperreveal();
+		Assert.Equal(coins, PlayerProgress.GetCoins());
+		Player.RunSeconds(1f);
+		Assert.Contains("popupTitle \"Quest complete!\"", Run.Screen()); // quest 2: reveal a letter
+		Run.Tap("popupbutton");
+
+		Run.Tap("RevealALetterButton");
+		Assert.Equal("DO", Given());
+		Assert.Equal(coins - PlayerProgress.getcostperreveal(), PlayerProgress.GetCoins());
+		Run.NoErrors();
+	}
+
+	// Hints with too few coins: nothing is spent or placed; the not-enough popup gifts coins the first time,
+	// later it leads to the coin store.
+	[Fact]
+	public void HintWithTooFewCoinsShowsTheNotEnoughPopup()
+	{
+		Run.Start();
+		Run.Tap("mainmenubutton");
+		Cell(7, 1);
+		int coins = PlayerProgress.getcostperbin() - 1;
+		PlayerProgress.SetCoins(coins);
+		Run.Tap("BinLettersButton");
+		Run.Tap("popupbutton", 1);
+		Assert.Contains("popupTitle \"Not enough coins\"", Run.Screen());
+		Assert.Equal(coins, PlayerProgress.GetCoins());
+		Assert.Equal(12, Tiles().Length);
+		Run.Tap("popupbutton");
+		Assert.Equal(coins + PlayerProgress.getGiftCoins(), PlayerProgress.GetCoins());
+
+		PlayerProgress.SetCoins(0);
+		Run.Tap("RevealALetterButton");
+		Run.Tap("popupbutton", 1);
+		Assert.Contains("popupTitle \"Not enough coins\"", Run.Screen());
+		Assert.Equal("", Given());
+		Run.Tap("popupbutton");
+		Assert.Equal(0, PlayerProgress.GetCoins());
+		Assert.Equal(Popup.popupid.STORE_COINS, Popup.comp.popupID);
+		Run.NoErrors();
+	}
+
+	// Words found counts whole words only: the last letters of a word, revealed, do not make it found.
+	[Fact]
+	public void RevealedLastLettersAreNotAFoundWord()
+	{
+		Run.Start();
+		Run.Tap("mainmenubutton");
+		Cell(7, 1);
+		foreach (char c in Tiles().Where(c => !"DOR".Contains(c)).Take(2))
+			Place(c);
+		Run.Tap("RevealALetterButton");
+		Run.Tap("popupbutton", 1);
+		Dismiss();
+		Run.Tap("RevealALetterButton");
+		Assert.Equal(1, (int)PlayerProgress.GetSolvedGridStatus(Door + 3));
+		Solve(5, 3, "GOAT");
+		Assert.Equal(1, PlayerProgress.GetNumberOfWordsFound());
+		Assert.Contains("progressText \"1/", Run.Screen());
+		Run.NoErrors();
+	}
+
+	// Word check: a wrong word stays unsolved and pays nothing; with the coin doubler a right word pays double.
+	[Fact]
+	public void WrongWordIsRefusedAndTheDoublerDoublesTheReward()
+	{
+		Run.Start();
+		Run.Tap("mainmenubutton");
+		int coins = PlayerProgress.GetCoins();
+		Cell(7, 1);
+		foreach (char c in "ROOD")
+			Place(c);
+		Assert.Equal("ROOD", Given());
+		Assert.Equal(0, (int)PlayerProgress.GetSolvedGridStatus(Door + 1));
+		Assert.Equal(coins, PlayerProgress.GetCoins());
+		Assert.Equal(0, PlayerProgress.GetNumberOfWordsFound());
+
+		Cell(5, 3);
+		PlayerProgress.SetCoinDoubler();
+		Solve(7, 1, "DOOR");
+		Assert.Equal(1, (int)PlayerProgress.GetSolvedGridStatus(Door + 1));
+		Assert.Equal(coins + 2 * PlayerProgress.getRewardForFindingWord(), PlayerProgress.GetCoins());
+		Run.NoErrors();
+	}
+
+	// Job 9: the last word of the first section: section-complete popup, the chest pays the section reward,
+	// the map shows the section completed and offers a replay.
+	[Fact]
+	public void FinishingASectionPaysItsRewardAndTheMapShowsItCompleted()
+	{
+		Run.Start();
+		Run.Tap("mainmenubutton");
+		string[] words = { "7 1 DOOR", "5 3 GOAT", "2 4 WAVE", "5 5 MENU", "2 6 ODE", "6 7 LEMON", "0 8 TRAIN",
+			"2 10 WHALE", "0 5 TENT", "3 3 SANDWICH", "6 6 EEL", "8 2 OAT" };
+		foreach (string w in words)
+		{
+			string[] p = w.Split(' ');
+			Solve(int.Parse(p[0]), int.Parse(p[1]), p[2]);
+			Dismiss();
+		}
+		Assert.Equal(1, PlayerProgress.GetStatusOfThisPuzzle(161));
+		Solve(10, 0, "URN");
+		Assert.Equal(2, PlayerProgress.GetStatusOfThisPuzzle(161));
+		Assert.Equal(14, PlayerProgress.GetNumberOfWordsFound());
+		Player.RunSeconds(1f);
+		Assert.True(Run.Screen().Contains("popupTitle \"Section complete!\""), Run.Screen());
+		int coins = PlayerProgress.GetCoins();
+		int reward = TextDataCreator.comp.getSectionReward(161);
+		Run.Tap("popupbutton");
+		Player.RunSeconds(6f);
+		Assert.Contains("TreasureBoxBubbleText1 \"" + reward + "\"", Run.Screen());
+		Assert.Equal(coins + reward, PlayerProgress.GetCoins());
+		Run.Tap("popupbutton");
+		Player.RunSeconds(1f);
+		Assert.Contains("You have completed your first section!", Run.Screen());
+		Run.Tap("popupxbutton");
+		Player.RunSeconds(3f);
+		Assert.Equal(1f, Grid.comp.viewMode);
+		Assert.Equal(2, PlayerProgress.MiniPuzzleStatus[161]);
+		Assert.Equal(FrontEnd.comp.puzzleMapIconSpritesminUV[4], FrontEnd.comp.puzzleMapIconSprites[161].minUV);
+		MapTap(9, 8);
+		Assert.Equal(161, Grid.comp.validGrids[0]);
+		Assert.Contains("titleboxTitle \"Replay puzzle\"", Run.Screen());
+		Run.NoErrors();
+	}
+}
