@@ -12,62 +12,10 @@ public class DailyTests
 		return 365 * d.Year + d.DayOfYear - daysBack;
 	}
 
-	// Touches cell (col, row) of the 11x11 puzzle view, inverting Grid's gridtouch mapping.
-	static void Cell(int col, int row)
-	{
-		Camera cam = Example.comp.referenceCamera;
-		float step = Grid.comp.m_xStep * 13f / 11f;
-		NuiScreen.Touch((col - 5f) * step / (cam.orthographicSize * cam.aspect), (40f + (5f - row) * step - Grid.comp.GridBoxOffset) / cam.orthographicSize);
-		Player.RunSeconds(0.5f);
-	}
-
-	static void Place(char letter)
-	{
-		for (int i = 0; i < 12; i++)
-			if (!Titles.comp.answertile[i].answerbutton.hidden && Titles.comp.answertile[i].label.text == letter.ToString())
-			{
-				Run.Tap("answertile" + i);
-				return;
-			}
-		Assert.Fail("no tile " + letter + "\n" + Run.Screen());
-	}
-
-	// Solves every word of the open puzzle as a player: a touch on a cell only that word holds,
-	// then the tiles for its empty cells.
-	static void SolveOpenPuzzle()
-	{
-		int top = (int)Grid.comp.gridY * 209 + (int)Grid.comp.gridX;
-		Func<int, int, bool> open = (r, c) => r >= 0 && r < 11 && c >= 0 && c < 11 && TextDataCreator.comp.getLetter(top + r * 209 + c) != '*';
-		for (int r = 0; r < 11; r++)
-			for (int c = 0; c < 11; c++)
-				for (int dr = 0; dr < 2; dr++)
-				{
-					int dc = 1 - dr, n = 0, k = 0;
-					if (!open(r, c) || open(r - dr, c - dc) || !open(r + dr, c + dc))
-						continue;
-					while (open(r + n * dr, c + n * dc))
-						n++;
-					while (open(r + k * dr + dc, c + k * dc + dr) || open(r + k * dr - dc, c + k * dc - dr))
-						k++;
-					Cell(c + k * dc, r + k * dr);
-					for (int i = 0; i < n; i++)
-					{
-						int p = top + (r + i * dr) * 209 + c + i * dc;
-						if (PlayerProgress.GetSolvedGridStatus(p) == 0)
-							Place(TextDataCreator.comp.getLetter(p));
-					}
-					Player.RunSeconds(1f);
-					while (PlayerProgress.DailyDiamondPuzzleStatus != 2 && (NuiScreen.Tap("tutorialOK") || NuiScreen.Tap("popupxbutton")))
-						Player.RunSeconds(1f);
-				}
-	}
-
 	// The first section beaten, as a save that has played it holds; the main menu then offers the Daily Diamond.
 	static void BeatFirstSection()
 	{
-		for (int i = 0; i < 121; i++)
-			PlayerProgress.SetSolvedGridStatus((PlayerProgress.firstpuzzleY * 11 + i / 11) * 209 + PlayerProgress.firstpuzzleX * 11 + i % 11, (char)1);
-		PlayerProgress.UpdateStatusOfThisPuzzle(PlayerProgress.firstpuzzleX, PlayerProgress.firstpuzzleY);
+		Run.SolveCells(PlayerProgress.firstpuzzleX, PlayerProgress.firstpuzzleY);
 		FrontEnd.comp.setupStartMenu();
 	}
 
@@ -76,7 +24,7 @@ public class DailyTests
 	[Fact]
 	public void DailyDiamondIsSolvedForAStreakAndAReward()
 	{
-		Start();
+		Run.Start();
 		BeatFirstSection();
 		Assert.Contains("dailydiamondLabel \"A new puzzle every day!\"", Run.Screen());
 		int tokens = PlayerProgress.GetTokens();
@@ -84,7 +32,7 @@ public class DailyTests
 		Assert.True(FrontEnd.comp.DoingDailyDiamond);
 		Assert.Contains("gridbackground [1]", Run.Screen());
 		Assert.Contains("togglelabel \"Main menu\"", Run.Screen());
-		SolveOpenPuzzle();
+		Run.SolveSection();
 		string screen = Run.Screen();
 		Assert.Contains("popupTitle \"Daily Diamond solved!\"", screen);
 		Assert.Contains("\"Current streak: 1 day\"", screen);
@@ -105,13 +53,6 @@ public class DailyTests
 		Run.NoErrors();
 	}
 
-	// Run.Start with the screen state a new process starts in (Example keeps it in statics).
-	static string Start(string save = null)
-	{
-		Example.gameStatus = Example.newGameStatus = Example.START_MENU;
-		return Run.Start(save);
-	}
-
 	// Seconds since midnight, the game's token clock.
 	static int Now()
 	{
@@ -125,7 +66,7 @@ public class DailyTests
 		for (int i = 0; i < keys.Length; i += 2)
 			PlayerPrefs.SetInt((string)keys[i], (int)keys[i + 1]);
 		PlayerPrefs.Save();
-		Start(save);
+		Run.Start(save);
 	}
 
 	// Job 12: below the cap the HUD shows the tokens and the time to the next one; when that time
@@ -134,7 +75,7 @@ public class DailyTests
 	[Fact]
 	public void TokensComeBackAndTheNextDayPaysItsReward()
 	{
-		string save = Start();
+		string save = Run.Start();
 		PlayerProgress.SetTokens(3);
 		Player.RunSeconds(1f);
 		Assert.Matches("tokensText \"3 \\((20:00|19:5\\d)\\)\"", Run.Screen());
@@ -162,7 +103,7 @@ public class DailyTests
 	[Fact]
 	public void DailyRewardFollowsTheDaysPlayed()
 	{
-		Start();
+		Run.Start();
 		Run.Tap("mainmenubutton");
 		// last play date, day number then, day number now, tokens and coins paid
 		int[][] cases = { new[] { Today(1), 4, 5, 5, 100 }, new[] { Today(1), 5, 1, 2, 20 }, new[] { Today(3), 3, 1, 2, 20 },
@@ -184,7 +125,7 @@ public class DailyTests
 	[Fact]
 	public void TokensComeBackOnlyUpToTheCap()
 	{
-		string save = Start();
+		string save = Run.Start();
 		Restart(save, "Tokens", 1, "TokenTime", Now() - 20000);
 		Assert.Equal(5, PlayerProgress.getMaxRegenTokens());
 		Assert.Equal(5, PlayerProgress.GetTokens());
@@ -198,7 +139,7 @@ public class DailyTests
 	[Fact]
 	public void DailyDiamondMovesOnOncePerNewDay()
 	{
-		Start();
+		Run.Start();
 		// last DD date, puzzle then, streak then, puzzle now, streak now
 		int[][] cases = { new[] { Today(1), 2, 3, 3, 3 }, new[] { Today(2), 3, 3, 4, 0 }, new[] { Today(1), 6, 2, 0, 2 },
 			new[] { Today(), 4, 2, 4, 2 } };
@@ -220,10 +161,10 @@ public class DailyTests
 	[Fact]
 	public void ANewDaysDailyDiamondStartsEmptyAfterARestart()
 	{
-		string save = Start();
+		string save = Run.Start();
 		BeatFirstSection();
 		Run.Tap("dailydiamondButton");
-		SolveOpenPuzzle();
+		Run.SolveSection();
 		Restart(save, "LastDailyDiamondPlayDate", Today(1));
 		Assert.Equal(1, PlayerProgress.DailyDiamondPuzzleNumber);
 		Restart(save);
@@ -234,11 +175,11 @@ public class DailyTests
 	[Fact]
 	public void DailyDiamondPaysTheCoinsItShows()
 	{
-		Start();
+		Run.Start();
 		BeatFirstSection();
 		PlayerProgress.SetTokens(25);
 		Run.Tap("dailydiamondButton");
-		SolveOpenPuzzle();
+		Run.SolveSection();
 		Run.Tap("popupbutton");
 		int coins = PlayerProgress.GetCoins();
 		Player.RunSeconds(6f);

@@ -4,15 +4,6 @@ using Xunit;
 // Jobs 13-17: quests, profile, store, settings, pause and Back.
 public class MenuTests
 {
-	// Touches cell (col, row) of the 11x11 puzzle view as gridtouch maps it.
-	static void Cell(int col, int row)
-	{
-		Camera cam = Example.comp.referenceCamera;
-		float step = Grid.comp.m_xStep * 13f / 11f;
-		NuiScreen.Touch((col - 5f) * step / (cam.orthographicSize * cam.aspect), (40f + (5f - row) * step - Grid.comp.GridBoxOffset) / cam.orthographicSize);
-		Player.RunSeconds(0.5f);
-	}
-
 	// Runs frames until the screen shows text (at most seconds).
 	static string WaitFor(string text, float seconds = 20f)
 	{
@@ -53,7 +44,7 @@ public class MenuTests
 		PlayerProgress.SetCoins(1000);
 		PlayerProgress.SetNumTimesShownDoublerAdvert(9);
 		Play();
-		Cell(7, 1);
+		Run.Cell(7, 1);
 		string seen = "";
 		for (int i = 0; i < 20 && !seen.Contains("questprogresstext1"); i++)
 		{
@@ -185,27 +176,20 @@ public class MenuTests
 		Run.Start();
 		int coins = PlayerProgress.GetCoins();
 		IAPManager.answerPaidForTest = true;
-		try
-		{
-			Play();
-			Run.Tap("Coinsbackground");
-			WaitFor("storeboxButton1");
-			Run.Tap("storeboxButton1");
-			Assert.Contains("popuptext1 \"You have purchased:\"", WaitFor("popuptext1"));
-			Assert.Equal(coins + Exchange.comp.GetCoinsForItemNumber(1), PlayerProgress.GetCoins());
-			Run.Tap("popupxbutton");
-			Run.Tap("pauseButton");
-			Run.Tap("popupbutton", 0);
-			Run.Tap("popupbutton", 2);
-			WaitFor("CoinDoublerButton");
-			Run.Tap("CoinDoublerButton");
-			Assert.Contains("popuplabel \"Coin Doubler\"", WaitFor("popuptext1"));
-			Assert.Equal(1, PlayerProgress.GetCoinDoubler());
-		}
-		finally
-		{
-			IAPManager.answerPaidForTest = false;
-		}
+		Play();
+		Run.Tap("Coinsbackground");
+		WaitFor("storeboxButton1");
+		Run.Tap("storeboxButton1");
+		Assert.Contains("popuptext1 \"You have purchased:\"", WaitFor("popuptext1"));
+		Assert.Equal(coins + Exchange.comp.GetCoinsForItemNumber(1), PlayerProgress.GetCoins());
+		Run.Tap("popupxbutton");
+		Run.Tap("pauseButton");
+		Run.Tap("popupbutton", 0);
+		Run.Tap("popupbutton", 2);
+		WaitFor("CoinDoublerButton");
+		Run.Tap("CoinDoublerButton");
+		Assert.Contains("popuplabel \"Coin Doubler\"", WaitFor("popuptext1"));
+		Assert.Equal(1, PlayerProgress.GetCoinDoubler());
 		Run.NoErrors();
 	}
 
@@ -251,13 +235,6 @@ public class MenuTests
 		Run.NoErrors();
 	}
 
-	static void Slide(NuiSlider slider, float value)
-	{
-		Vector2 from = TouchBox.ToScreen(slider.position), to = TouchBox.ToScreen(slider.position + new Vector2((value - 0.5f) * slider.length, 0f));
-		NuiScreen.Drag(from.x, from.y, to.x, to.y);
-		Player.RunSeconds(0.5f);
-	}
-
 	// Job 16: volumes and visual style change the game and are saved; credits and notices show.
 	[Fact]
 	public void SettingsChangeVolumesAndStyleAndAreSaved()
@@ -267,8 +244,8 @@ public class MenuTests
 		Run.Tap("pauseButton");
 		Run.Tap("popupbutton", 5);
 		Assert.Contains("popupTitle \"Settings\"", Run.Screen());
-		Slide(Popup.comp.volume[0].slider, 0.2f);
-		Slide(Popup.comp.volume[1].slider, 0.8f);
+		Run.Slide(Popup.comp.volume[0].slider, 0.2f);
+		Run.Slide(Popup.comp.volume[1].slider, 0.8f);
 		Assert.Equal(0.2f, Example.comp.musicVolume, 2);
 		Assert.Equal(0.8f, Example.comp.sfxVolume, 2);
 		Assert.Equal(0.2f, Music.instance.GetComponent<AudioSource>().volume, 2);

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,46 +7,17 @@ public class PlayTests
 {
 	const int Door = 89 * 209 + 106; // map cell of DOOR's first letter: row 1, column 7 of the section
 
-	// Touches cell (col, row) of the 11x11 puzzle view, inverting Grid's gridtouch mapping.
-	static void Cell(int col, int row)
-	{
-		Camera cam = Example.comp.referenceCamera;
-		float step = Grid.comp.m_xStep * 13f / 11f;
-		Assert.True(NuiScreen.Touch((col - 5f) * step / (cam.orthographicSize * cam.aspect), (40f + (5f - row) * step - Grid.comp.GridBoxOffset) / cam.orthographicSize));
-		Player.RunSeconds(0.5f);
-	}
-
-	// Taps the first shown answer tile holding letter; again if a lesson took the tap.
-	static void Place(char letter)
-	{
-		int i = Array.FindIndex(Titles.comp.answertile, t => !t.answerbutton.hidden && t.label.text == letter.ToString());
-		Assert.True(i >= 0, "no tile " + letter + "\n" + Run.Screen());
-		for (int k = 0; k < 3 && !Titles.comp.answertile[i].answerbutton.hidden; k++)
-		{
-			while (NuiScreen.Tap("tutorialOK"))
-				Player.RunSeconds(0.5f);
-			Run.Tap("answertile" + i);
-		}
-	}
-
 	// Selects the word through (col, row) and places the letters of its unsolved cells.
 	static void Solve(int col, int row, string word)
 	{
-		Cell(col, row);
+		Run.Cell(col, row);
 		int start = Grid.comp.starthighlightedLetter;
 		for (int i = 0; i < word.Length; i++)
 		{
 			int c = start + (Grid.comp.horizontalhighlight ? i : i * 11);
 			if (PlayerProgress.GetSolvedGridStatus(88 * 209 + 99 + c / 11 * 209 + c % 11) == 0)
-				Place(word[i]);
+				Run.Place(word[i]);
 		}
-	}
-
-	static void Dismiss()
-	{
-		Player.RunSeconds(1f);
-		while (NuiScreen.Tap("tutorialOK") || NuiScreen.Tap("popupxbutton") || NuiScreen.Tap("popupbutton"))
-			Player.RunSeconds(1f);
 	}
 
 	static string Given()
@@ -60,18 +30,6 @@ public class PlayTests
 		return string.Concat(Titles.comp.answertile.Where(t => !t.answerbutton.hidden).Select(t => t.label.text).OrderBy(s => s));
 	}
 
-	// Taps section (gx, gy) on the map, inverting Grid's map-tap test against the icon positions.
-	static void MapTap(int gx, int gy)
-	{
-		Camera cam = Example.comp.referenceCamera;
-		SuSprite[] icons = FrontEnd.comp.puzzleMapIconSprites;
-		float m = Grid.comp.m_xStep * 13f / 19f * (1f + Grid.comp.mapzoomMode) * 0.5f;
-		float x = (icons[gx].transform.localPosition.x + icons[gx + 1].transform.localPosition.x) / 2f - m;
-		float y = (icons[gy * 19].transform.localPosition.y + icons[gy * 19 + 19].transform.localPosition.y) / 2f + 2.5f * m;
-		Assert.True(NuiScreen.Touch(x / (cam.orthographicSize * cam.aspect), (y - Grid.comp.GridBoxOffset) / cam.orthographicSize + 0.02f));
-		Player.RunSeconds(1f);
-	}
-
 	// Job 7: touch a cell, place the tiles, take one back; the right word is solved, paid, counted, a trophy
 	// word is recognised, and the solved cells come back after a restart.
 	[Fact]
@@ -81,22 +39,22 @@ public class PlayTests
 		PlayerProgress.OpenMiniPuzzle(162); // word quests count once the next section is open
 		Run.Tap("mainmenubutton");
 		int coins = PlayerProgress.GetCoins();
-		Cell(7, 1);
+		Run.Cell(7, 1);
 		Assert.Contains("label \"You open it to go in\"", Run.Screen());
 		Assert.Equal(Grid.entercol, Grid.comp.tile[18].textback.color);
 		Assert.Equal(Grid.entercol, Grid.comp.tile[21].textback.color);
 		Assert.NotEqual(Grid.entercol, Grid.comp.tile[30].textback.color);
 		Assert.Equal(12, Tiles().Length);
 		Assert.True("DOOR".All(c => Tiles().Count(t => t == c) >= "DOOR".Count(d => d == c)));
-		Place('D');
-		Place('O');
+		Run.Place('D');
+		Run.Place('O');
 		Assert.Equal("DO", Given());
-		Cell(8, 1);
+		Run.Cell(8, 1);
 		Assert.Equal("D", Given());
-		Place('O');
-		Place('O');
+		Run.Place('O');
+		Run.Place('O');
 		Assert.Equal(0, (int)PlayerProgress.GetSolvedGridStatus(Door));
-		Place('R');
+		Run.Place('R');
 		for (int i = 0; i < 4; i++)
 			Assert.Equal(1, (int)PlayerProgress.GetSolvedGridStatus(Door + i));
 		Assert.Equal(coins + PlayerProgress.getRewardForFindingWord(), PlayerProgress.GetCoins());
@@ -131,7 +89,7 @@ public class PlayTests
 	{
 		Run.Start();
 		Run.Tap("mainmenubutton");
-		Cell(7, 1);
+		Run.Cell(7, 1);
 		int coins = PlayerProgress.GetCoins();
 		Run.Tap("BinLettersButton");
 		Assert.Contains("popupTitle \"Remove letters\"", Run.Screen());
@@ -164,7 +122,7 @@ public class PlayTests
 	{
 		Run.Start();
 		Run.Tap("mainmenubutton");
-		Cell(7, 1);
+		Run.Cell(7, 1);
 		int coins = PlayerProgress.getcostperbin() - 1;
 		PlayerProgress.SetCoins(coins);
 		Run.Tap("BinLettersButton");
@@ -192,12 +150,12 @@ public class PlayTests
 	{
 		Run.Start();
 		Run.Tap("mainmenubutton");
-		Cell(7, 1);
+		Run.Cell(7, 1);
 		foreach (char c in Tiles().Where(c => !"DOR".Contains(c)).Take(2))
-			Place(c);
+			Run.Place(c);
 		Run.Tap("RevealALetterButton");
 		Run.Tap("popupbutton", 1);
-		Dismiss();
+		Run.Dismiss();
 		Run.Tap("RevealALetterButton");
 		Assert.Equal(1, (int)PlayerProgress.GetSolvedGridStatus(Door + 3));
 		Solve(5, 3, "GOAT");
@@ -213,15 +171,15 @@ public class PlayTests
 		Run.Start();
 		Run.Tap("mainmenubutton");
 		int coins = PlayerProgress.GetCoins();
-		Cell(7, 1);
+		Run.Cell(7, 1);
 		foreach (char c in "ROOD")
-			Place(c);
+			Run.Place(c);
 		Assert.Equal("ROOD", Given());
 		Assert.Equal(0, (int)PlayerProgress.GetSolvedGridStatus(Door + 1));
 		Assert.Equal(coins, PlayerProgress.GetCoins());
 		Assert.Equal(0, PlayerProgress.GetNumberOfWordsFound());
 
-		Cell(5, 3);
+		Run.Cell(5, 3);
 		PlayerProgress.SetCoinDoubler();
 		Solve(7, 1, "DOOR");
 		Assert.Equal(1, (int)PlayerProgress.GetSolvedGridStatus(Door + 1));
@@ -242,7 +200,7 @@ public class PlayTests
 		{
 			string[] p = w.Split(' ');
 			Solve(int.Parse(p[0]), int.Parse(p[1]), p[2]);
-			Dismiss();
+			Run.Dismiss();
 		}
 		Assert.Equal(1, PlayerProgress.GetStatusOfThisPuzzle(161));
 		Solve(10, 0, "URN");
@@ -264,7 +222,7 @@ public class PlayTests
 		Assert.Equal(1f, Grid.comp.viewMode);
 		Assert.Equal(2, PlayerProgress.MiniPuzzleStatus[161]);
 		Assert.Equal(FrontEnd.comp.puzzleMapIconSpritesminUV[4], FrontEnd.comp.puzzleMapIconSprites[161].minUV);
-		MapTap(9, 8);
+		Run.Section(161);
 		Assert.Equal(161, Grid.comp.validGrids[0]);
 		Assert.Contains("titleboxTitle \"Replay puzzle\"", Run.Screen());
 		Run.NoErrors();

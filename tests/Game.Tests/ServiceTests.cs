@@ -1,6 +1,4 @@
-using System;
 using System.Linq;
-using System.Reflection;
 using Dravevia;
 using Facebook.Unity;
 using Prime31;
@@ -10,46 +8,13 @@ using Xunit;
 // Jobs 19-27: ads, social, rating, notifications, Tapjoy, analytics, help, sound.
 public class ServiceTests
 {
-	// Static events and lists outlive Player.Reset: handlers added by earlier runs would pay again.
-	static string Begin(string save = null)
-	{
-		typeof(RateThisApp).GetField("onRateNowOk", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, (Action)delegate { });
-		EtceteraAndroidManager.alertButtonClickedEvent = null;
-		EtceteraAndroidManager.askForReviewWillOpenMarketEvent = null;
-		FacebookWBCW.postSuccessfulAction = delegate { };
-		EtceteraAndroid.dialogButtons = null;
-		EtceteraAndroid.schedule.Clear();
-		FB.appEvents.Clear();
-		Main.rewardscreenrewardedad = false;
-		Example.DoneTapjoyPlacementOnBootup = false;
-		return Run.Start(save);
-	}
-
-	// Solves every cell of section (gx, gy) as Titles does for right words.
-	static void Solve(int gx, int gy)
-	{
-		for (int i = 0; i < 121; i++)
-			PlayerProgress.SetSolvedGridStatus(gy * 2299 + gx * 11 + i / 11 * 209 + i % 11, (char)1);
-	}
-
 	// Beats the open section the way the last right word does: the section-beaten popup follows.
 	static void BeatOpenSection()
 	{
 		int gx = (int)Grid.comp.gridX, gy = (int)Grid.comp.gridY;
-		Solve(gx / 11, gy / 11);
+		Run.SolveCells(gx / 11, gy / 11, false);
 		PlayerProgress.SaveAnIndividualPuzzle(gx, gy);
 		Player.RunSeconds(3f);
-	}
-
-	// Closes the popups in turn (section beaten, reward, achievement...) with their first button.
-	static void Dismiss()
-	{
-		for (int i = 0; i < 10 && Popup.comp.doingPopup; i++)
-		{
-			if (!NuiScreen.Tap("popupbutton"))
-				NuiScreen.Tap("popupxbutton");
-			Player.RunSeconds(3f);
-		}
 	}
 
 	// Taps the popup button labelled label.
@@ -82,10 +47,9 @@ public class ServiceTests
 	static void TwoSectionsPlayed()
 	{
 		Run.Tap("mainmenubutton");
-		Solve(0, 0);
-		PlayerProgress.UpdateStatusOfThisPuzzle(0, 0);
+		Run.SolveCells(0, 0);
 		BeatOpenSection();
-		Dismiss();
+		Run.Dismiss();
 		PlayerProgress.OpenMiniPuzzle(PlayerProgress.firstpuzzleY * 19 + PlayerProgress.firstpuzzleX + 1);
 	}
 
@@ -108,7 +72,7 @@ public class ServiceTests
 	[Fact]
 	public void StoreVideosPayAFreeTokenUntilTheDailyAllowanceRunsOut()
 	{
-		string save = Begin();
+		string save = Run.Start();
 		Run.Tap("mainmenubutton");
 		Player.RunSeconds(6f);
 		Run.Tap("Tokensbackground");
@@ -134,7 +98,7 @@ public class ServiceTests
 			PlayerProgress.SetLastPlayDate(PlayerProgress.GetLastPlayDate() - day);
 			Player.RunFrames(2);
 			Scenes.Quit();
-			Begin(save);
+			Run.Start(save);
 			Assert.Equal(day * allowance, PlayerProgress.GetNumFreeTokensFromWatchingAd());
 		}
 	}
@@ -143,7 +107,7 @@ public class ServiceTests
 	[Fact]
 	public void CoinVideosPayTheConfiguredCoinsDoubledWithTheDoubler()
 	{
-		Begin();
+		Run.Start();
 		Player.RunSeconds(6f);
 		Run.Tap("Coinsbackground");
 		int coins = PlayerProgress.GetCoins(), pay = PlayerProgress.GetNumFreeCoinsAwardedForWatchingAd();
@@ -163,7 +127,7 @@ public class ServiceTests
 	[Fact]
 	public void RewardScreenVideoPaysItsExtraTokens()
 	{
-		Begin();
+		Run.Start();
 		TwoSectionsPlayed();
 		Player.PressKey(KeyCode.Escape);
 		Player.RunSeconds(11f);
@@ -186,7 +150,7 @@ public class ServiceTests
 	[Fact]
 	public void InterstitialsAndBannersShowUntilAdsAreRemoved()
 	{
-		Begin();
+		Run.Start();
 		TwoSectionsPlayed();
 		Player.RunSeconds(61f);
 		Assert.True(InterstitialCascade.instance.IsAnInterstitialAdAvailable());
@@ -209,8 +173,7 @@ public class ServiceTests
 	[Fact]
 	public void SocialPostsAndMainMenuButtonsPayTokens()
 	{
-		Begin();
-		TwitterAndroid.posts.Clear();
+		Run.Start();
 		Run.Tap("mainmenubutton");
 		BeatOpenSection();
 		int tokens = PlayerProgress.GetTokens();
@@ -220,7 +183,7 @@ public class ServiceTests
 		Run.Tap("twitterButton");
 		Assert.Single(TwitterAndroid.posts);
 		Assert.Equal(tokens + 2, PlayerProgress.GetTokens());
-		Dismiss();
+		Run.Dismiss();
 		Player.PressKey(KeyCode.Escape);
 		Player.RunSeconds(3f);
 		Run.Tap("fblogo");
@@ -238,7 +201,7 @@ public class ServiceTests
 	[Fact]
 	public void SectionPostsPayTheFirstAndEveryFourthQuestPostsAlways()
 	{
-		Begin();
+		Run.Start();
 		int tokens = PlayerProgress.GetTokens();
 		Popup.comp.facebookposttype = 0;
 		for (int i = 0; i < 5; i++)
@@ -261,9 +224,8 @@ public class ServiceTests
 	[Fact]
 	public void RateThisAppOkPaysTwentyTokensOnceAndStopsAsking()
 	{
-		Begin();
-		Solve(1, 0);
-		PlayerProgress.UpdateStatusOfThisPuzzle(1, 0);
+		Run.Start();
+		Run.SolveCells(1, 0);
 		TwoSectionsPlayed();
 		Assert.Null(EtceteraAndroid.dialogButtons);
 		Player.RunSeconds(600f);
@@ -292,7 +254,7 @@ public class ServiceTests
 	[Fact]
 	public void RemindersAreScheduledWhenTokensRunOut()
 	{
-		Begin();
+		Run.Start();
 		PlayerProgress.SetTokens(0);
 		string log = Run.log.ToString();
 		Assert.Contains(": WBPC: " + TextHandler.GetString("localnotificationnagtokensMess"), log);
@@ -311,7 +273,7 @@ public class ServiceTests
 	[Fact]
 	public void TapjoyCurrencyIsAddedOnceAndSpent()
 	{
-		Begin();
+		Run.Start();
 		TwoSectionsPlayed();
 		TJSystem.AddEarnedCurrencyForTest(7);
 		int tokens = PlayerProgress.GetTokens();
@@ -335,21 +297,14 @@ public class ServiceTests
 	[Fact]
 	public void AnalyticsEventsCarryTheirParameters()
 	{
-		Begin();
+		Run.Start();
 		Run.Tap("Tokensbackground");
 		FAA.EventParameters hud = FAAManager.system.events.Last(e => e.Key == "FE_TOKEN_HUD_ICON_CLICKED").Value;
 		Assert.Equal(PlayerProgress.GetTokens().ToString(), hud["Tokens owned"]);
 		Assert.Equal(SystemInfo.deviceUniqueIdentifier, hud["playerID"]);
 		IAPManager.answerPaidForTest = true;
-		try
-		{
-			Run.Tap("storeboxButton6");
-			Player.RunSeconds(3f);
-		}
-		finally
-		{
-			IAPManager.answerPaidForTest = false;
-		}
+		Run.Tap("storeboxButton6");
+		Player.RunSeconds(3f);
 		FAA.EventParameters p = FAAManager.system.events.Single(e => e.Key == "FE_PURCHASE_MADE").Value;
 		Assert.Equal("1", p["Lifetime IAP Value"]);
 		var fb = FB.appEvents.Single(e => e.Key == "FE_PURCHASE_MADE").Value;
@@ -364,7 +319,7 @@ public class ServiceTests
 	[Fact]
 	public void HelpOpensTheFaqAndMoreGamesShowsMoreApps()
 	{
-		Begin();
+		Run.Start();
 		Run.Tap("mainmenubutton");
 		Run.Tap("pauseButton");
 		Run.Tap("popuphelpbutton");
@@ -376,18 +331,11 @@ public class ServiceTests
 		Run.NoErrors();
 	}
 
-	// Moves a settings slider to value by touching its track there.
-	static void Slide(NuiSlider slider, float value)
-	{
-		Vector2 p = TouchBox.ToScreen(slider.position + new Vector2((value - 0.5f) * slider.length, 0f));
-		Assert.True(NuiScreen.Touch(p.x, p.y));
-	}
-
 	// Job 27: music plays at the music volume, effects at the sound volume, as the settings sliders set them.
 	[Fact]
 	public void SoundsAndMusicPlayAtTheVolumesSet()
 	{
-		Begin();
+		Run.Start();
 		AudioSource music = Music.instance.GetComponent<AudioSource>(), sfx = Sfx.instance.GetComponent<AudioSource>();
 		Assert.True(music.isPlaying);
 		Assert.Equal(Example.comp.musicVolume, music.volume);
@@ -397,8 +345,8 @@ public class ServiceTests
 		Assert.Equal(Example.comp.sfxVolume, sfx.lastOneShotVolume);
 		TapLabelled("Settings");
 		NuiSlider[] sliders = NuiScreen.Nodes().OfType<NuiSlider>().ToArray();
-		Slide(sliders[0], 0.25f);
-		Slide(sliders[1], 0.75f);
+		Run.Slide(sliders[0], 0.25f);
+		Run.Slide(sliders[1], 0.75f);
 		Assert.Equal(0.25f, music.volume, 3);
 		Run.Tap("popupxbutton");
 		Assert.Equal("xbutton", sfx.lastOneShot.name);
