@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 
 public class IAP
@@ -50,11 +49,6 @@ public class IAPManager : MonoBehaviour
 	// Test-only: the store takes payment, so a purchase succeeds.
 	public static bool answerPaidForTest;
 
-	// The store's price list; an id not in it costs defaultPrice.
-	public static Dictionary<string, decimal> prices = new Dictionary<string, decimal>();
-	public static decimal defaultPrice = 0.99m;
-	public static string currencyCode = "USD", currencySymbol = "$";
-
 	HashSet<string> listed = new HashSet<string>();
 	int orders;
 	bool restoredAtStart;
@@ -89,13 +83,10 @@ public class IAPManager : MonoBehaviour
 			IAP.ProductList list = new IAP.ProductList();
 			foreach (string id in productIds)
 			{
-				decimal cost;
-				if (!prices.TryGetValue(id, out cost))
-					cost = defaultPrice;
 				IAP.Product p = new IAP.Product();
 				p.id = id;
-				p.price = p.formattedPrice = currencySymbol + cost.ToString("0.00", CultureInfo.InvariantCulture);
-				p.currencyCode = currencyCode;
+				p.price = p.formattedPrice = "$0.99";
+				p.currencyCode = "USD";
 				list.Add(p);
 				listed.Add(id);
 			}

@@ -8,7 +8,6 @@ namespace Common
 	{
 		public static AF Instance { get; private set; }
 
-		public bool isProduction;
 		public List<KeyValuePair<string, Dictionary<string, string>>> events = new List<KeyValuePair<string, Dictionary<string, string>>>();
 
 		void Awake()
@@ -18,7 +17,6 @@ namespace Common
 
 		public void Init(bool isProduction, bool isDebug)
 		{
-			this.isProduction = isProduction;
 			Player.Log.WriteLine("AppsFlyer: init, production " + isProduction);
 		}
 

@@ -17,7 +17,7 @@ namespace Facebook.Unity
 		class Result : IResult
 		{
 			public string Error { get; set; }
-			public bool Cancelled { get; set; }
+			public bool Cancelled { get; }
 			public string RawResult { get; set; }
 		}
 

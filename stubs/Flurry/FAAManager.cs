@@ -26,9 +26,8 @@ public class FAAManager : MonoBehaviour
 {
 	public static FAAManager system { get; private set; }
 
-	public string userId;
 	public List<KeyValuePair<string, FAA.EventParameters>> events = new List<KeyValuePair<string, FAA.EventParameters>>();
-	public string bannerShown;
+	string bannerShown;
 	HashSet<string> fetched = new HashSet<string>();
 
 	void Awake()
@@ -45,7 +44,6 @@ public class FAAManager : MonoBehaviour
 
 	public void SetUserInfo(string userId)
 	{
-		this.userId = userId;
 	}
 
 	public void FetchAd(string adSpace, FAA.AdType adType, Action<bool, string> onComplete)

@@ -18,7 +18,7 @@ public class TextureAtlas
 		public Rect frame;
 	}
 
-	public Dictionary<string, SubTexture> subTextures = new Dictionary<string, SubTexture>();
+	Dictionary<string, SubTexture> subTextures = new Dictionary<string, SubTexture>();
 
 	// A name not in the atlas gets a blank 64x64 placeholder covering the whole texture.
 	public SubTexture GetSubTexture(string name)
@@ -46,7 +46,7 @@ public class FontSheet
 		public float height;
 	}
 
-	public Dictionary<char, Char> chars = new Dictionary<char, Char>();
+	Dictionary<char, Char> chars = new Dictionary<char, Char>();
 
 	// A character not in the sheet gets a blank 64x64 glyph.
 	public Char GetChar(char c)

@@ -48,7 +48,6 @@ public class NuiElement
 
 	public bool hiddenRecursive
 	{
-		get { return hidden; }
 		set
 		{
 			hidden = value;
@@ -59,7 +58,6 @@ public class NuiElement
 
 	public bool disabledRecursive
 	{
-		get { return disabled; }
 		set
 		{
 			disabled = value;
@@ -70,7 +68,6 @@ public class NuiElement
 
 	public bool lockedRecursive
 	{
-		get { return locked; }
 		set
 		{
 			locked = value;
@@ -134,7 +131,6 @@ public class NuiRoot : NuiElement
 	// The component that carries the root on its game object; the UI goes when the object does.
 	public class Holder : MonoBehaviour
 	{
-		public NuiRoot root;
 	}
 
 	public static NuiRoot Create(string name, Transform parent)
@@ -143,7 +139,6 @@ public class NuiRoot : NuiElement
 		go.transform.parent = parent;
 		NuiRoot root = new NuiRoot().Init<NuiRoot>(name, Vector2.zero);
 		root.holder = go.AddComponent<Holder>();
-		root.holder.root = root;
 		all.Add(root);
 		return root;
 	}
@@ -170,14 +165,12 @@ public class NuiContainer : NuiElement
 public class NuiControl : NuiElement
 {
 	public NuiControlRenderer renderer;
-	public float depth;
 	public Color colour = Color.white;
 	public Nui.HorizontalAnchor horizontalAnchor;
 
-	protected T Init<T>(string name, NuiControlRenderer renderer, Vector2 localPosition, float depth) where T : NuiControl
+	protected T Init<T>(string name, NuiControlRenderer renderer, Vector2 localPosition) where T : NuiControl
 	{
 		this.renderer = renderer;
-		this.depth = depth;
 		return Init<T>(name, localPosition);
 	}
 
@@ -189,13 +182,11 @@ public class NuiControl : NuiElement
 
 public class NuiPicture : NuiControl
 {
-	public string textureName;
 	public Vector2 size;
 
 	public static NuiPicture Create(string name, NuiControlRenderer renderer, Vector2 localPosition, string textureName, float depth)
 	{
-		NuiPicture p = new NuiPicture().Init<NuiPicture>(name, renderer, localPosition, depth);
-		p.textureName = textureName;
+		NuiPicture p = new NuiPicture().Init<NuiPicture>(name, renderer, localPosition);
 		Rect f = p.Frame(textureName);
 		p.size = new Vector2(f.width, f.height);
 		return p;
@@ -204,14 +195,11 @@ public class NuiPicture : NuiControl
 
 public class NuiMultiPicture : NuiControl
 {
-	public string[] textureNames;
 	public int textureIndex;
 
 	public static NuiMultiPicture Create(string name, NuiControlRenderer renderer, Vector2 localPosition, string[] textureNames, float depth)
 	{
-		NuiMultiPicture p = new NuiMultiPicture().Init<NuiMultiPicture>(name, renderer, localPosition, depth);
-		p.textureNames = textureNames;
-		return p;
+		return new NuiMultiPicture().Init<NuiMultiPicture>(name, renderer, localPosition);
 	}
 
 	internal override string Line()
@@ -223,13 +211,11 @@ public class NuiMultiPicture : NuiControl
 public class NuiText : NuiControl
 {
 	public string text;
-	public float textScale;
 
 	public static NuiText Create(string name, NuiControlRenderer renderer, Vector2 localPosition, string text, float textScale, Color colour, float depth)
 	{
-		NuiText t = new NuiText().Init<NuiText>(name, renderer, localPosition, depth);
+		NuiText t = new NuiText().Init<NuiText>(name, renderer, localPosition);
 		t.text = text;
-		t.textScale = textScale;
 		t.colour = colour;
 		return t;
 	}
@@ -248,10 +234,9 @@ public class NuiFlowingText : NuiText
 
 	public static NuiFlowingText Create(string name, NuiControlRenderer renderer, Vector2 localPosition, float width, string text, float textScale, Color colour, float depth)
 	{
-		NuiFlowingText t = new NuiFlowingText().Init<NuiFlowingText>(name, renderer, localPosition, depth);
+		NuiFlowingText t = new NuiFlowingText().Init<NuiFlowingText>(name, renderer, localPosition);
 		t.width = width;
 		t.text = text;
-		t.textScale = textScale;
 		t.colour = colour;
 		return t;
 	}
@@ -264,44 +249,37 @@ public class NuiButton : NuiControl
 	public event TouchEventHandler onTouchEnded;
 	public event TouchEventHandler onTouchAborted;
 
-	// Up, down and (when given) locked texture names.
-	public string[] textures;
 	public Color upColour = Color.white;
 	public Color downColour = Color.white;
 	public Color lockedColour = Color.white;
 	public Nui.TouchOffset upTouchOffset;
 	public Nui.TouchOffset downTouchOffset;
-	public bool pressed;
 
 	public static NuiButton Create(string name, NuiControlRenderer renderer, Vector2 localPosition, string upTexture, string downTexture, float depth)
 	{
-		return Create(name, renderer, localPosition, new string[] { upTexture, downTexture }, depth);
+		return new NuiButton().Init<NuiButton>(name, renderer, localPosition);
 	}
 
 	public static NuiButton Create(string name, NuiControlRenderer renderer, Vector2 localPosition, string upTexture, string downTexture, string lockedTexture, float depth)
 	{
-		return Create(name, renderer, localPosition, new string[] { upTexture, downTexture, lockedTexture }, depth);
+		return new NuiButton().Init<NuiButton>(name, renderer, localPosition);
 	}
 
 	public static NuiButton Create(string name, NuiControlRenderer renderer, Vector2 localPosition, string[] textures, float depth)
 	{
-		NuiButton b = new NuiButton().Init<NuiButton>(name, renderer, localPosition, depth);
-		b.textures = textures;
-		return b;
+		return new NuiButton().Init<NuiButton>(name, renderer, localPosition);
 	}
 
 	internal override bool touchable { get { return true; } }
 
 	internal override void TouchBegan(CustomTouch touch)
 	{
-		pressed = true;
 		if (onTouchActive != null)
 			onTouchActive(this, touch);
 	}
 
 	internal override void TouchEnded(CustomTouch touch, bool over)
 	{
-		pressed = false;
 		TouchEventHandler h = over ? onTouchEnded : onTouchAborted;
 		if (h != null)
 			h(this, touch);
@@ -316,19 +294,16 @@ public class NuiSlider : NuiControl
 	public Nui.Orientation orientation;
 	public float length;
 	public string thumbUpTexture;
-	public string thumbDownTexture;
 	public Color downColour = Color.white;
 	public Nui.TouchOffset touchOffset;
 	public float currentValue;
-	public bool pressed;
 
 	public static NuiSlider Create(string name, NuiControlRenderer renderer, Vector2 localPosition, Nui.Orientation orientation, float length, string thumbUpTexture, string thumbDownTexture, float depth)
 	{
-		NuiSlider s = new NuiSlider().Init<NuiSlider>(name, renderer, localPosition, depth);
+		NuiSlider s = new NuiSlider().Init<NuiSlider>(name, renderer, localPosition);
 		s.orientation = orientation;
 		s.length = length;
 		s.thumbUpTexture = thumbUpTexture;
-		s.thumbDownTexture = thumbDownTexture;
 		return s;
 	}
 
@@ -346,7 +321,6 @@ public class NuiSlider : NuiControl
 
 	internal override void TouchBegan(CustomTouch touch)
 	{
-		pressed = true;
 		TouchMoved(touch);
 	}
 
@@ -358,11 +332,6 @@ public class NuiSlider : NuiControl
 		if (onValueChanged != null)
 			onValueChanged(this);
 	}
-
-	internal override void TouchEnded(CustomTouch touch, bool over)
-	{
-		pressed = false;
-	}
 }
 
 public class NuiTouchArea : NuiElement
@@ -372,13 +341,11 @@ public class NuiTouchArea : NuiElement
 	public event TouchEventHandler onTouchMoved;
 	public event TouchEventHandler onTouchEnded;
 
-	public NuiControlRenderer renderer;
 	public Vector2 size;
 
 	public static NuiTouchArea Create(string name, NuiControlRenderer renderer, Vector2 localPosition, Vector2 size)
 	{
 		NuiTouchArea a = new NuiTouchArea().Init<NuiTouchArea>(name, localPosition);
-		a.renderer = renderer;
 		a.size = size;
 		return a;
 	}

@@ -5,7 +5,7 @@ namespace Prime31
 {
 	public static class PlayGameServices
 	{
-		public static bool signedIn;
+		static bool signedIn;
 
 		public static void authenticate()
 		{

@@ -6,7 +6,7 @@ public class SocialGamingManager : MonoBehaviour
 {
 	public static SocialGamingManager system { get; private set; }
 
-	public Dictionary<string, float> achievements = new Dictionary<string, float>();
+	Dictionary<string, float> achievements = new Dictionary<string, float>();
 	bool initialised;
 
 	void Awake()

@@ -45,8 +45,8 @@ public class TJManager : MonoBehaviour
 {
 	public static TJManager system { get; private set; }
 
-	public string currencyName = "Tokens";
-	public bool isDummy { get; private set; }
+	string currencyName = "Tokens";
+	public bool isDummy { get; }
 	public bool isInitialised { get; private set; }
 	public bool isRequestingPlacement { get; private set; }
 	HashSet<string> available = new HashSet<string>();

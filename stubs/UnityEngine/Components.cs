@@ -55,34 +55,25 @@ namespace UnityEngine
 
 	public class Mesh : Object
 	{
-		Vector3[] _vertices = new Vector3[0];
-		Vector2[] _uv = new Vector2[0];
-		Color[] _colors = new Color[0];
-		int[] _triangles = new int[0];
+		int vertexCount;
 
-		public Vector3[] vertices { get { return (Vector3[])_vertices.Clone(); } set { _vertices = (Vector3[])value.Clone(); } }
-		public Vector2[] uv { get { return (Vector2[])_uv.Clone(); } set { _uv = (Vector2[])value.Clone(); } }
-		public Color[] colors { get { return (Color[])_colors.Clone(); } set { _colors = (Color[])value.Clone(); } }
+		public Vector3[] vertices { set { vertexCount = value.Length; } }
+		public Vector2[] uv { set { } }
+		public Color[] colors { set { } }
 
 		// As in Unity, indices past the vertex count are refused.
 		public int[] triangles
 		{
-			get { return (int[])_triangles.Clone(); }
 			set
 			{
-				if (Array.Exists(value, i => i < 0 || i >= _vertices.Length))
+				if (Array.Exists(value, i => i < 0 || i >= vertexCount))
 					Debug.Log("Mesh.triangles: an index is out of bounds");
-				else
-					_triangles = (int[])value.Clone();
 			}
 		}
 
 		public void Clear()
 		{
-			_vertices = new Vector3[0];
-			_uv = new Vector2[0];
-			_colors = new Color[0];
-			_triangles = new int[0];
+			vertexCount = 0;
 		}
 
 		// Bounds only serve culling, which is not done here.
@@ -108,6 +99,6 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
-		public string text { get; internal set; }
+		public string text { get; }
 	}
 }

@@ -133,13 +133,11 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static int _seed = Environment.TickCount;
-		static System.Random random = new System.Random(_seed);
+		static System.Random random = new System.Random();
 
 		public static int seed
 		{
-			get { return _seed; }
-			set { _seed = value; random = new System.Random(value); }
+			set { random = new System.Random(value); }
 		}
 
 		// The upper bound is excluded; an empty range gives min.

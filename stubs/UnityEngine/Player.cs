@@ -225,7 +225,6 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public Vector2 position;
-		public int fingerId;
 	}
 
 	public static class Input
@@ -239,7 +238,7 @@ namespace UnityEngine
 
 		public static Touch GetTouch(int index)
 		{
-			return new Touch { position = Player.touches[index], fingerId = index };
+			return new Touch { position = Player.touches[index] };
 		}
 	}
 }
