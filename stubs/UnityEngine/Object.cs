@@ -65,7 +65,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal List<Component> components = new List<Component>();
-		internal bool activeSelf = true;
+		public bool activeSelf = true;
 		public readonly Transform transform = new Transform();
 
 		public GameObject(string name)

@@ -36,6 +36,7 @@ public static class Run
 		TwitterAndroid.posts.Clear();
 		log = new StringWriter();
 		Player.Log = log;
+		Player.SetScreen(640, 960);
 		save = save ?? NewSave();
 		Scenes.Register(save);
 		Application.LoadLevel("Boot");

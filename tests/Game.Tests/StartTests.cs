@@ -5,10 +5,16 @@ using Xunit;
 
 public class StartTests
 {
-	// Job 1: Boot downloads every table and opens "Main".
+	// Job 1: Boot shows the splash art for the screen's aspect, downloads every table and opens "Main".
 	[Fact]
 	public void BootDownloadsTheDataAndOpensTheGame()
 	{
+		Player.Reset();
+		Player.SetScreen(540, 960);
+		Scenes.Register(Run.NewSave());
+		Application.LoadLevel("Boot");
+		Player.Frame();
+		Assert.True(Splash.instance._9_16.activeSelf && !Splash.instance._2_3.activeSelf && !Splash.instance._3_4.activeSelf);
 		Run.Start();
 		Assert.NotNull(Example.comp);
 		Assert.Contains("Toast: Welcome", Run.log.ToString());
@@ -16,6 +22,23 @@ public class StartTests
 			Assert.Equal(File.ReadAllText(Path.Combine(Scenes.DataFolder(), name + ".txt")), Data.instance.GetText(name));
 		Assert.Equal("1.0", Data.instance.GetVersion());
 		Run.NoErrors();
+	}
+
+	// A table that does not arrive is reported, and Boot still goes on to "Main".
+	[Fact]
+	public void AMissingTableIsReportedAndBootGoesOn()
+	{
+		Player.Reset();
+		Player.Log = Run.log = new StringWriter();
+		bool main = false;
+		Player.RegisterScene("Main", delegate { main = true; });
+		new GameObject("Data").AddComponent<Data>();
+		DataDownload download = new GameObject("DataDownload").AddComponent<DataDownload>();
+		download.testAddress = download.liveAddress = "file:///nowhere/";
+		new GameObject("Boot").AddComponent<Boot>();
+		Player.RunSeconds(1f);
+		Assert.True(main);
+		Assert.Contains("DataDownload: file:///nowhere/config.txt failed", Run.log.ToString());
 	}
 
 	// Job 2 and 4: the tables are read as Example reads them; the main menu shows their texts.

@@ -32,4 +32,20 @@ public class TutorialTests
 		Player.RunSeconds(1f);
 		Assert.DoesNotContain("flyingcoin", Run.Screen());
 	}
+
+	// Two touches moving apart raise Pinched with the growth of their distance; one touch raises nothing.
+	[Fact]
+	public void TwoTouchesPinch()
+	{
+		Run.Start();
+		float pinched = 0f;
+		Touch_gestures.comp.Pinched += delegate(object d) { pinched += (float)d; };
+		Player.SetTouches(new Vector2(100f, 100f));
+		Player.Frame();
+		Player.SetTouches(new Vector2(100f, 100f), new Vector2(100f, 200f));
+		Player.Frame();
+		Player.SetTouches(new Vector2(100f, 100f), new Vector2(100f, 250f));
+		Player.Frame();
+		Assert.Equal(50f, pinched);
+	}
 }
