@@ -473,7 +473,7 @@ public partial class Popup : MonoBehaviour
 	/// into disabledButtonsArray, so the restore code knows which groups to turn back on. Group 3
 	/// is recorded without disabling anything here.
 	/// </summary>
-	private void DisableLotsOfButtons()
+	public void DisableLotsOfButtons()
 	{
 		disabledButtonsArrayIndex=0;
 		Info.comp.topTouchButtonsContainer.disabledRecursive=true;

@@ -149,7 +149,9 @@ public class Tutorials : MonoBehaviour
 		tutorialStatus = tutorialstatus.WAITING_FOR_INPUT;
 		restartTimerFlag = Example.comp.updateTimeFlag;
 		Example.comp.updateTimeFlag = false;
-		DisableButtons(true);
+		// The groups a popup disables, and the puzzle title box.
+		Popup.comp.DisableLotsOfButtons();
+		Titles.comp.titleboxContainer.disabledRecursive = true;
 	}
 
 	// The OK tap marks the lesson done.
@@ -173,26 +175,8 @@ public class Tutorials : MonoBehaviour
 
 	public void restoreDisabledButtons()
 	{
-		DisableButtons(false);
-	}
-
-	// The groups Popup.DisableLotsOfButtons disables, and the puzzle title box.
-	void DisableButtons(bool off)
-	{
-		Info.comp.topTouchButtonsContainer.disabledRecursive = off;
-		Info.comp.pauseButton.disabledRecursive = off;
-		Info.comp.salepauseButton.disabledRecursive = off;
-		Grid.comp.Coinsbackground.disabledRecursive = off;
-		Grid.comp.Tokensbackground.disabledRecursive = off;
-		Grid.comp.freetokensbutton.disabledRecursive = off;
-		Grid.comp.progressbackground.disabledRecursive = off;
-		Info.comp.BinLettersButton.disabledRecursive = off;
-		Info.comp.RevealALetterButton.disabledRecursive = off;
-		Titles.comp.DisableEnableAnswerTiles(off);
-		Grid.comp.navButtonsContainer.disabledRecursive = off;
-		Grid.comp.gridContainer.disabledRecursive = off;
-		Grid.comp.gridtouch.disabledRecursive = off;
-		Titles.comp.titleboxContainer.disabledRecursive = off;
+		Popup.comp.restoreDisabledButtons();
+		Titles.comp.titleboxContainer.disabledRecursive = false;
 	}
 
 	public void SetALessonsTimer(tutorialid id, float time)
