@@ -109,6 +109,7 @@ public static class Scenes
 		Add<Popup2>("Popup2");
 		Add<Achievements>("Achievements");
 		Add<Exchange>("Exchange");
+		Add<GoogleIAPHelper>("GoogleIAPHelper");
 		Add<Tutorials>("Tutorials");
 		Add<Touch_gestures>("Touch_gestures");
 

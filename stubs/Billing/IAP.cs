@@ -49,6 +49,9 @@ public class IAPManager : MonoBehaviour
 	// Test-only: the store takes payment, so a purchase succeeds.
 	public static bool answerPaidForTest;
 
+	// Test-only: the products the store holds as owned by the player; none otherwise.
+	public static List<string> ownedForTest = new List<string>();
+
 	HashSet<string> listed = new HashSet<string>();
 	int orders;
 	bool restoredAtStart;
@@ -58,14 +61,28 @@ public class IAPManager : MonoBehaviour
 		system = this;
 	}
 
-	// Google billing restores what is owned once the game says it is ready: nothing is owned.
+	// Google billing restores what is owned once the game says it is ready.
 	void Update()
 	{
 		if (!restoredAtStart && GoogleV2IAP.restoreHandler != null && GoogleV2IAP.readyToRestore != null && GoogleV2IAP.readyToRestore())
 		{
 			restoredAtStart = true;
-			GoogleV2IAP.restoreHandler(true, new IAP.TransactionList());
+			GoogleV2IAP.restoreHandler(true, Owned());
 		}
+	}
+
+	static IAP.TransactionList Owned()
+	{
+		IAP.TransactionList owned = new IAP.TransactionList();
+		foreach (string id in ownedForTest)
+		{
+			IAP.Transaction t = new IAP.Transaction();
+			t.productId = id;
+			t.quantity = 1;
+			owned.Add(t);
+		}
+		Player.Log.WriteLine("Billing: restore returned " + (owned.Count == 0 ? "nothing" : string.Join(", ", ownedForTest)));
+		return owned;
 	}
 
 	IEnumerator Later(Action action)
@@ -119,7 +136,7 @@ public class IAPManager : MonoBehaviour
 
 	public bool Restore(Action<bool, string, IAP.TransactionList> onComplete)
 	{
-		StartCoroutine(Later(() => onComplete(true, null, new IAP.TransactionList())));
+		StartCoroutine(Later(() => onComplete(true, null, Owned())));
 		return true;
 	}
 }

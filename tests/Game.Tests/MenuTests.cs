@@ -193,6 +193,25 @@ public class MenuTests
 		Run.NoErrors();
 	}
 
+	// A new install gets back at launch the remove-ads and coin doubler the store holds as the player's.
+	[Fact]
+	public void LaunchRestoreGivesBackWhatTheStoreHolds()
+	{
+		IAPManager.ownedForTest.AddRange(new[] { "wbcw.iap.special.removeads", "wbcw.iap.special.coindoubler" });
+		try
+		{
+			Run.Start();
+			Assert.Contains("Billing: restore returned wbcw.iap.special.removeads, wbcw.iap.special.coindoubler", Run.log.ToString());
+			Assert.Equal(1, PlayerProgress.GetNoAdverts());
+			Assert.Equal(1, PlayerProgress.GetCoinDoubler());
+			Run.NoErrors();
+		}
+		finally
+		{
+			IAPManager.ownedForTest.Clear();
+		}
+	}
+
 	// The sale popup comes in the map once enough sections are done, then not again for a while; special offer 1
 	// comes to a player low on coins who never bought, adds its bonus to the packs, ends when its time is up.
 	[Fact]
