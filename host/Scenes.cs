@@ -9,14 +9,14 @@ public static class Scenes
 	static readonly string[] sounds = { "Notification", "backbutton", "fanfare1", "fanfare2", "fanfare3", "nut_pickup1",
 		"nut_pickup2", "nut_pickup3", "questprogress", "select", "selectletter", "whoosh", "xbutton", "zoom" };
 
-	// The data folder of this checkout: the nearest "data" folder above the program or the working folder.
+	// The data folder of this checkout as it is now: data/ beside the nearest Game.sln above the program or the working folder.
 	public static string DataFolder()
 	{
 		foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
 			for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
-				if (File.Exists(Path.Combine(d.FullName, "data", "WBCW_Text.txt")))
+				if (File.Exists(Path.Combine(d.FullName, "Game.sln")))
 					return Path.Combine(d.FullName, "data");
-		throw new DirectoryNotFoundException("data/ not found");
+		throw new DirectoryNotFoundException("Game.sln not found");
 	}
 
 	// Registers both scenes; save data goes to saveFolder.

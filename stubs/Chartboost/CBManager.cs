@@ -26,10 +26,10 @@ public class CBManager : MonoBehaviour
 		StartCoroutine(Later(() => cached.Add(key)));
 	}
 
-	// Shows the ad cached under key; true when there was one.
+	// Shows the ad cached under key; true when there was one. Ads go once shown; the more-apps page stays.
 	bool Show(string key)
 	{
-		bool shown = cached.Remove(key);
+		bool shown = key == "more apps" ? cached.Contains(key) : cached.Remove(key);
 		Player.Log.WriteLine("Chartboost: " + key + (shown ? " shown" : " not cached"));
 		return shown;
 	}

@@ -104,12 +104,22 @@ public class NuiElement
 		return name;
 	}
 
-	// Adds the on-screen descendants in tree order.
+	// Within the screen: the centre lies inside the UI's width and height (everywhere until the game sets them).
+	internal bool insideScreen
+	{
+		get
+		{
+			Vector2 p = position;
+			return TouchBox.orthoSize.x == 0f || (Math.Abs(p.x) <= TouchBox.orthoSize.x * 0.5f && Math.Abs(p.y) <= TouchBox.orthoSize.y * 0.5f);
+		}
+	}
+
+	// Adds the descendants shown within the screen in tree order.
 	internal void Collect(List<NuiElement> list)
 	{
 		foreach (NuiElement c in children)
 		{
-			if (!c.hidden)
+			if (!c.hidden && c.insideScreen)
 				list.Add(c);
 			c.Collect(list);
 		}

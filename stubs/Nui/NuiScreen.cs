@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class NuiScreen
 {
-	// Every on-screen node of every live root, in tree order.
+	// Every node shown within the screen, of every live root, in tree order.
 	public static List<NuiElement> Nodes()
 	{
 		List<NuiElement> list = new List<NuiElement>();

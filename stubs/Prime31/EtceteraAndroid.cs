@@ -42,6 +42,7 @@ namespace Prime31
 		public static void cancelNotification(int notificationId)
 		{
 			schedule.RemoveAll(n => n.id == notificationId);
+			Player.Log.WriteLine("Notification " + notificationId + " cancelled");
 		}
 
 		public static void askForReviewNow(string title, string message, bool isAmazonAppStore)

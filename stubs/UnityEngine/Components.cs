@@ -21,19 +21,38 @@ namespace UnityEngine
 	{
 	}
 
-	// Plays nothing; keeps what it was told, and the last one-shot for the host to see.
+	// Plays nothing; keeps what it was told, and shows the host each sound and music track it plays, with its volume.
 	public class AudioSource : Component
 	{
 		public AudioClip clip;
-		public float volume = 1f;
+		float _volume = 1f;
 		public AudioClip lastOneShot;
 		public float lastOneShotVolume;
 
 		public bool isPlaying { get; private set; }
 
+		public float volume
+		{
+			get { return _volume; }
+			set
+			{
+				bool changed = value != _volume;
+				_volume = value;
+				if (changed && isPlaying)
+					Show();
+			}
+		}
+
+		void Show()
+		{
+			Player.Log.WriteLine("Music: " + clip.name + " at " + _volume.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+		}
+
 		public void Play()
 		{
 			isPlaying = clip != null;
+			if (isPlaying)
+				Show();
 		}
 
 		public void Stop()
@@ -50,6 +69,7 @@ namespace UnityEngine
 		{
 			lastOneShot = clip;
 			lastOneShotVolume = volumeScale;
+			Player.Log.WriteLine("Sound: " + clip.name + " at " + volumeScale.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
 		}
 	}
 

@@ -78,10 +78,10 @@ public class DailyTests
 		string save = Run.Start();
 		PlayerProgress.SetTokens(3);
 		Player.RunSeconds(1f);
-		Assert.Matches("tokensText \"3 \\((20:00|19:5\\d)\\)\"", Run.Screen());
+		Assert.Matches("^3 \\((20:00|19:5\\d)\\)$", Info.comp.tokensText.text);
 		Restart(save, "TokenTime", Now() - 1, "LastPlayDate", Today(1), "TodaysDayNum", 2);
 		Assert.Equal(4, PlayerProgress.GetTokens());
-		Assert.Matches("tokensText \"4 \\(\\d\\d:\\d\\d\\)\"", Run.Screen());
+		Assert.Matches("^4 \\(\\d\\d:\\d\\d\\)$", Info.comp.tokensText.text);
 		int coins = PlayerProgress.GetCoins();
 		Run.Tap("mainmenubutton");
 		Player.RunSeconds(2f);
@@ -129,7 +129,7 @@ public class DailyTests
 		Restart(save, "Tokens", 1, "TokenTime", Now() - 20000);
 		Assert.Equal(5, PlayerProgress.getMaxRegenTokens());
 		Assert.Equal(5, PlayerProgress.GetTokens());
-		Assert.Contains("tokensText \"5\"", Run.Screen());
+		Assert.Equal("5", Info.comp.tokensText.text);
 		Restart(save, "Tokens", 9, "TokenTime", Now() - 20000);
 		Assert.Equal(9, PlayerProgress.GetTokens());
 	}

@@ -26,6 +26,7 @@ public static class Run
 		// Statics outlive Player.Reset: back to what a new process starts with, so earlier runs' handlers do not act again.
 		Example.gameStatus = Example.newGameStatus = Example.START_MENU;
 		Example.DoneTapjoyPlacementOnBootup = Main.rewardscreenrewardedad = IAPManager.answerPaidForTest = false;
+		PlayerProgress.SetPromoOrSocial(0);
 		typeof(RateThisApp).GetField("onRateNowOk", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, (Action)delegate { });
 		EtceteraAndroidManager.alertButtonClickedEvent = null;
 		EtceteraAndroidManager.askForReviewWillOpenMarketEvent = null;

@@ -108,6 +108,7 @@ public class ServiceTests
 	public void CoinVideosPayTheConfiguredCoinsDoubledWithTheDoubler()
 	{
 		Run.Start();
+		Run.Tap("mainmenubutton");
 		Player.RunSeconds(6f);
 		Run.Tap("Coinsbackground");
 		int coins = PlayerProgress.GetCoins(), pay = PlayerProgress.GetNumFreeCoinsAwardedForWatchingAd();
@@ -173,7 +174,7 @@ public class ServiceTests
 	[Fact]
 	public void SocialPostsAndMainMenuButtonsPayTokens()
 	{
-		Run.Start();
+		string save = Run.Start();
 		Run.Tap("mainmenubutton");
 		BeatOpenSection();
 		int tokens = PlayerProgress.GetTokens();
@@ -186,6 +187,12 @@ public class ServiceTests
 		Run.Dismiss();
 		Player.PressKey(KeyCode.Escape);
 		Player.RunSeconds(3f);
+		// Each launch swaps the main menu's other games for the like and follow buttons.
+		Assert.DoesNotContain("fblogo", Run.Screen());
+		Player.RunFrames(2);
+		Scenes.Quit();
+		Run.Start(save);
+		Assert.DoesNotContain("PromoWBPC", Run.Screen());
 		Run.Tap("fblogo");
 		Assert.Contains("https://example.com/facebook", Run.log.ToString());
 		Assert.Equal(tokens + 7, PlayerProgress.GetTokens());
@@ -298,6 +305,7 @@ public class ServiceTests
 	public void AnalyticsEventsCarryTheirParameters()
 	{
 		Run.Start();
+		Run.Tap("mainmenubutton");
 		Run.Tap("Tokensbackground");
 		FAA.EventParameters hud = FAAManager.system.events.Last(e => e.Key == "FE_TOKEN_HUD_ICON_CLICKED").Value;
 		Assert.Equal(PlayerProgress.GetTokens().ToString(), hud["Tokens owned"]);

@@ -1,5 +1,4 @@
 using System.IO;
-using Dravevia;
 using UnityEngine;
 using Xunit;
 
@@ -41,16 +40,26 @@ public class StartTests
 		Assert.Contains("DataDownload: file:///nowhere/config.txt failed", Run.log.ToString());
 	}
 
-	// Job 2 and 4: the tables are read as Example reads them; the main menu shows their texts.
+	// Job 2 and 4: the tables are read as Example reads them; the main menu shows their texts, the map the HUD.
 	[Fact]
 	public void MainMenuShowsTheTextsOfTheData()
 	{
 		Run.Start();
 		string screen = Run.Screen();
-		Assert.Contains("mainmenulabel \"" + TextHandler.GetString("worldsbiggestMess") + "\"", screen);
-		Assert.Contains("mainmenulabel2 \"" + TextHandler.GetString("wbadMess") + "\"", screen);
-		Assert.Equal(PlayerProgress.GetTokens().ToString(), "" + NuiText(screen, "tokensText"));
+		Assert.Contains("mainmenulabel \"" + DataText("worldsbiggestMess") + "\"", screen);
+		Assert.Contains("mainmenulabel2 \"" + DataText("wbadMess") + "\"", screen);
+		Run.Tap("mainmenubutton");
+		Assert.Equal(PlayerProgress.GetTokens().ToString(), "" + NuiText(Run.Screen(), "tokensText"));
 		Run.NoErrors();
+	}
+
+	// The text of id as data/WBCW_Text.txt holds it.
+	static string DataText(string id)
+	{
+		foreach (string line in File.ReadAllLines(Path.Combine(Scenes.DataFolder(), "WBCW_Text.txt")))
+			if (line.StartsWith(id + "\t"))
+				return line.Split('\t')[1];
+		return null;
 	}
 
 	static string NuiText(string screen, string name)
