@@ -39,20 +39,20 @@ namespace UnityEngine
 				bool changed = value != _volume;
 				_volume = value;
 				if (changed && isPlaying)
-					Show();
+					Show("Music", clip, _volume);
 			}
 		}
 
-		void Show()
+		static void Show(string kind, AudioClip played, float at)
 		{
-			Player.Log.WriteLine("Music: " + clip.name + " at " + _volume.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+			Player.Log.WriteLine(kind + ": " + played.name + " at " + at.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
 		}
 
 		public void Play()
 		{
 			isPlaying = clip != null;
 			if (isPlaying)
-				Show();
+				Show("Music", clip, _volume);
 		}
 
 		public void Stop()
@@ -69,7 +69,7 @@ namespace UnityEngine
 		{
 			lastOneShot = clip;
 			lastOneShotVolume = volumeScale;
-			Player.Log.WriteLine("Sound: " + clip.name + " at " + volumeScale.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+			Show("Sound", clip, volumeScale);
 		}
 	}
 
