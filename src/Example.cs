@@ -104,6 +104,18 @@ public class Example : MonoBehaviour
 		PRODUCTS_SUCCESS
 	};
 	
+	// The handlers Start adds to static events, removed again in OnDestroy.
+	Action<string> onTJPlacementClosed;
+	Action<bool, string, int> onTJCurrencyBalanceReceived;
+	Action onRateNowOk;
+	
+	void OnDestroy ()
+	{
+		TJSystem.onPlacementClosed -= onTJPlacementClosed;
+		TJSystem.onCurrencyBalanceReceived -= onTJCurrencyBalanceReceived;
+		RateThisApp.onRateNowOk -= onRateNowOk;
+	}
+	
 	void Awake ()
 	{
 		// The singleton is set in Awake so other components can use Example.comp from their own
@@ -163,12 +175,12 @@ public class Example : MonoBehaviour
 EtceteraAndroid.showToast("Final steps...", false);
 		// After any placement closes, the balance is requested once now and again from
 		// RequestTJPoints, so currency granted late by the server is still picked up.
-		TJSystem.onPlacementClosed += (string placement) => {
+		TJSystem.onPlacementClosed += onTJPlacementClosed = (string placement) => {
 			TJManager.system.RequestCurrencyBalance();
 			StartCoroutine(RequestTJPoints());
 		};
 		
-		TJSystem.onCurrencyBalanceReceived += (success, currencyName, balanceAmount) => {
+		TJSystem.onCurrencyBalanceReceived += onTJCurrencyBalanceReceived = (success, currencyName, balanceAmount) => {
 			if (success) {
 				if (balanceAmount > 0) {
 					// Earned currency is added to tokens and saved to prefs before it is spent on
@@ -215,7 +227,7 @@ EtceteraAndroid.showToast("Final steps...", false);
 		StartCoroutine(CBandFAAInit());
 		
 		seeIfRefreshRewardAds();
-		RateThisApp.onRateNowOk += () => {
+		RateThisApp.onRateNowOk += onRateNowOk = () => {
 			PlayerProgress.SetNoMoreRateThisApp();
 			PlayerProgress.GiveTokens(20);
 		};
@@ -748,9 +760,9 @@ EtceteraAndroid.showToast("Final steps...", false);
 		DateTime dt = DateTime.Now;
 		int year = dt.Year;
 		int day = dt.DayOfYear;
-		// The day key is 365*year + day of year, so consecutive days normally differ by 1. For
-		// example, day 365 of year Y is 365Y+365, and day 1 of Y+1 is 365Y+366.
-		int tdate = 365*year+day;
+		// The day key counts whole days from 1 January of year 1, so consecutive days always
+		// differ by 1, across the end of a leap year too.
+		int tdate = (dt - DateTime.MinValue).Days;
 		int lastdate = PlayerProgress.GetLastPlayDate();
 		if (tdate > lastdate)
 		{
@@ -767,7 +779,7 @@ EtceteraAndroid.showToast("Final steps...", false);
 		DateTime dt = DateTime.Now;
 		int year = dt.Year;
 		int day = dt.DayOfYear;
-		int tdate = 365*year+day;
+		int tdate = (dt - DateTime.MinValue).Days;
 		int lastdate = PlayerProgress.GetLastPlayDate();
 		//if it's a new day
 		if (tdate > lastdate)

@@ -440,13 +440,12 @@ public class FrontEnd : MonoBehaviour
             // main menu selected - go to puzzle map
 
             Grid.comp.toggleLabel.text = Dravevia.TextHandler.GetString("puzzlemapMess");//"PUZZLE MAP";
-            // Puzzle coordinates are multiplied by 11 to get grid positions. The map cell index is
-            // then taken by dividing those grid positions by 13, which is a different unit from
-            // the 11 used here.
+            // Puzzle coordinates are multiplied by 11 to get grid positions, and the map cell index
+            // is taken back by dividing those grid positions by 11.
             Grid.comp.gridX = (PlayerProgress.firstpuzzleX * 11);
             Grid.comp.gridY = (PlayerProgress.firstpuzzleY * 11);
-            int xx = (int)(Grid.comp.gridX / 13);
-            int yy = (int)(Grid.comp.gridY / 13);
+            int xx = (int)(Grid.comp.gridX / 11);
+            int yy = (int)(Grid.comp.gridY / 11);
             Grid.comp.validGrids[0] = (yy * 19 + xx);
 			Grid.comp.mapzoomModeAim=0.0f;
 			Grid.comp.mapzoomModeTimer=5.0f;
@@ -927,15 +926,14 @@ public class FrontEnd : MonoBehaviour
     }
 
     /// <summary>
-    /// Advances the daily puzzle at most once per call, keyed on a day count of 365*year +
-    /// dayOfYear. Example: going from day 365 of one year to day 1 of the next is 365*Y+365 to
-    /// 365*(Y+1)+1, a difference of 1, so the streak survives. Leap years make day 366 and the next
-    /// day 1 differ by 0, so no new puzzle is given that day.
+    /// Advances the daily puzzle at most once per call, keyed on a count of whole days from 1
+    /// January of year 1. Example: going from the last day of one year, leap or not, to the first
+    /// day of the next is a difference of 1, so the streak survives.
     /// </summary>
     void SeeIfANewDailyDiamond()
     {
         System.DateTime now = System.DateTime.Now;
-        int ndt = (365 * now.Year) + now.DayOfYear;
+        int ndt = (now - System.DateTime.MinValue).Days;
         int ldt = PlayerProgress.LastDailyDiamondPlayDate;
         int days = ndt - ldt;
         // A large negative gap is treated as a year wrap and shifted by 365 so it becomes a small

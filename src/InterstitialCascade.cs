@@ -89,6 +89,15 @@ public class InterstitialCascade : MonoBehaviour
 				}
 			}
 		}
+
+		// The Audience Network wrapper has no load step: its interstitial is shown on request.
+		if (Common.FBAN.Instance != null) 
+		{
+			if (PlayerProgress.GetFacebookInterstitialOn () != 0) 
+			{
+				FBAdAvailable = true;
+			}
+		}
 	}
 	
 	/// <summary>

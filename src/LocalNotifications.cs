@@ -3,6 +3,8 @@ using UnityEngine;
 public class LocalNotifications : MonoBehaviour {
 
     private static int notificationID;
+    // The pending reminder's id is kept in the prefs as well, so it can still be cancelled after a restart.
+    const string notificationID_PrefsKey = "LocalNotificationID";
 
 	// Use this for initialization
 	void Start () {
@@ -11,6 +13,7 @@ public class LocalNotifications : MonoBehaviour {
     void Awake()
     {
         m_Instance = this;
+        notificationID = PlayerPrefs.GetInt(notificationID_PrefsKey, 0);
     }
 
     public void RegisterForNotifications()
@@ -28,6 +31,7 @@ public class LocalNotifications : MonoBehaviour {
         // Only one reminder is pending at a time, and each new one replaces the last.
         CancelAll();
         notificationID = Prime31.EtceteraAndroid.scheduleNotification((secondsFromNow), "WBPC", alertText, alertText, "extradata", -1);
+        PlayerPrefs.SetInt(notificationID_PrefsKey, notificationID);
     }
 
     /// <summary>
@@ -40,6 +44,7 @@ public class LocalNotifications : MonoBehaviour {
         {
             Prime31.EtceteraAndroid.cancelNotification(notificationID);
             notificationID = 0;
+            PlayerPrefs.SetInt(notificationID_PrefsKey, notificationID);
         }
     }
 

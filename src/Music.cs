@@ -17,6 +17,8 @@ public class Music : MonoBehaviour {
 	
 	float _volumeScale = 1f;
 	
+	bool _halted;
+	
 	void Awake()
 	{
 		_instance = this;
@@ -45,13 +47,14 @@ public class Music : MonoBehaviour {
 		
 		SetVolume();
 		_audioSource.Play();
+		_halted = false;
 	}
 
 	void PlayRandom()
 	{
-		// The integer range excludes its upper bound. A repeat of the current clip is stepped to
-		// the next index, wrapping to 0.
-		int randomnumber = Random.Range (0,clips.objects.Length - 1);
+		// The integer range excludes its upper bound, so any clip can be drawn. A repeat of the
+		// current clip is stepped to the next index, wrapping to 0.
+		int randomnumber = Random.Range (0,clips.objects.Length);
 		if (randomnumber == _currentClipNum) 
 		{
 			randomnumber++;
@@ -73,9 +76,9 @@ public class Music : MonoBehaviour {
 	
 	void Update()
 	{
-		// Whenever nothing is playing, a new random track starts on the next frame. This includes
-		// after Stop or Pause.
-		if (!_audioSource.isPlaying)
+		// Whenever nothing is playing, a new random track starts on the next frame, except after
+		// Stop or Pause until Play or Resume.
+		if (!_halted && !_audioSource.isPlaying)
 		{
 			PlayRandom();
 		}
@@ -84,17 +87,20 @@ public class Music : MonoBehaviour {
 	public void Stop()
 	{
 		_audioSource.Stop();
+		_halted = true;
 	}
 	
 	public void Pause()
 	{
 		_audioSource.Pause();
+		_halted = true;
 	}
 
 	public void Resume()
 	{
 		SetVolume();
 		_audioSource.Play();
+		_halted = false;
 	}
 
 	public void SetVolume()

@@ -211,7 +211,7 @@ public partial class Popup : MonoBehaviour
 				popuptext7.localPositionY = -100f;
 				popuptext8.localPositionY = -140f;
 				for (int i = 0; i < 3; i++) {
-					statsDataLabel [4].localPositionY = -110 - 45 * i;
+					statsDataLabel [4 + i].localPositionY = -110 - 45 * i;
 					statsLabel [4 + i].localPositionY = -110 - 45 * i;
 				}
 
@@ -1040,6 +1040,9 @@ public partial class Popup : MonoBehaviour
 				case Popup.popupid.STORE_SPECIALS:
 					DisableLotsOfButtons (); 
 					TurnOffEverything ();
+					// The store is the first menu, which a wait for products returns to.
+					popupMenuArrayIndex = 0;
+					popupMenuArray [popupMenuArrayIndex] = Popup.popupid.STORE_SPECIALS;
 					Example.comp.setUpFlurryAnalyticsEvent (Example.flurryEvent.FE_SPECIALS_MENU_CLICKED);
 					if (Example.comp.doWeHaveOurProducts () == false) {		
 						if (!tryProductsAgain) {

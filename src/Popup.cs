@@ -265,12 +265,13 @@ public partial class Popup : MonoBehaviour {
         // never opens with a special background set or a pending return to map mode.
         setSpecialBackgroundFlag = false;
         backToMapModeFlag = false;
-        // The handler is added to a static event and never removed, so every Popup that starts
-        // adds another one. If this object is destroyed, the event still holds the old handler and
-        // the reward method runs once per handler.
-        FAARewards.onRewardGiven += () => {
-            GivePlayerFlurryReward();
-        };
+        // The handler is added to a static event and removed in OnDestroy, so a Popup that
+        // starts again after this one is destroyed still gives one reward per event.
+        FAARewards.onRewardGiven += GivePlayerFlurryReward;
+    }
+
+    void OnDestroy() {
+        FAARewards.onRewardGiven -= GivePlayerFlurryReward;
     }
 
     void Update() {

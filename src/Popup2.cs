@@ -1381,7 +1381,7 @@ Debug.Log("AW OUT post="+post);
                 evet = true;
             }
             ii++;
-            if (ii == 10)
+            if ((ii == 10) && (evet == false))
             {
                 for (int jj = 1; jj < 9; jj++)
                 {

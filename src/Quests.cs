@@ -332,7 +332,8 @@ public class Quests : MonoBehaviour {
 	/// <summary>
 	/// Replaces any unbeaten current quest that TextDataCreator reports unfinishable with the
 	/// remaining gap by a "find 20 words" quest. Only the in-memory table is changed; stored
-	/// progress is kept, so it counts toward the 20.
+	/// progress is kept, so it counts toward the 20, and progress already at 20 or more beats it
+	/// with the next word.
 	/// </summary>
 	public void ensureCurrentQuestsAreBeatable(){
 		int firstNonBeatenPack = findFirstNonCompleteQuestGroup();
@@ -442,7 +443,7 @@ public class Quests : MonoBehaviour {
 					break;
 			case questType.FINDXWORDS:
 				achievement++;
-				if(achievement==questdata[firstNonBeatenPack*3+rowit].M1){SetQuestBeaten(firstNonBeatenPack*3+rowit);}
+				if(achievement>=questdata[firstNonBeatenPack*3+rowit].M1){SetQuestBeaten(firstNonBeatenPack*3+rowit);}
 				else{SetQuestProgressed(firstNonBeatenPack*3+rowit, achievement);}
 					break;
 			case questType.FINDWORDBEGINNINGWITH:

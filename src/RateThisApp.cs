@@ -17,12 +17,23 @@ public class RateThisApp : MonoBehaviour {
 	int m_LaunchCount;
 	int m_HoursBetweenPrompts;
 
+	// The handlers Start adds to static events, removed again in OnDestroy.
+	Action<string> onAlertButtonClicked;
+	Action onReviewWillOpenMarket;
+
 	static RateThisApp m_Instance;
 	public static RateThisApp instance { get { return m_Instance; } }
 	
 	void Awake()
 	{
 		m_Instance = this;
+	}
+	
+	void OnDestroy()
+	{
+		NativeMessageHandler.onMessage -= HandleNativeMessage;
+		Prime31.EtceteraAndroidManager.alertButtonClickedEvent -= onAlertButtonClicked;
+		Prime31.EtceteraAndroidManager.askForReviewWillOpenMarketEvent -= onReviewWillOpenMarket;
 	}
 	
 	IEnumerator Start()
@@ -40,7 +51,7 @@ public class RateThisApp : MonoBehaviour {
 		m_Title = Dravevia.TextHandler.GetString("ratethisappMess");
 		m_Message = Dravevia.TextHandler.GetString("ratethisappdescMess");
 		
-		Prime31.EtceteraAndroidManager.alertButtonClickedEvent += ( s ) =>
+		Prime31.EtceteraAndroidManager.alertButtonClickedEvent += onAlertButtonClicked = ( s ) =>
 		{
 			// These strings must match the alert button labels exactly.
 			if( s == "Cancel" )
@@ -54,7 +65,7 @@ public class RateThisApp : MonoBehaviour {
 
 
 		// Opening the store after a review prompt is reported as an OK.
-		Prime31.EtceteraAndroidManager.askForReviewWillOpenMarketEvent +=
+		Prime31.EtceteraAndroidManager.askForReviewWillOpenMarketEvent += onReviewWillOpenMarket =
 		()=>{
 				onRateNowOk();
 			};

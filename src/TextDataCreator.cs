@@ -732,7 +732,7 @@ public class TextDataCreator : MonoBehaviour {
             case Quests.questType.FINDATROPHY:
                 {
                     //how many trophies missing
-                    int countremaining = 50 - PlayerProgress.GetNumberOfTrophiesOwned();
+                    int countremaining = 45 - PlayerProgress.GetNumberOfTrophiesOwned();
                     if (countremaining < required)
                     {
                         return false;

@@ -26,6 +26,9 @@ public class Twitter : MonoBehaviour
 	private byte[] dailydiamondImg;
 	WWW dailydiamondImgWWW;
 	
+	// The tweet waiting for a log-in; a newer tweet replaces it.
+	IEnumerator tweetWaiting;
+	
 	static Twitter m_component = null;
 	/// <summary>
 	/// The last Twitter to run Awake becomes comp, and the field is never cleared afterwards.
@@ -47,7 +50,7 @@ public class Twitter : MonoBehaviour
 		// method.
 		TwitterManager.loginSucceededEvent -= new System.Action<string>( loginDidSucceedEvent );
 		TwitterManager.loginFailedEvent -= new System.Action<string>( loginDidFailEvent ) ;
-		TwitterManager.twitterInitializedEvent += twitterInitializedEvent;
+		TwitterManager.twitterInitializedEvent -= twitterInitializedEvent;
 		TwitterManager.requestDidFinishEvent -= requestSucceededEvent;
 		TwitterManager.requestDidFailEvent -= requestFailedEvent;
 	}
@@ -107,8 +110,9 @@ public class Twitter : MonoBehaviour
 	
 	public void PostTweet( string tweet, int tweetType )
 	{
-		// The reward is granted before posting, whether or not the player is already logged in.
-		doTweetSuccessStuff();
+		// The reward is granted as the tweet is posted: now when logged in, else after the log-in.
+		if (TwitterAndroid.isLoggedIn())
+			doTweetSuccessStuff();
 
 		String ImageResourcePath;
 
@@ -141,12 +145,15 @@ public class Twitter : MonoBehaviour
 			TwitterAndroid.showLoginDialog(false);
 			// The bytes chosen now are the ones posted later, even if a download finishes in the
 			// meantime.
-			StartCoroutine( tweetWhenLoggedIn( tweet, tweetImage ) );
+			if (tweetWaiting != null)
+				StopCoroutine( tweetWaiting );
+			tweetWaiting = tweetWhenLoggedIn( tweet, tweetImage );
+			StartCoroutine( tweetWaiting );
 		}	
 	}
 	
 	/// <summary>
-	/// Polls once per frame, with no time limit, until a login succeeds.
+	/// Polls once per frame, with no time limit, until a login succeeds; only the latest tweet waits.
 	/// </summary>
 	IEnumerator tweetWhenLoggedIn( string tweet, byte[] tweetImg )
 	{
@@ -155,6 +162,8 @@ public class Twitter : MonoBehaviour
 			yield return null;
 		
 		TwitterAndroid.postStatusUpdate( tweet, tweetImg );
+		tweetWaiting = null;
+		doTweetSuccessStuff();
 		yield return null;
 	}
 	

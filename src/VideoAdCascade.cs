@@ -57,6 +57,11 @@ public class VideoAdCascade : MonoBehaviour
         InitNextAdToPlay();
     }
 
+    void OnDestroy()
+    {
+        VGLSystem.onAdPlayed -= VGLCompleteAction;
+    }
+
     public void SetVideoOnCompleteAction(Action action)
     {
         videoAdPlayed = action;
@@ -191,7 +196,7 @@ public class VideoAdCascade : MonoBehaviour
             case AdProviderState.Chartboost:
                 return CBAdAvailable;
             case AdProviderState.Tapjoy:
-                return false;
+                return TJAdAvailable;
             case AdProviderState.Unity:
                 return UAAdAvailable;
             default:

@@ -26,9 +26,9 @@ namespace Dravevia
 			int languageIndex = 1;
 			
 			m_Dictionary 	 = new Dictionary<string, string>();
-			// Resets the lookup tables. m_LastDictionary is not cleared, so after a reload new
-			// tokens go into a bucket from the previous load and stay out of the new list.
+			// Resets the lookup tables, so a reload starts with a fresh bucket in the new list.
 			m_DictionaryList = new List<Dictionary<string, string>>(1);
+			m_LastDictionary = null;
 			
 			if(file == null)
 			{
@@ -44,7 +44,7 @@ namespace Dravevia
 				if(line.StartsWith("//"))
 					continue;
 				
-				string[] tabSplit = line.Split(new char[] { '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+				string[] tabSplit = line.Split(new char[] { '\t' }, System.StringSplitOptions.None);
 				
 				int tabLen = tabSplit.Length;
 				if(tabLen > 1)
@@ -122,7 +122,7 @@ namespace Dravevia
 				if(line.StartsWith("//"))
 					continue;
 				
-				string[] tabSplit = line.Split(new char[] { '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+				string[] tabSplit = line.Split(new char[] { '\t' }, System.StringSplitOptions.None);
 				
 				int tabLen = tabSplit.Length;
 				if(tabLen > 1)

@@ -15,11 +15,6 @@ public static class FAARewards
 {
 	public static Action onRewardGiven;
 	public static int numRewards;
-
-	internal static void Clear()
-	{
-		onRewardGiven = null;
-	}
 }
 
 public class FAAManager : MonoBehaviour
@@ -33,7 +28,6 @@ public class FAAManager : MonoBehaviour
 	void Awake()
 	{
 		system = this;
-		FAARewards.Clear();
 	}
 
 	IEnumerator Later(Action action)

@@ -9,6 +9,8 @@ namespace Prime31
 	{
 		public static List<string> posts = new List<string>();
 		static bool loggedIn;
+		// Test-only: the player cancels each log-in dialog, and is logged out.
+		public static bool cancelLoginForTest;
 
 		public static void init(string consumerKey, string consumerSecret, string callbackUrlScheme)
 		{
@@ -18,11 +20,19 @@ namespace Prime31
 
 		public static bool isLoggedIn()
 		{
-			return loggedIn;
+			return loggedIn && !cancelLoginForTest;
 		}
 
 		public static void showLoginDialog(bool useExternalBrowserForAuthentication)
 		{
+			if (cancelLoginForTest)
+			{
+				loggedIn = false;
+				Player.Log.WriteLine("Twitter: log-in cancelled");
+				if (TwitterManager.loginFailedEvent != null)
+					TwitterManager.loginFailedEvent("cancelled");
+				return;
+			}
 			loggedIn = true;
 			Player.Log.WriteLine("Twitter: logged in");
 			if (TwitterManager.loginSucceededEvent != null)

@@ -233,6 +233,13 @@ namespace UnityEngine
 			return c;
 		}
 
+		public void StopCoroutine(IEnumerator routine)
+		{
+			foreach (Coroutine c in Player.routines)
+				if (c.owner == this && c.routine == routine)
+					c.done = true;
+		}
+
 		internal void Enable()
 		{
 			if (!awake)

@@ -9,7 +9,7 @@ public class DailyTests
 	static int Today(int daysBack = 0)
 	{
 		DateTime d = DateTime.Now;
-		return 365 * d.Year + d.DayOfYear - daysBack;
+		return (d - DateTime.MinValue).Days - daysBack;
 	}
 
 	// The first section beaten, as a save that has played it holds; the main menu then offers the Daily Diamond.

@@ -169,6 +169,19 @@ public class MenuTests
 		Run.NoErrors();
 	}
 
+	// The specials store queued while the products are still on their way opens once they arrive.
+	[Fact]
+	public void SpecialsStoreQueuedWhileProductsComeOpensWhenTheyArrive()
+	{
+		Run.Start();
+		Play();
+		Example.comp.requestProductsStatus = Example.PRODUCTSStatus.PRODUCTS_FAIL;
+		Popup.comp.QueueAPopup(Popup.popupid.STORE_SPECIALS);
+		Assert.Contains("removeadstext1 \"Remove Ads\"", WaitFor("CoinDoublerButton"));
+		Assert.Equal(0, Popup.comp.popupMenuArrayIndex);
+		Run.NoErrors();
+	}
+
 	// A paid purchase (test-only billing answer) credits the pack's coins, and the coin doubler.
 	[Fact]
 	public void PaidPurchaseCreditsThePack()

@@ -25,7 +25,9 @@ public static class Run
 		Player.Reset();
 		// Statics outlive Player.Reset: back to what a new process starts with, so earlier runs' handlers do not act again.
 		Example.gameStatus = Example.newGameStatus = Example.START_MENU;
-		Example.DoneTapjoyPlacementOnBootup = Main.rewardscreenrewardedad = IAPManager.answerPaidForTest = false;
+		Example.DoneTapjoyPlacementOnBootup = Main.rewardscreenrewardedad = IAPManager.answerPaidForTest = TwitterAndroid.cancelLoginForTest = false;
+		typeof(LocalNotifications).GetField("notificationID", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+		FAARewards.onRewardGiven = null;
 		PlayerProgress.SetPromoOrSocial(0);
 		typeof(RateThisApp).GetField("onRateNowOk", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, (Action)delegate { });
 		EtceteraAndroidManager.alertButtonClickedEvent = null;

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Dravevia;
 using Facebook.Unity;
 using Prime31;
@@ -89,6 +90,7 @@ public class ServiceTests
 		Assert.Contains("Vungle: Incentivised ad shown", log);
 		Assert.Contains("Chartboost: video Rewarded Video shown", log);
 		Assert.Contains("Unity Ads default ad shown", log);
+		Assert.Contains("Tapjoy: Rewarded Video shown", log);
 		WatchAds(1);
 		Assert.Contains("used up today's " + allowance + " free token videos", Run.Screen());
 		Assert.Equal(tokens + allowance, PlayerProgress.GetTokens());
@@ -170,6 +172,33 @@ public class ServiceTests
 		Run.NoErrors();
 	}
 
+	// Job 20 rule: with Facebook interstitials on (Chartboost's off), the Audience Network interstitial is shown.
+	[Fact]
+	public void FacebookInterstitialShowsWhenItIsOn()
+	{
+		Run.Start();
+		typeof(PlayerProgress).GetField("FacebookInterstitialOn", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 1);
+		typeof(PlayerProgress).GetField("ChartboostInterstitialOn", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+		Player.RunSeconds(31f);
+		Assert.True(InterstitialCascade.instance.ShowAnInterstitialAd());
+		Assert.Contains("Audience Network interstitial shown", Run.log.ToString());
+		Run.NoErrors();
+	}
+
+	// Job 19 rule: a Flurry rewarded ad pays its tokens once, also after the game's scene has loaded again.
+	[Fact]
+	public void FlurryRewardPaysOnceAfterTheSceneLoadsAgain()
+	{
+		Run.Start();
+		Application.LoadLevel("Main");
+		Player.RunSeconds(5f);
+		FAARewards.numRewards = 2;
+		int tokens = PlayerProgress.GetTokens();
+		FAARewards.onRewardGiven();
+		Assert.Equal(tokens + 2, PlayerProgress.GetTokens());
+		Run.NoErrors();
+	}
+
 	// Job 21: Facebook post and tweet from the section-beaten popup; like and follow on the main menu.
 	[Fact]
 	public void SocialPostsAndMainMenuButtonsPayTokens()
@@ -224,6 +253,18 @@ public class ServiceTests
 		FacebookWBCW.comp.Post("quest", 1);
 		Player.RunFrames(2);
 		Assert.Equal(tokens + 7, PlayerProgress.GetTokens());
+		// Logged out, the log-in cancelled: nothing is posted or paid until the player logs in.
+		int posts = TwitterAndroid.posts.Count;
+		TwitterAndroid.cancelLoginForTest = true;
+		Twitter.comp.PostTweet("quest", 1);
+		Player.RunFrames(2);
+		Assert.Equal(tokens + 7, PlayerProgress.GetTokens());
+		Assert.Equal(posts, TwitterAndroid.posts.Count);
+		TwitterAndroid.cancelLoginForTest = false;
+		TwitterAndroid.showLoginDialog(false);
+		Player.RunFrames(2);
+		Assert.Equal(posts + 1, TwitterAndroid.posts.Count);
+		Assert.Equal(tokens + 7 + ConfigHandler.GetInt("NumTokensForQuestTweet"), PlayerProgress.GetTokens());
 		Run.NoErrors();
 	}
 
@@ -261,7 +302,7 @@ public class ServiceTests
 	[Fact]
 	public void RemindersAreScheduledWhenTokensRunOut()
 	{
-		Run.Start();
+		string save = Run.Start();
 		PlayerProgress.SetTokens(0);
 		string log = Run.log.ToString();
 		Assert.Contains(": WBPC: " + TextHandler.GetString("localnotificationnagtokensMess"), log);
@@ -270,6 +311,13 @@ public class ServiceTests
 		EtceteraAndroid.Notification n = Assert.Single(EtceteraAndroid.schedule);
 		Assert.Equal(7 * 24 * 3600, n.delay);
 		Assert.Equal(TextHandler.GetString("localnotificationnaglongtimeMess"), n.text);
+		// After a restart the reminder the device still holds is replaced too.
+		Player.RunFrames(2);
+		Scenes.Quit();
+		Run.Start(save);
+		EtceteraAndroid.schedule.Add(n);
+		PlayerProgress.SetTokens(0);
+		Assert.NotEqual(n.id, Assert.Single(EtceteraAndroid.schedule).id);
 		LocalNotifications.instance.CancelAll();
 		Assert.Empty(EtceteraAndroid.schedule);
 		Run.NoErrors();
@@ -359,6 +407,11 @@ public class ServiceTests
 		Run.Tap("popupxbutton");
 		Assert.Equal("xbutton", sfx.lastOneShot.name);
 		Assert.Equal(0.75f, sfx.lastOneShotVolume, 3);
+		Music.instance.Pause();
+		Player.RunSeconds(1f);
+		Assert.False(music.isPlaying);
+		Music.instance.Resume();
+		Assert.True(music.isPlaying);
 		Run.NoErrors();
 	}
 }

@@ -53,6 +53,20 @@ public class StartTests
 		Run.NoErrors();
 	}
 
+	// The text table read again starts afresh, and an empty cell keeps the later languages in their columns.
+	[Fact]
+	public void TextTableReadAgainKeepsEachLanguagesColumn()
+	{
+		Run.Start();
+		string text = Data.instance.GetText("WBCW_Text");
+		Dravevia.TextHandler.SetUpTextFile(text, "ENGLISH");
+		Assert.Equal(DataText("okMess"), Dravevia.TextHandler.GetString("okMess"));
+		Dravevia.TextHandler.SetUpTextFile("langageheadingsMess\tENGLISH\tFRENCH\t1\nokMess\t\tD'accord\nyesMess\tYes\tOui\n", "FRENCH");
+		Assert.Equal("D'accord", Dravevia.TextHandler.GetString("okMess"));
+		Assert.Equal("Oui", Dravevia.TextHandler.GetString("yesMess"));
+		Dravevia.TextHandler.SetUpTextFile(text, "ENGLISH");
+	}
+
 	// The text of id as data/WBCW_Text.txt holds it.
 	static string DataText(string id)
 	{
