@@ -144,7 +144,7 @@ public class PlayTests
 		Run.NoErrors();
 	}
 
-	// Words found counts whole words only: the last letters of a word, revealed, do not make it found.
+	// Words found counts whole words only: the last letters of a word, across or down, revealed, do not make it found.
 	[Fact]
 	public void RevealedLastLettersAreNotAFoundWord()
 	{
@@ -161,6 +161,16 @@ public class PlayTests
 		Solve(5, 3, "GOAT");
 		Assert.Equal(1, PlayerProgress.GetNumberOfWordsFound());
 		Assert.Contains("progressText \"1/", Run.Screen());
+		// Down the same way: URN with R (from DOOR) and N revealed, U not.
+		Run.Dismiss();
+		Run.Cell(10, 0);
+		Run.Place(Tiles().First(c => !"URN".Contains(c)));
+		Run.Tap("RevealALetterButton");
+		Assert.Equal(0, (int)PlayerProgress.GetSolvedGridStatus(Door + 3 - 209));
+		Assert.Equal(1, (int)PlayerProgress.GetSolvedGridStatus(Door + 3 + 209));
+		Run.Dismiss();
+		Solve(1, 8, "TRAIN");
+		Assert.Equal(2, PlayerProgress.GetNumberOfWordsFound());
 		Run.NoErrors();
 	}
 
