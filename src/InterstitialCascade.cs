@@ -35,10 +35,9 @@ public class InterstitialCascade : MonoBehaviour
 	{
 		// The seed is taken from the clock so the first provider differs between launches.
 		UnityEngine.Random.seed = (int)System.DateTime.Now.Ticks;
-		// The integer range excludes 4, so this picks Start, Facebook, Chartboost or Amazon, never
+		// The integer range excludes End, so this picks Start, Facebook, Chartboost or Amazon, never
 		// End.
-		int randomInt = UnityEngine.Random.Range (0, 4);
-		nextAdToPlay = (InterstitialAdProviderState)randomInt;
+		nextAdToPlay = (InterstitialAdProviderState)UnityEngine.Random.Range (0, (int)InterstitialAdProviderState.End);
 
 		StartCoroutine( MonitorInterstitialAdAvailabilty() );
 	}
