@@ -12,7 +12,7 @@ public class FacebookWBCW : MonoBehaviour
 	/// <summary>
 	/// Starts as a no-op so invoking it is valid before any listener subscribes.
 	/// </summary>
-	public static Action<bool, string> postSuccessfulAction = delegate( bool a, string b ) { return;};
+	public static Action<bool, string> postSuccessfulAction = delegate( bool result, string message ) { return;};
 
 	static FacebookWBCW m_component = null;
 	
@@ -32,7 +32,7 @@ public class FacebookWBCW : MonoBehaviour
 	// ====== Post ======
 	public void Post(String messagetopost, int type)
 	{
-		string imagetoURL = string.Empty;
+		string imageURL = string.Empty;
 
 		bool okToPost = true;
 
@@ -40,26 +40,26 @@ public class FacebookWBCW : MonoBehaviour
 		
 		// Types 0, 1 and 2 pick a share image. Any other type leaves the image URL empty.
 		if ( type == 0 ) {
-			imagetoURL = "https://share-images.example/images/WBC_Section.png"; 
+			imageURL = "https://share-images.example/images/WBC_Section.png"; 
 		}
 		if ( type == 1 ) {
-			imagetoURL = "https://share-images.example/images/WBC_Quest.png";
+			imageURL = "https://share-images.example/images/WBC_Quest.png";
 		}
 		if ( type == 2 ) {
-			imagetoURL = "https://share-images.example/images/WBC_DailyDiamond.png";
+			imageURL = "https://share-images.example/images/WBC_DailyDiamond.png";
 		}
 
 		Dictionary<string, object> data = new Dictionary<string, object> 
 		{ 
 			{ "contentURL", TextHandler.GetString("facebooklinkURLMess") }, 
 			{ "title", shareTitle },
-			{ "imageURL", imagetoURL }, 
+			{ "imageURL", imageURL }, 
 			{ "description", messagetopost}
 		};
 		
 		if (okToPost) 
 		{
-			FB.ShareLink(new Uri(TextHandler.GetString("facebooklinkURLMess")), shareTitle, messagetopost, new Uri(imagetoURL), HandleResult);
+			FB.ShareLink(new Uri(TextHandler.GetString("facebooklinkURLMess")), shareTitle, messagetopost, new Uri(imageURL), HandleResult);
 		}
 	}
 
