@@ -69,7 +69,7 @@ public class Twitter : MonoBehaviour
 		// completes.
 		StartCoroutine(getIconBytes("https://assets.example/images/WBC_Quest.png"));
 		StartCoroutine(getPuzzleImageBytes("https://assets.example/images/WBC_Section.png"));
-		StartCoroutine(getPuzzleImageBytes2("https://assets.example/images/WBC_DailyDiamond.png"));
+		StartCoroutine(getDailyDiamondImageBytes("https://assets.example/images/WBC_DailyDiamond.png"));
 	}
 
 	public IEnumerator getIconBytes(string path) 
@@ -97,7 +97,7 @@ public class Twitter : MonoBehaviour
 		}
 	}
 
-	public IEnumerator getPuzzleImageBytes2(string path) 
+	public IEnumerator getDailyDiamondImageBytes(string path) 
 	{
 		dailydiamondImgWWW = new WWW(path);
 		yield return dailydiamondImgWWW;
@@ -214,9 +214,9 @@ public class Twitter : MonoBehaviour
 			else
 			{
 				PlayerProgress.SetNumTwitterTweets(PlayerProgress.GetNumTwitterTweets() + 1);
-				int num = PlayerProgress.GetNumTwitterTweets();
-				int NumTweetsForFreeToken = Dravevia.ConfigHandler.GetInt("NumTweetsForFreeToken");
-				if(num > NumTweetsForFreeToken)
+				int numTweets = PlayerProgress.GetNumTwitterTweets();
+				int numTweetsForFreeToken = Dravevia.ConfigHandler.GetInt("NumTweetsForFreeToken");
+				if(numTweets > numTweetsForFreeToken)
 				{
 					PlayerProgress.SetNumTwitterTweets(0);
 				}
