@@ -45,19 +45,17 @@ public class RateThisApp : MonoBehaviour {
 
 		// iTunesID (Free)
 
-		string key = "iTunesReviewURL.Free";
-
-		m_Url = Dravevia.ConfigHandler.GetString(key);
+		m_Url = Dravevia.ConfigHandler.GetString("iTunesReviewURL.Free");
 		m_Title = Dravevia.TextHandler.GetString("ratethisappMess");
 		m_Message = Dravevia.TextHandler.GetString("ratethisappdescMess");
 		
-		Prime31.EtceteraAndroidManager.alertButtonClickedEvent += onAlertButtonClicked = ( s ) =>
+		Prime31.EtceteraAndroidManager.alertButtonClickedEvent += onAlertButtonClicked = ( buttonLabel ) =>
 		{
 			// These strings must match the alert button labels exactly.
-			if( s == "Cancel" )
+			if( buttonLabel == "Cancel" )
 				onRateNowCancel();			// user cancelled Rate Now
 
-			if (s == "OK!") //OK!
+			if (buttonLabel == "OK!") //OK!
 				onRateNowOk();
             	
 		};
