@@ -110,7 +110,7 @@ public class TapjoyAssistant : MonoBehaviour
                     placement.requestCount++;
                     // The callback sets the wait, so it has to finish before the yield below reads
                     // that value. If no request is made, the default wait of 1 second is used.
-                    TJManager.system.RequestPlacement(placement.name, delegate(bool success, string p) {
+                    TJManager.system.RequestPlacement(placement.name, delegate(bool success, string placementName) {
                         wait = success ? successWait : failWait;
                         if(success && onPlacementAvailable != null)
                         {
