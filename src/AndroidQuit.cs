@@ -45,7 +45,7 @@ public class AndroidQuit : MonoBehaviour {
 				dismissTutorials();
 				FrontEnd.comp.fadeDir = 1;
 				FrontEnd.comp.fadeVal = 0;
-				Example.newGameStatus = 0;    
+				Example.newGameStatus = Example.START_MENU;    
 			
 			}
 

@@ -53,7 +53,7 @@ public class FrontEnd : MonoBehaviour
 
     void Update()
     {
-        if (Example.newGameStatus == 0)
+        if (Example.newGameStatus == Example.START_MENU)
         {
             if (dailydiamondexclamation.hidden == true)
             {
@@ -473,11 +473,11 @@ public class FrontEnd : MonoBehaviour
             // puzzle map (status 2).
             if (!PlayerProgress.HasPlayerBeatenFirstPuzzle())
             {
-                Example.newGameStatus = 1;
+                Example.newGameStatus = Example.PLAYING_GAME;
             }
             else
             {
-                Example.newGameStatus = 2;
+                Example.newGameStatus = Example.MAP_SELECTION;
                 Grid.comp.viewMode = 1.0f;
                 Grid.comp.viewModeAim = 1.0f;
                 Grid.comp.viewModeChangedFlag = true;
@@ -557,7 +557,7 @@ public class FrontEnd : MonoBehaviour
             // fade in
             fadeDir = 1.0f;
             fadeVal = 0.0f;
-            Example.newGameStatus = 1;
+            Example.newGameStatus = Example.PLAYING_GAME;
 
 
             Sfx.instance.Play("selectletter");
@@ -823,11 +823,11 @@ public class FrontEnd : MonoBehaviour
                 }
                 switch (Example.newGameStatus)
                 {
-                    case 0: // show MAIN MENU
+                    case Example.START_MENU: // show MAIN MENU
 
                         comp.setupStartMenu();
                         break;
-                    case 2: // show PUZZLE MAP SCREEN
+                    case Example.MAP_SELECTION: // show PUZZLE MAP SCREEN
 
                         Grid.comp.logo.hidden = true;
                         Grid.comp.logoValterix.hiddenRecursive = true;
@@ -846,7 +846,7 @@ public class FrontEnd : MonoBehaviour
 
                         comp.setupMapSelection();
                         break;
-                    case 1: // show GAME SCREEN
+                    case Example.PLAYING_GAME: // show GAME SCREEN
 
                         // only do game map if beaten first
                         if (PlayerProgress.HasPlayerBeatenFirstPuzzle() == false || DoingDailyDiamond)
