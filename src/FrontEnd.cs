@@ -137,34 +137,34 @@ public class FrontEnd : MonoBehaviour
 
             // A value of 1 selects promos instead of social logos. Whichever group is not chosen
             // is parked at -1900, off screen.
-            int proW = PlayerProgress.GetPromoOrSocial();
+            int promoOrSocial = PlayerProgress.GetPromoOrSocial();
             // Nothing from this group is shown until at least one section is completed.
             if (PlayerProgress.GetNumberOfSectionsCompleted() < 1)
             {
-                proW = 0; // don't show
+                promoOrSocial = 0; // don't show
             }
 
 
             t = -370.0f;
-            float tv = -1900.0f;
-            if (proW == 1)
+            float promoY = -1900.0f;
+            if (promoOrSocial == 1)
             {
                 t = -1900.0f;
-                tv = -390.0f;
+                promoY = -390.0f;
             }
 
 
             Grid.comp.logoFacebook.localPositionY = t;
             Grid.comp.logoTwitter.localPositionY = t;
 
-            Grid.comp.likethistrythese.localPositionY = tv + 90.0f;
-            Grid.comp.PromoWBPC.localPositionY = tv - 10.0f;
-            Grid.comp.PromoWBWS.localPositionY = tv - 10.0f;
-            Grid.comp.PromoWBSD.localPositionY = tv - 10.0f;
-            Grid.comp.PromoWBJS.localPositionY = tv - 10.0f;
-            Grid.comp.PromoWBMJ.localPositionY = tv - 10.0f;
-            Grid.comp.PromoOCCW.localPositionY = tv - 10.0f;
-            Grid.comp.PromoWBST.localPositionY = tv - 10.0f;
+            Grid.comp.likethistrythese.localPositionY = promoY + 90.0f;
+            Grid.comp.PromoWBPC.localPositionY = promoY - 10.0f;
+            Grid.comp.PromoWBWS.localPositionY = promoY - 10.0f;
+            Grid.comp.PromoWBSD.localPositionY = promoY - 10.0f;
+            Grid.comp.PromoWBJS.localPositionY = promoY - 10.0f;
+            Grid.comp.PromoWBMJ.localPositionY = promoY - 10.0f;
+            Grid.comp.PromoOCCW.localPositionY = promoY - 10.0f;
+            Grid.comp.PromoWBST.localPositionY = promoY - 10.0f;
             Grid.comp.PromoWBPC.scale = new Vector2(0.75f, 0.75f);
             Grid.comp.PromoWBSD.scale = new Vector2(0.75f, 0.75f);
             Grid.comp.PromoWBWS.scale = new Vector2(0.75f, 0.75f);
@@ -173,72 +173,72 @@ public class FrontEnd : MonoBehaviour
             Grid.comp.PromoOCCW.scale = new Vector2(0.75f, 0.75f);
             Grid.comp.PromoWBST.scale = new Vector2(0.75f, 0.75f);
 
-            int co = 0;
-            int pro = -300;
-            int pright = 120;
+            int promoCount = 0;
+            int promoX = -300;
+            int promoSpacing = 120;
             // count how many promos to show
             if (PlayerProgress.promoWBPC == 1)
             {
-                co++;
+                promoCount++;
             }
             if (PlayerProgress.promoWBSD == 1)
             {
-                co++;
+                promoCount++;
             }
             if (PlayerProgress.promoWBWS == 1)
             {
-                co++;
+                promoCount++;
             }
             if (PlayerProgress.promoWBJS == 1)
             {
-                co++;
+                promoCount++;
             }
             if (PlayerProgress.promoWBMJ == 1)
             {
-                co++;
+                promoCount++;
             }
             if (PlayerProgress.promoOCCW == 1)
             {
-                co++;
+                promoCount++;
             }
             if (PlayerProgress.promoWBST == 1)
             {
-                co++;
+                promoCount++;
             }
             // The starting x and the step are chosen so the visible promos are roughly centred.
             // Counts of 0, 1, 6 and 7 keep the defaults of -300 and 120.
-            if (co == 5)
+            if (promoCount == 5)
             {
-                pro = -260;
-                pright = 130;
+                promoX = -260;
+                promoSpacing = 130;
             }
-            if (co == 4)
+            if (promoCount == 4)
             {
-                pro = -195;
-                pright = 130;
+                promoX = -195;
+                promoSpacing = 130;
             }
-            if (co == 3)
+            if (promoCount == 3)
             {
-                pro = -130;
-                pright = 130;
+                promoX = -130;
+                promoSpacing = 130;
             }
-            if (co == 2)
+            if (promoCount == 2)
             {
-                pro = -65;
-                pright = 130;
+                promoX = -65;
+                promoSpacing = 130;
             }
 
             // Scaling by 0.75/0.8 matches the 0.75 icon scale set above. Example: with 3 promos,
             // -130 becomes -121 and 130 becomes 121, so the icons sit at x = -121, 0 and 121.
-            pro = (int)((float)((float)(pro) * (0.75f / 0.8f)));
-            pright = (int)((float)((float)(pright) * (0.75f / 0.8f)));
+            promoX = (int)(promoX * (0.75f / 0.8f));
+            promoSpacing = (int)(promoSpacing * (0.75f / 0.8f));
 
             // The promos are laid out left to right in a fixed order, and only the enabled ones
             // take a slot. Disabled ones are moved down to -2000 to hide them.
             if (PlayerProgress.promoWBPC == 1)
             {
-                Grid.comp.PromoWBPC.localPositionX = pro;
-                pro += (pright);
+                Grid.comp.PromoWBPC.localPositionX = promoX;
+                promoX += promoSpacing;
             }
             else
             {
@@ -246,8 +246,8 @@ public class FrontEnd : MonoBehaviour
             }
             if (PlayerProgress.promoWBSD == 1)
             {
-                Grid.comp.PromoWBSD.localPositionX = pro;
-                pro += (pright);
+                Grid.comp.PromoWBSD.localPositionX = promoX;
+                promoX += promoSpacing;
             }
             else
             {
@@ -255,8 +255,8 @@ public class FrontEnd : MonoBehaviour
             }
             if (PlayerProgress.promoWBWS == 1)
             {
-                Grid.comp.PromoWBWS.localPositionX = pro;
-                pro += (pright);
+                Grid.comp.PromoWBWS.localPositionX = promoX;
+                promoX += promoSpacing;
             }
             else
             {
@@ -264,8 +264,8 @@ public class FrontEnd : MonoBehaviour
             }
             if (PlayerProgress.promoWBJS == 1)
             {
-                Grid.comp.PromoWBJS.localPositionX = pro;
-                pro += (pright);
+                Grid.comp.PromoWBJS.localPositionX = promoX;
+                promoX += promoSpacing;
             }
             else
             {
@@ -274,8 +274,8 @@ public class FrontEnd : MonoBehaviour
             }
             if (PlayerProgress.promoWBMJ == 1)
             {
-                Grid.comp.PromoWBMJ.localPositionX = pro;
-                pro += (pright);
+                Grid.comp.PromoWBMJ.localPositionX = promoX;
+                promoX += promoSpacing;
             }
             else
             {
@@ -284,8 +284,8 @@ public class FrontEnd : MonoBehaviour
             }
             if (PlayerProgress.promoOCCW == 1)
             {
-                Grid.comp.PromoOCCW.localPositionX = pro;
-                pro += (pright);
+                Grid.comp.PromoOCCW.localPositionX = promoX;
+                promoX += promoSpacing;
             }
             else
             {
@@ -293,8 +293,8 @@ public class FrontEnd : MonoBehaviour
             }
             if (PlayerProgress.promoWBST == 1)
             {
-                Grid.comp.PromoWBST.localPositionX = pro;
-                pro += (pright);
+                Grid.comp.PromoWBST.localPositionX = promoX;
+                promoX += promoSpacing;
             }
             else
             {
