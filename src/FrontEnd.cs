@@ -35,7 +35,7 @@ public class FrontEnd : MonoBehaviour
     private float backcolour;
     private bool shownbootupCB;
 
-    static string npinmess=string.Empty;
+    static string countdownPrefix=string.Empty;
 
     void Awake()
     {
@@ -63,9 +63,9 @@ public class FrontEnd : MonoBehaviour
                 int h = System.DateTime.Now.TimeOfDay.Hours;
                 int m = System.DateTime.Now.TimeOfDay.Minutes;
                 int s = System.DateTime.Now.TimeOfDay.Seconds;
-                string strday = string.Empty + (23 - h) + "h " + (59 - m) + "m " + (59 - s) + "s";
+                string countdown = string.Empty + (23 - h) + "h " + (59 - m) + "m " + (59 - s) + "s";
 
-                dailydiamondLabel2.text = npinmess + strday;
+                dailydiamondLabel2.text = countdownPrefix + countdown;
             }
             // This runs every frame while the main menu is up, so the top buttons stay locked and
             // the layout below is reapplied each frame.
@@ -356,22 +356,22 @@ public class FrontEnd : MonoBehaviour
         string[] spritenames = {"Icon_Map_Al.png","Icon_Map_Open.png","Icon_Map_Played.png","Icon_Map_Compleat.png","Icon_Map_Compleat.png",
             "Icon_Map_SpecialAnim1.png","Icon_Map_SpecialAnim2.png","Icon_Map_SpecialAnim3.png","Icon_Map_SpecialAnim2.png","Icon_Map_SpecialAnim1.png","Icon_Map_SpecialAnim1.png","Icon_Map_SpecialAnim1.png" };
         Transform parentpanel = SpriteExample.instance.MainAtlasSpriteToClone.transform.parent;
-        TextureAtlas a = Example.comp.gridBlendRenderer.textureAtlas;
-        TextureAtlas.SubTexture st;
+        TextureAtlas atlas = Example.comp.gridBlendRenderer.textureAtlas;
+        TextureAtlas.SubTexture subTexture;
         Vector2 minuv = Vector2.zero;
         Vector2 maxuv = Vector2.one;
         Vector2 afsize;
 
-        for (int tt = 0; tt < 11; tt++)
+        for (int state = 0; state < 11; state++)
         {
 
-            st = a.GetSubTexture(spritenames[tt]);
-            minuv = st.uvMin;
-            maxuv = st.uvMax;
-            afsize = new Vector2(st.frame.width, st.frame.height);
-            puzzleMapIconSpritesminUV[tt] = minuv;
-            puzzleMapIconSpritesmaxUV[tt] = maxuv;
-            puzzleMapIconSpritesSize[tt] = afsize;
+            subTexture = atlas.GetSubTexture(spritenames[state]);
+            minuv = subTexture.uvMin;
+            maxuv = subTexture.uvMax;
+            afsize = new Vector2(subTexture.frame.width, subTexture.frame.height);
+            puzzleMapIconSpritesminUV[state] = minuv;
+            puzzleMapIconSpritesmaxUV[state] = maxuv;
+            puzzleMapIconSpritesSize[state] = afsize;
 
         }
 
@@ -383,9 +383,9 @@ public class FrontEnd : MonoBehaviour
             p.x = -314.0f;
             for (int x = 0; x < 19; x++)
             {
-                string num = String.Format("{0},{1}", x, y);
+                string spriteName = String.Format("{0},{1}", x, y);
                 SuSprite s = Instantiate(SpriteExample.instance.MainAtlasSpriteToClone);
-                s.name = num;
+                s.name = spriteName;
                 s.transform.parent = parentpanel;
                 s.transform.localPosition = new Vector3(p.x, p.y);
 
@@ -408,7 +408,6 @@ public class FrontEnd : MonoBehaviour
         int dp = 9;
         float xt;
         float yt;
-        float xs;
         Color c = Color.blue;
         c.r = 0.18039216f;
         c.g = 0.4862745f;
@@ -424,7 +423,6 @@ public class FrontEnd : MonoBehaviour
         mainmenuContainer.parent = root;
 
         Grid.SetupColourSwatches();
-        Color txtcolour = Grid.hudtextcol;
 
         dp = 9;
         xt = 0.0f;
@@ -444,9 +442,9 @@ public class FrontEnd : MonoBehaviour
             // is taken back by dividing those grid positions by 11.
             Grid.comp.gridX = (PlayerProgress.firstpuzzleX * 11);
             Grid.comp.gridY = (PlayerProgress.firstpuzzleY * 11);
-            int xx = (int)(Grid.comp.gridX / 11);
-            int yy = (int)(Grid.comp.gridY / 11);
-            Grid.comp.validGrids[0] = (yy * 19 + xx);
+            int column = (int)(Grid.comp.gridX / 11);
+            int row = (int)(Grid.comp.gridY / 11);
+            Grid.comp.validGrids[0] = (row * 19 + column);
 			Grid.comp.mapzoomModeAim=0.0f;
 			Grid.comp.mapzoomModeTimer=5.0f;
             Grid.comp.updateValidGrids();
@@ -495,16 +493,16 @@ public class FrontEnd : MonoBehaviour
 
                 // The pause button is swapped for its sale variant whenever coins or tokens are on
                 // sale or on special offer.
-                bool bb = false;
+                bool onSale = false;
                 if (Exchange.comp.AreCoinsOnSale() || Exchange.comp.AreTokensOnSale())
                 {
-                    bb = true;
+                    onSale = true;
                 }
                 if (Exchange.comp.AreCoinsOnSpecialOffer() || Exchange.comp.AreTokensOnSpecialOffer())
                 {
-                    bb = true;
+                    onSale = true;
                 }
-                if (bb == true)
+                if (onSale == true)
                 {
                     Info.comp.pauseButton.hiddenRecursive = true;
                     Info.comp.salepauseButton.hiddenRecursive = false;
@@ -545,10 +543,10 @@ public class FrontEnd : MonoBehaviour
             // The daily puzzle number is a map cell index, and it is split into column and row
             // with %19 and /19.
             Grid.comp.validGrids[0] = PlayerProgress.DailyDiamondPuzzleNumber;
-            int xx = Grid.comp.validGrids[0] % 19;
-            int yy = Grid.comp.validGrids[0] / 19;
-            Grid.comp.gridX = xx * 11;
-            Grid.comp.gridY = yy * 11;
+            int column = Grid.comp.validGrids[0] % 19;
+            int row = Grid.comp.validGrids[0] / 19;
+            Grid.comp.gridX = column * 11;
+            Grid.comp.gridY = row * 11;
 			Grid.comp.mapzoomModeAim=0.0f;
 			Grid.comp.mapzoomModeTimer=5.0f;
             Grid.comp.getGridLetters();
@@ -578,13 +576,13 @@ public class FrontEnd : MonoBehaviour
         setStartMenuItemsHidden(false);
 
 
-        Color blk;
-        blk = Color.blue;
-        blk.a = 0.0f;
+        Color transparent;
+        transparent = Color.blue;
+        transparent.a = 0.0f;
         fadebackground = NuiPicture.Create("mainmenubackground", Example.comp.fadeBlendRenderer, new Vector2(0.0f, 0.0f), (string)null, 1.0f);
         fadebackground.parent = root;
         fadebackground.size = new Vector2(1200.0f, 1200.0f);
-        fadebackground.colour = blk;
+        fadebackground.colour = transparent;
         fadebackground.hidden = true;
     }
 
@@ -595,28 +593,28 @@ public class FrontEnd : MonoBehaviour
 
         // Checking the daily puzzle needs DoingDailyDiamond set, so the caller's value is saved
         // here and restored at the end of the method.
-        bool oldv = comp.DoingDailyDiamond;
+        bool wasDoingDailyDiamond = comp.DoingDailyDiamond;
         comp.DoingDailyDiamond = true;
         // This can advance the daily puzzle index, so the countdown and exclamation state below
         // always reflect today's puzzle.
         SeeIfANewDailyDiamond();
         Grid.comp.validGrids[0] = PlayerProgress.DailyDiamondPuzzleNumber;
-        int iii = Grid.comp.validGrids[0] % 19;
-        int jjj = Grid.comp.validGrids[0] / 19;
-        Grid.comp.gridX = iii * 11;
-        Grid.comp.gridY = jjj * 11;
+        int column = Grid.comp.validGrids[0] % 19;
+        int row = Grid.comp.validGrids[0] / 19;
+        Grid.comp.gridX = column * 11;
+        Grid.comp.gridY = row * 11;
 
         // gridX/11 and gridY/11 recover the column and row set just above, so the status is
         // refreshed for the daily puzzle cell.
         PlayerProgress.UpdateStatusOfThisPuzzle((int)(Grid.comp.gridX / 11), (int)(Grid.comp.gridY / 11));
-        int res = PlayerProgress.GetStatusOfThisPuzzle(PlayerProgress.DailyDiamondPuzzleNumber);
+        int status = PlayerProgress.GetStatusOfThisPuzzle(PlayerProgress.DailyDiamondPuzzleNumber);
         // Status 2 means the puzzle has been beaten. The exclamation is hidden, and that is what
         // makes Update start writing the countdown label.
-        if (res == 2)
+        if (status == 2)
         {// puzzle beaten
             // start next day countdown
             dailydiamondexclamation.hidden = true;
-            npinmess = Dravevia.TextHandler.GetString("ddnextMess");
+            countdownPrefix = Dravevia.TextHandler.GetString("ddnextMess");
         }
         else
         {
@@ -629,7 +627,7 @@ public class FrontEnd : MonoBehaviour
         {
             dailydiamondButton.hiddenRecursive = true;
         }
-        comp.DoingDailyDiamond = oldv;
+        comp.DoingDailyDiamond = wasDoingDailyDiamond;
     }
     public void setupStartMenu()
     {
@@ -912,16 +910,16 @@ public class FrontEnd : MonoBehaviour
     /// The flag means hidden, so the icons are activated when it is false. This needs
     /// CreatePuzzleMap to have run first, otherwise the 361 sprites do not exist.
     /// </summary>
-    public void SetpuzzleMapContainerHiddenRecursive(bool flag)
+    public void SetpuzzleMapContainerHiddenRecursive(bool hidden)
     {
-        bool b = false;
-        if (flag == false)
+        bool active = false;
+        if (hidden == false)
         {
-            b = true;
+            active = true;
         }
-        for (int tt = 0; tt < 361; tt++)
+        for (int cell = 0; cell < 361; cell++)
         {
-            puzzleMapIconSprites[tt].gameObject.SetActive(b);
+            puzzleMapIconSprites[cell].gameObject.SetActive(active);
         }
     }
 
@@ -933,9 +931,9 @@ public class FrontEnd : MonoBehaviour
     void SeeIfANewDailyDiamond()
     {
         System.DateTime now = System.DateTime.Now;
-        int ndt = (now - System.DateTime.MinValue).Days;
-        int ldt = PlayerProgress.LastDailyDiamondPlayDate;
-        int days = ndt - ldt;
+        int today = (now - System.DateTime.MinValue).Days;
+        int lastPlayDate = PlayerProgress.LastDailyDiamondPlayDate;
+        int days = today - lastPlayDate;
         // A large negative gap is treated as a year wrap and shifted by 365 so it becomes a small
         // positive count of days.
         if (days < -300)
@@ -955,7 +953,7 @@ public class FrontEnd : MonoBehaviour
             }
             PlayerProgress.zeroDailyDiamondProgress();
             PlayerProgress.SaveProgress();
-            PlayerProgress.SetLastDailyDiamondPlayDate(ndt);
+            PlayerProgress.SetLastDailyDiamondPlayDate(today);
         }
         // Wraps back to the first daily puzzle when the index reaches the puzzle count, and stamps
         // today so the wrap does not advance again on the same day.
@@ -963,7 +961,7 @@ public class FrontEnd : MonoBehaviour
         {
 
             PlayerProgress.DailyDiamondPuzzleNumber = 0;
-            PlayerProgress.SetLastDailyDiamondPlayDate(ndt);
+            PlayerProgress.SetLastDailyDiamondPlayDate(today);
         }
     }
 }
