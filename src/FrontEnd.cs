@@ -346,7 +346,7 @@ public class FrontEnd : MonoBehaviour
         comp.puzzleBackgroundContainer = NuiContainer.Create("puzzleBackgroundContainer", new Vector2(0.0f, 0.0f));
         comp.puzzleBackgroundContainer.parent = root;
 
-        puzzleMapIconSprites = new SuSprite[361];
+        puzzleMapIconSprites = new SuSprite[PlayerProgress.MAXMINIPUZZLES];
         puzzleMapIconSpritesminUV = new Vector2[11];
         puzzleMapIconSpritesmaxUV = new Vector2[11];
         puzzleMapIconSpritesSize = new Vector2[11];
@@ -440,10 +440,10 @@ public class FrontEnd : MonoBehaviour
             Grid.comp.toggleLabel.text = Dravevia.TextHandler.GetString("puzzlemapMess");//"PUZZLE MAP";
             // Puzzle coordinates are multiplied by 11 to get grid positions, and the map cell index
             // is taken back by dividing those grid positions by 11.
-            Grid.comp.gridX = (PlayerProgress.firstpuzzleX * 11);
-            Grid.comp.gridY = (PlayerProgress.firstpuzzleY * 11);
-            int column = (int)(Grid.comp.gridX / 11);
-            int row = (int)(Grid.comp.gridY / 11);
+            Grid.comp.gridX = (PlayerProgress.firstpuzzleX * Grid.GRIDTILESIZE);
+            Grid.comp.gridY = (PlayerProgress.firstpuzzleY * Grid.GRIDTILESIZE);
+            int column = (int)(Grid.comp.gridX / Grid.GRIDTILESIZE);
+            int row = (int)(Grid.comp.gridY / Grid.GRIDTILESIZE);
             Grid.comp.validGrids[0] = (row * 19 + column);
 			Grid.comp.mapzoomModeAim=0.0f;
 			Grid.comp.mapzoomModeTimer=5.0f;
@@ -545,8 +545,8 @@ public class FrontEnd : MonoBehaviour
             Grid.comp.validGrids[0] = PlayerProgress.DailyDiamondPuzzleNumber;
             int column = Grid.comp.validGrids[0] % 19;
             int row = Grid.comp.validGrids[0] / 19;
-            Grid.comp.gridX = column * 11;
-            Grid.comp.gridY = row * 11;
+            Grid.comp.gridX = column * Grid.GRIDTILESIZE;
+            Grid.comp.gridY = row * Grid.GRIDTILESIZE;
 			Grid.comp.mapzoomModeAim=0.0f;
 			Grid.comp.mapzoomModeTimer=5.0f;
             Grid.comp.getGridLetters();
@@ -601,12 +601,12 @@ public class FrontEnd : MonoBehaviour
         Grid.comp.validGrids[0] = PlayerProgress.DailyDiamondPuzzleNumber;
         int column = Grid.comp.validGrids[0] % 19;
         int row = Grid.comp.validGrids[0] / 19;
-        Grid.comp.gridX = column * 11;
-        Grid.comp.gridY = row * 11;
+        Grid.comp.gridX = column * Grid.GRIDTILESIZE;
+        Grid.comp.gridY = row * Grid.GRIDTILESIZE;
 
         // gridX/11 and gridY/11 recover the column and row set just above, so the status is
         // refreshed for the daily puzzle cell.
-        PlayerProgress.UpdateStatusOfThisPuzzle((int)(Grid.comp.gridX / 11), (int)(Grid.comp.gridY / 11));
+        PlayerProgress.UpdateStatusOfThisPuzzle((int)(Grid.comp.gridX / Grid.GRIDTILESIZE), (int)(Grid.comp.gridY / Grid.GRIDTILESIZE));
         int status = PlayerProgress.GetStatusOfThisPuzzle(PlayerProgress.DailyDiamondPuzzleNumber);
         // Status 2 means the puzzle has been beaten. The exclamation is hidden, and that is what
         // makes Update start writing the countdown label.
@@ -747,8 +747,8 @@ public class FrontEnd : MonoBehaviour
 
         if (!DoingDailyDiamond)
         {
-            Grid.comp.gridX = (PlayerProgress.firstpuzzleX * 11);
-            Grid.comp.gridY = (PlayerProgress.firstpuzzleY * 11);
+            Grid.comp.gridX = (PlayerProgress.firstpuzzleX * Grid.GRIDTILESIZE);
+            Grid.comp.gridY = (PlayerProgress.firstpuzzleY * Grid.GRIDTILESIZE);
             Grid.comp.updateValidGrids();
         }
         Titles.comp.updateGridTitles();
@@ -917,7 +917,7 @@ public class FrontEnd : MonoBehaviour
         {
             active = true;
         }
-        for (int cell = 0; cell < 361; cell++)
+        for (int cell = 0; cell < PlayerProgress.MAXMINIPUZZLES; cell++)
         {
             puzzleMapIconSprites[cell].gameObject.SetActive(active);
         }
