@@ -126,10 +126,10 @@ public class Main : MonoBehaviour
 		}
 		else if (videoAdisCoins) 
 		{
-			int counted = PlayerProgress.GetAdvertsFreeCoinsWatchedCount ();
+			int watchedCount = PlayerProgress.GetAdvertsFreeCoinsWatchedCount ();
 
-			counted = counted + 1;
-			if (counted == PlayerProgress.GetAdvertsNeededToGetACoin()) {
+			watchedCount = watchedCount + 1;
+			if (watchedCount == PlayerProgress.GetAdvertsNeededToGetACoin()) {
 				// give them the coin
 				int NumFreeCoinsFromWatchingAd = PlayerProgress.GetNumFreeCoinsAwardedForWatchingAd();
 				PlayerProgress.IncreaseCoins2 (NumFreeCoinsFromWatchingAd);
@@ -137,37 +137,37 @@ public class Main : MonoBehaviour
 				Info.comp.UpDateVCText ();
 
 				// increase the count used for cap - if at cap, new calc starts when you press the button again
-				int temp = PlayerProgress.GetNumFreeCoinsFromWatchingAd ();
-				PlayerProgress.SetNumFreeCoinsLeftForWatchingAdverts (temp - 1);
+				int coinAdsLeft = PlayerProgress.GetNumFreeCoinsFromWatchingAd ();
+				PlayerProgress.SetNumFreeCoinsLeftForWatchingAdverts (coinAdsLeft - 1);
 
-				counted = 0;
+				watchedCount = 0;
 				for (int i = 0; i < 20; i++) {
 					Tutorials.comp.GenerateACoin (0f, -320f, 0);
 				}
 
 			}
 			Example.comp.setUpFlurryAnalyticsEvent (Example.flurryEvent.FE_NEW_REWARDED_AD_WATCHED);
-			PlayerProgress.SetAdvertsFreeCoinsWatchedCount (counted);
+			PlayerProgress.SetAdvertsFreeCoinsWatchedCount (watchedCount);
 
 		} 
 		else 
 		{
-			int counter = PlayerProgress.GetAdvertsWatchedCount ();
-			counter = counter + 1;
-			if (counter == PlayerProgress.GetAdvertsNeededToGetAToken())
+			int watchedCount = PlayerProgress.GetAdvertsWatchedCount ();
+			watchedCount = watchedCount + 1;
+			if (watchedCount == PlayerProgress.GetAdvertsNeededToGetAToken())
 			{
 				// give them the token
 				PlayerProgress.GiveTokens (1);
 
 				// increase the count used for cap - if at cap, new calc starts when you press the button again
-				int temp = PlayerProgress.GetNumFreeTokensFromWatchingAd ();
-				PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts (temp - 1);
+				int tokenAdsLeft = PlayerProgress.GetNumFreeTokensFromWatchingAd ();
+				PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts (tokenAdsLeft - 1);
 
-				counter = 0;
+				watchedCount = 0;
 				Tutorials.comp.GenerateACoin (0f, -320f,1);
 			}
 			Example.comp.setUpFlurryAnalyticsEvent (Example.flurryEvent.FE_NEW_REWARDED_AD_WATCHED);
-			PlayerProgress.SetAdvertsWatchedCount (counter);
+			PlayerProgress.SetAdvertsWatchedCount (watchedCount);
 		}
 	}
 
