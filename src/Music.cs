@@ -39,8 +39,7 @@ public class Music : MonoBehaviour {
 	{
 		AudioClip clip = clips.GetObject<AudioClip>(clipName);
 
-		AudioClip ac = _audioSource.clip;
-		if (ac != clip)
+		if (_audioSource.clip != clip)
 		{
 			_audioSource.clip = clip;
 		}
@@ -54,18 +53,17 @@ public class Music : MonoBehaviour {
 	{
 		// The integer range excludes its upper bound, so any clip can be drawn. A repeat of the
 		// current clip is stepped to the next index, wrapping to 0.
-		int randomnumber = Random.Range (0,clips.objects.Length);
-		if (randomnumber == _currentClipNum) 
+		int clipNum = Random.Range (0,clips.objects.Length);
+		if (clipNum == _currentClipNum) 
 		{
-			randomnumber++;
-			if (randomnumber >= clips.objects.Length)
-				randomnumber = 0;
+			clipNum++;
+			if (clipNum >= clips.objects.Length)
+				clipNum = 0;
 		}
-		_currentClipNum = randomnumber;
+		_currentClipNum = clipNum;
 
-		AudioClip clip = (AudioClip)clips.objects[randomnumber];
-		AudioClip ac = _audioSource.clip;
-		if (ac != clip)
+		AudioClip clip = (AudioClip)clips.objects[clipNum];
+		if (_audioSource.clip != clip)
 		{
 			_audioSource.clip = clip;
 		}
