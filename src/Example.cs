@@ -186,9 +186,9 @@ EtceteraAndroid.showToast("Final steps...", false);
 					// Earned currency is added to tokens and saved to prefs before it is spent on
 					// the server side. Spending the full balance afterwards keeps the same amount
 					// from being credited twice.
-					int coins = PlayerProgress.GetTokens();
-					coins += balanceAmount;
-					PlayerProgress.SetTokens(coins);
+					int tokens = PlayerProgress.GetTokens();
+					tokens += balanceAmount;
+					PlayerProgress.SetTokens(tokens);
 					PlayerProgress.ForcePrefsSave();
 					TJManager.system.SpendCurrency(balanceAmount);
 				}
@@ -538,15 +538,15 @@ EtceteraAndroid.showToast("Final steps...", false);
 	
 	public void GameCenterReportManager()
 	{
-		string[] mast={"wbcw_ach_upandrunning","wbcw_ach_makingprogress", "wbcw_ach_aforaction",
+		string[] achievementIds={"wbcw_ach_upandrunning","wbcw_ach_makingprogress", "wbcw_ach_aforaction",
 			"wbcw_ach_littlewords","wbcw_ach_bigwords","wbcw_ach_sectionmaster","wbcw_ach_wordmaster",
 			"wbcw_ach_eattheend","wbcw_ach_wordexpert","wbcw_ach_sectionexpert"};
 		Achievements.comp.getAchievementPerCent();
-		// The loop count matches the ten achievement IDs in mast and the percentages filled by
+		// The loop count matches the ten achievement IDs in achievementIds and the percentages filled by
 		// getAchievementPerCent.
 		for (int i=0; i<10; i++)
 		{
-			SocialGamingManager.system.ReportAchievement (mast[i], Achievements.achievementPerCent[i]);
+			SocialGamingManager.system.ReportAchievement (achievementIds[i], Achievements.achievementPerCent[i]);
 			Debug.Log ("Reporting Achievement "+(i)+" value = "+Achievements.achievementPerCent[i]);
 			
 		}
@@ -766,16 +766,16 @@ EtceteraAndroid.showToast("Final steps...", false);
 		int lastdate = PlayerProgress.GetLastPlayDate();
 		if (tdate > lastdate)
 		{
-			int num = Dravevia.ConfigHandler.GetInt("MaxWatchableAdvertsForFreeTokenPerDay");
-			PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts(num);
-			num = Dravevia.ConfigHandler.GetInt("MaxWatchableAdvertsForFreeCoinsPerDay");
-			PlayerProgress.SetNumFreeCoinsLeftForWatchingAdverts(num);
+			int adsPerDay = Dravevia.ConfigHandler.GetInt("MaxWatchableAdvertsForFreeTokenPerDay");
+			PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts(adsPerDay);
+			adsPerDay = Dravevia.ConfigHandler.GetInt("MaxWatchableAdvertsForFreeCoinsPerDay");
+			PlayerProgress.SetNumFreeCoinsLeftForWatchingAdverts(adsPerDay);
 		}
 	}
 	
 	bool SeeIfDailyRewardToBeGiven ()
 	{
-		bool r=false;
+		bool rewardDue=false;
 		DateTime dt = DateTime.Now;
 		int year = dt.Year;
 		int day = dt.DayOfYear;
@@ -806,16 +806,16 @@ EtceteraAndroid.showToast("Final steps...", false);
 			PlayerProgress.SetTodaysDayNum(daynum);
 			PlayerProgress.SetLastPlayDate(tdate);
 			
-			int num = Dravevia.ConfigHandler.GetInt("MaxWatchableAdvertsForFreeTokenPerDay");
-			PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts(num);
-			num = Dravevia.ConfigHandler.GetInt("MaxWatchableAdvertsForFreeCoinsPerDay");
-			PlayerProgress.SetNumFreeCoinsLeftForWatchingAdverts(num);	
+			int adsPerDay = Dravevia.ConfigHandler.GetInt("MaxWatchableAdvertsForFreeTokenPerDay");
+			PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts(adsPerDay);
+			adsPerDay = Dravevia.ConfigHandler.GetInt("MaxWatchableAdvertsForFreeCoinsPerDay");
+			PlayerProgress.SetNumFreeCoinsLeftForWatchingAdverts(adsPerDay);	
 			
 			//if it's not the first time since install
 			if (lastdate != 0)
-				r = true;
+				rewardDue = true;
 		}
-		return(r);
+		return(rewardDue);
 	}
 	
 	public enum flurryEvent
@@ -895,7 +895,7 @@ EtceteraAndroid.showToast("Final steps...", false);
 	
 	public void setUpFlurryAnalyticsEvent(flurryEvent fEvent)
 	{
-		int num;
+		int amountBought;
 		// Every event carries the player ID and A/B test fields in addition to its own fields.
 		FAA.EventParameters eventParams = new FAA.EventParameters();
 		eventParams.Add("playerID", userID);
@@ -1046,8 +1046,8 @@ EtceteraAndroid.showToast("Final steps...", false);
 			int year = dt.Year;
 			int day = dt.DayOfYear;
 			int tdate = 365*year+day;
-			int lastdate = PlayerProgress.GetDateFirstPlayed();
-			int trueAgeInDays = tdate-lastdate;
+			int firstPlayedDate = PlayerProgress.GetDateFirstPlayed();
+			int trueAgeInDays = tdate-firstPlayedDate;
 			eventParams.Add("Days since first played", trueAgeInDays.ToString());
 			eventParams.Add("PurchaseID", Popup.comp.PurchaseID);
 			eventParams.Add("Lifetime Tokens Purchased", PlayerProgress.TotalTokensPurchased.ToString());
@@ -1066,59 +1066,59 @@ EtceteraAndroid.showToast("Final steps...", false);
 			FAAManager.system.LogEvent("FE_COIN_HUD_ICON_CLICKED",eventParams,false);
 			break;
 		case flurryEvent.FE_TOKENS_PURCHASED_ITEM0:
-			num = Exchange.comp.GetTokensForItemNumber(0);
+			amountBought = Exchange.comp.GetTokensForItemNumber(0);
 			eventParams.Add("Tokens owned now", PlayerProgress.GetTokens().ToString());
-			eventParams.Add("Tokens bought", num.ToString());
+			eventParams.Add("Tokens bought", amountBought.ToString());
 			FAAManager.system.LogEvent("FE_TOKENS_PURCHASED_ITEM0",eventParams,false);
 			break;
 		case flurryEvent.FE_TOKENS_PURCHASED_ITEM1:
-			num = Exchange.comp.GetTokensForItemNumber(1);
+			amountBought = Exchange.comp.GetTokensForItemNumber(1);
 			eventParams.Add("Tokens owned now", PlayerProgress.GetTokens().ToString());
-			eventParams.Add("Tokens bought", num.ToString());
+			eventParams.Add("Tokens bought", amountBought.ToString());
 			FAAManager.system.LogEvent("FE_TOKENS_PURCHASED_ITEM1",eventParams,false);
 			break;
 		case flurryEvent.FE_TOKENS_PURCHASED_ITEM2:
-			num = Exchange.comp.GetTokensForItemNumber(2);
+			amountBought = Exchange.comp.GetTokensForItemNumber(2);
 			eventParams.Add("Tokens owned now", PlayerProgress.GetTokens().ToString());
-			eventParams.Add("Tokens bought", num.ToString());
+			eventParams.Add("Tokens bought", amountBought.ToString());
 			FAAManager.system.LogEvent("FE_TOKENS_PURCHASED_ITEM2",eventParams,false);
 			break;
 		case flurryEvent.FE_TOKENS_PURCHASED_ITEM3:
-			num = Exchange.comp.GetTokensForItemNumber(3);
+			amountBought = Exchange.comp.GetTokensForItemNumber(3);
 			eventParams.Add("Tokens owned now", PlayerProgress.GetTokens().ToString());
-			eventParams.Add("Tokens bought", num.ToString());
+			eventParams.Add("Tokens bought", amountBought.ToString());
 			FAAManager.system.LogEvent("FE_TOKENS_PURCHASED_ITEM3",eventParams,false);
 			break;
 		case flurryEvent.FE_COINS_PURCHASED_ITEM1:
 			// Coin events ITEM1..ITEM5 read item numbers 0..4, while token events ITEM0..ITEM3
 			// read 0..3.
-			num = Exchange.comp.GetCoinsForItemNumber(0);
+			amountBought = Exchange.comp.GetCoinsForItemNumber(0);
 			eventParams.Add("Coins owned now", PlayerProgress.GetCoins().ToString());
-			eventParams.Add("Coins bought", num.ToString());
+			eventParams.Add("Coins bought", amountBought.ToString());
 			FAAManager.system.LogEvent("FE_COINS_PURCHASED_ITEM1",eventParams,false);
 			break;
 		case flurryEvent.FE_COINS_PURCHASED_ITEM2:
-			num = Exchange.comp.GetCoinsForItemNumber(1);
+			amountBought = Exchange.comp.GetCoinsForItemNumber(1);
 			eventParams.Add("Coins owned now", PlayerProgress.GetCoins().ToString());
-			eventParams.Add("Coins bought", num.ToString());
+			eventParams.Add("Coins bought", amountBought.ToString());
 			FAAManager.system.LogEvent("FE_COINS_PURCHASED_ITEM2",eventParams,false);
 			break;
 		case flurryEvent.FE_COINS_PURCHASED_ITEM3:
-			num = Exchange.comp.GetCoinsForItemNumber(2);
+			amountBought = Exchange.comp.GetCoinsForItemNumber(2);
 			eventParams.Add("Coins owned now", PlayerProgress.GetCoins().ToString());
-			eventParams.Add("Coins bought", num.ToString());
+			eventParams.Add("Coins bought", amountBought.ToString());
 			FAAManager.system.LogEvent("FE_COINS_PURCHASED_ITEM3",eventParams,false);
 			break;
 		case flurryEvent.FE_COINS_PURCHASED_ITEM4:
-			num = Exchange.comp.GetCoinsForItemNumber(3);
+			amountBought = Exchange.comp.GetCoinsForItemNumber(3);
 			eventParams.Add("Coins owned now", PlayerProgress.GetCoins().ToString());
-			eventParams.Add("Coins bought", num.ToString());
+			eventParams.Add("Coins bought", amountBought.ToString());
 			FAAManager.system.LogEvent("FE_COINS_PURCHASED_ITEM4",eventParams,false);
 			break;
 		case flurryEvent.FE_COINS_PURCHASED_ITEM5:
-			num = Exchange.comp.GetCoinsForItemNumber(4);
+			amountBought = Exchange.comp.GetCoinsForItemNumber(4);
 			eventParams.Add("Coins owned now", PlayerProgress.GetCoins().ToString());
-			eventParams.Add("Coins bought", num.ToString());
+			eventParams.Add("Coins bought", amountBought.ToString());
 			FAAManager.system.LogEvent("FE_COINS_PURCHASED_ITEM5",eventParams,false);
 			break;
 		case flurryEvent.FE_STORE_MENU_CLICKED:
@@ -1435,50 +1435,50 @@ EtceteraAndroid.showToast("Final steps...", false);
 		{
 			Popup.comp.QueueAPopup(Popup.popupid.GIVE_DAILY_REWARDS);
 			
-			int tkens = Dravevia.ConfigHandler.GetInt("day1tokenrewards");
-			int cns = Dravevia.ConfigHandler.GetInt("day1coinsrewards");
-			int dayn = PlayerProgress.GetTodaysDayNum();
+			int tokens = Dravevia.ConfigHandler.GetInt("day1tokenrewards");
+			int coins = Dravevia.ConfigHandler.GetInt("day1coinsrewards");
+			int dayNum = PlayerProgress.GetTodaysDayNum();
 			// The day number is clamped to 1..5, so a stored day 0 or out-of-range value still
 			// maps to one of the five configured reward tiers.
-			if (dayn < 1)
-				dayn = 1;
-			if (dayn > 5)
-				dayn = 5;
-			if (dayn == 2)
+			if (dayNum < 1)
+				dayNum = 1;
+			if (dayNum > 5)
+				dayNum = 5;
+			if (dayNum == 2)
 			{
-				tkens = Dravevia.ConfigHandler.GetInt("day2tokenrewards");
-				cns = Dravevia.ConfigHandler.GetInt("day2coinsrewards");
+				tokens = Dravevia.ConfigHandler.GetInt("day2tokenrewards");
+				coins = Dravevia.ConfigHandler.GetInt("day2coinsrewards");
 			}
-			if (dayn == 3)
+			if (dayNum == 3)
 			{
-				tkens = Dravevia.ConfigHandler.GetInt("day3tokenrewards");
-				cns = Dravevia.ConfigHandler.GetInt("day3coinsrewards");
+				tokens = Dravevia.ConfigHandler.GetInt("day3tokenrewards");
+				coins = Dravevia.ConfigHandler.GetInt("day3coinsrewards");
 			}
-			if (dayn == 4)
+			if (dayNum == 4)
 			{
-				tkens = Dravevia.ConfigHandler.GetInt("day4tokenrewards");
-				cns = Dravevia.ConfigHandler.GetInt("day4coinsrewards");
+				tokens = Dravevia.ConfigHandler.GetInt("day4tokenrewards");
+				coins = Dravevia.ConfigHandler.GetInt("day4coinsrewards");
 			}
-			if (dayn == 5)
+			if (dayNum == 5)
 			{
-				tkens = Dravevia.ConfigHandler.GetInt("day5tokenrewards");
-				cns = Dravevia.ConfigHandler.GetInt("day5coinsrewards");
+				tokens = Dravevia.ConfigHandler.GetInt("day5tokenrewards");
+				coins = Dravevia.ConfigHandler.GetInt("day5coinsrewards");
 			}
-			PlayerProgress.GiveTokens(tkens);
-			PlayerProgress.IncreaseCoins(cns);
+			PlayerProgress.GiveTokens(tokens);
+			PlayerProgress.IncreaseCoins(coins);
 			// The displayed coin count is snapped to the new total rather than animating up from
 			// the old one.
 			PlayerProgress.SetCoinsShowing(PlayerProgress.GetCoins());
 
-			if (dayn ==1)
+			if (dayNum ==1)
 				comp.setUpFlurryAnalyticsEvent(flurryEvent.FE_DAILY_REWARD1);
-			if (dayn ==2)
+			if (dayNum ==2)
 				comp.setUpFlurryAnalyticsEvent(flurryEvent.FE_DAILY_REWARD2);
-			if (dayn ==3)
+			if (dayNum ==3)
 				comp.setUpFlurryAnalyticsEvent(flurryEvent.FE_DAILY_REWARD3);
-			if (dayn ==4)
+			if (dayNum ==4)
 				comp.setUpFlurryAnalyticsEvent(flurryEvent.FE_DAILY_REWARD4);
-			if (dayn ==5)
+			if (dayNum ==5)
 				comp.setUpFlurryAnalyticsEvent(flurryEvent.FE_DAILY_REWARD5);
 		}
 	}
