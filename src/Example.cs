@@ -157,8 +157,7 @@ public class Example : MonoBehaviour
 	{
 		float orthoSize = referenceCamera.orthographicSize*2;
 		float usewidth = orthoSize*referenceCamera.aspect;
-		Vector2 v = new Vector2(usewidth, orthoSize);
-		TouchBox.orthoSize = v;
+		TouchBox.orthoSize = new Vector2(usewidth, orthoSize);
 		
 		root = NuiRoot.Create("root", transform);
 		
@@ -319,8 +318,7 @@ EtceteraAndroid.showToast("Final steps...", false);
 		if ((FAABottomBannerStatus != CBStatus.CB_CACHE_NOTREADY) || (PlayerProgress.GetNoAdverts()==1))
 		{
 			FAAFullscreenRewardStatus = CBStatus.CB_CACHE_NOTREADY;
-			FAA.AdType adType=FAA.AdType.Fullscreen;
-			FAAManager.system.FetchAd(fullscreenAdSpace, adType,onFAAFetchFullscreenRewardsCompleted);
+			FAAManager.system.FetchAd(fullscreenAdSpace, FAA.AdType.Fullscreen,onFAAFetchFullscreenRewardsCompleted);
 		}
 		// The 30-second fullscreen refetch loop starts only after this first attempt.
 		StartCoroutine(FlurryFullscreenInit());		
@@ -328,12 +326,11 @@ EtceteraAndroid.showToast("Final steps...", false);
 	
 	public void onFAAFetchCompleted(bool success, string s)
 	{
-		FAA.AdType adType=FAA.AdType.BannerTop;
 		FAABottomBannerStatus = CBStatus.CB_CACHE_FAIL;
 		if (success)
 		{
 			FAABottomBannerStatus = CBStatus.CB_CACHE_READY;
-			FAAManager.system.ShowBannerAd(topBannerAdSpace, adType);
+			FAAManager.system.ShowBannerAd(topBannerAdSpace, FAA.AdType.BannerTop);
 		}
 	}
 	
@@ -367,8 +364,7 @@ EtceteraAndroid.showToast("Final steps...", false);
 				FAABottomBannerStatus = CBStatus.CB_CACHE_NOTREADY;
 				if ((PlayerProgress.GetNoAdverts()==0) && (PlayerProgress.GetTapJoyPressed()==0))
 				{
-					FAA.AdType adType=FAA.AdType.BannerTop;
-					FAAManager.system.FetchAd(topBannerAdSpace, adType, onFAAFetchCompleted);					
+					FAAManager.system.FetchAd(topBannerAdSpace, FAA.AdType.BannerTop, onFAAFetchCompleted);					
 				}
 			}
 			if (FAABottomBannerStatus == CBStatus.CB_CACHE_READY)
@@ -400,8 +396,7 @@ EtceteraAndroid.showToast("Final steps...", false);
 	
 	public void startFAAFullscreenRewardFetchCache() {
 			FAAFullscreenRewardStatus = CBStatus.CB_CACHE_NOTREADY;
-			FAA.AdType adType=FAA.AdType.Fullscreen;
-			FAAManager.system.FetchAd(fullscreenAdSpace, adType, onFAAFetchFullscreenRewardsCompleted);
+			FAAManager.system.FetchAd(fullscreenAdSpace, FAA.AdType.Fullscreen, onFAAFetchFullscreenRewardsCompleted);
 	}
 	
 	public void OnCBCacheMoreAppsCompleted(bool success)
@@ -707,8 +702,7 @@ EtceteraAndroid.showToast("Final steps...", false);
 	
 	public void SetupAllExternalData ()
 	{
-		string str = Data.instance.GetText("WBCW_Text");
-		Dravevia.TextHandler.SetUpTextFile(str, "ENGLISH");
+		Dravevia.TextHandler.SetUpTextFile(Data.instance.GetText("WBCW_Text"), "ENGLISH");
 		TextDataCreator.comp.setupCrosswordPuzzle();
 		TextDataCreator.comp.setupDailyDiamonds();
 		ReloadConfig();
@@ -719,13 +713,13 @@ EtceteraAndroid.showToast("Final steps...", false);
 	
 	public void ReloadConfig()
 	{
-		string str;
+		string configName;
 		// AorB 0 uses config; any other value uses config_B.
 		if (PlayerProgress.GetAorB() == 0)
-			str = "config";
+			configName = "config";
 		else
-			str = "config_B";
-		Dravevia.ConfigHandler.Init(Data.instance.GetText(str));
+			configName = "config_B";
+		Dravevia.ConfigHandler.Init(Data.instance.GetText(configName));
 	}
 	
 	void SetupGridCamera() {
@@ -744,8 +738,7 @@ EtceteraAndroid.showToast("Final steps...", false);
 		if (camerarect.width > 1)
 		{
 			camerarect.height = 0.648f/camerarect.width;
-			float camy = 0.215f+(0.648f-camerarect.height)/2;
-			camerarect.y = camy;
+			camerarect.y = 0.215f+(0.648f-camerarect.height)/2;
 			camerarect.x = 0f;
 			camerarect.width = 1f;
 		}
@@ -758,8 +751,6 @@ EtceteraAndroid.showToast("Final steps...", false);
 		// New-day advert allowances are reset at startup without moving the last play date. The
 		// daily reward check later does the same reset and records the date.
 		DateTime dt = DateTime.Now;
-		int year = dt.Year;
-		int day = dt.DayOfYear;
 		// The day key counts whole days from 1 January of year 1, so consecutive days always
 		// differ by 1, across the end of a leap year too.
 		int tdate = (dt - DateTime.MinValue).Days;
@@ -777,8 +768,6 @@ EtceteraAndroid.showToast("Final steps...", false);
 	{
 		bool rewardDue=false;
 		DateTime dt = DateTime.Now;
-		int year = dt.Year;
-		int day = dt.DayOfYear;
 		int tdate = (dt - DateTime.MinValue).Days;
 		int lastdate = PlayerProgress.GetLastPlayDate();
 		//if it's a new day
