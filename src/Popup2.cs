@@ -142,8 +142,8 @@ public class Popup2 : MonoBehaviour
 		// The status text key comes from the quests beaten: count / 3 + 1. For example, 7 quests
 		// beaten gives "statuslevel3Mess". Each such key must exist in the text tables for every
 		// count that can be reached.
-		string add =  "statuslevel"+((PlayerProgress.GetNumberOfQuestsBeaten()/3)+1)+"Mess";
-		post += Dravevia.TextHandler.GetString(add);
+		string statusKey =  "statuslevel"+((PlayerProgress.GetNumberOfQuestsBeaten()/3)+1)+"Mess";
+		post += Dravevia.TextHandler.GetString(statusKey);
 		post += ". ";
 		post += Dravevia.TextHandler.GetString("downloadfreeMess");
 	}
@@ -188,8 +188,8 @@ Debug.Log("AW OUT post="+post);
 		post =  Dravevia.TextHandler.GetString("twitterbeatenquestMess");
 		// This uses the same count / 3 + 1 level index as Facebook, with the "twitterstatuslevel"
 		// key prefix.
-		string add =  "twitterstatuslevel"+((PlayerProgress.GetNumberOfQuestsBeaten()/3)+1)+"Mess";
-		post += " '"+Dravevia.TextHandler.GetString(add);
+		string statusKey =  "twitterstatuslevel"+((PlayerProgress.GetNumberOfQuestsBeaten()/3)+1)+"Mess";
+		post += " '"+Dravevia.TextHandler.GetString(statusKey);
 		post = post + "'\n\r\n\r"+Dravevia.TextHandler.GetString("twitterURLMess");
 	}
 	if (type == 2)
@@ -1070,8 +1070,6 @@ Debug.Log("AW OUT post="+post);
 
         float posy0=265f;
 
-        int trophyachnum = 0;
-
         string[] trophyTexture2 = new string[2];
 
         trophyTexture2[0] = "AchievementReward_Locked.png";
@@ -1097,7 +1095,6 @@ Debug.Log("AW OUT post="+post);
             {
                 posy0 = 265f;
             }
-            trophyachnum++;
         }
 
         Popup.comp.spacerA = NuiPicture.Create("spacerA", Example.comp.popupBlendRenderer, new Vector2(0f, 280.0f), "Spacer_B.png", pictureindex2);
@@ -1349,11 +1346,11 @@ Debug.Log("AW OUT post="+post);
     /// the write, so it points at the new top, and whichTrophySet must be set before the trophy
     /// screen reads it.
     /// </summary>
-    public void gotoThisTrophySet(int num)
+    public void gotoThisTrophySet(int trophySet)
     {
         Sfx.instance.Play("select");
 
-        Popup.comp.whichTrophySet = num;
+        Popup.comp.whichTrophySet = trophySet;
         Popup.comp.popupMenuArrayIndex++;
         Popup.popupMenuArray[Popup.comp.popupMenuArrayIndex] = Popup.popupid.SHOW_TROPHY;
         Popup.comp.popupStatus = Popup.popupstatus.GOTO_MENU;
@@ -1371,24 +1368,24 @@ Debug.Log("AW OUT post="+post);
     /// </summary>
     public void QueueAQuestProgress()
     {
-        bool evet = false;
+        bool queued = false;
         int ii = 0;
-        while (evet == false)
+        while (queued == false)
         {
             if (Popup.questprogressQueue[ii] == string.Empty)
             {
                 Popup.questprogressQueue[ii] = Quests.comp.GetQuestProgressInfoString();
-                evet = true;
+                queued = true;
             }
             ii++;
-            if ((ii == 10) && (evet == false))
+            if ((ii == 10) && (queued == false))
             {
                 for (int jj = 1; jj < 9; jj++)
                 {
                     Popup.questprogressQueue[jj] = Popup.questprogressQueue[(jj+1)];
                 }
                 Popup.questprogressQueue[9] = Quests.comp.GetQuestProgressInfoString();
-                evet = true;
+                queued = true;
             }
         }
     }
@@ -1397,7 +1394,7 @@ Debug.Log("AW OUT post="+post);
     /// This acts only in the three trophy popups, and any other popupID ignores the tap. The trophy
     /// picked is set × 3 + slot. For example, set 4 with slot 2 gives trophy 14.
     /// </summary>
-    public void CircleAction(int num)
+    public void CircleAction(int slot)
     {
         Sfx.instance.Play("select");
 
@@ -1408,7 +1405,7 @@ Debug.Log("AW OUT post="+post);
             case Popup.popupid.SHOW_TROPHY:
 
                 {
-                    Popup.trophytobuy = Popup.comp.whichTrophySet * 3 + num;
+                    Popup.trophytobuy = Popup.comp.whichTrophySet * 3 + slot;
                     Popup.comp.popupMenuArrayIndex++;
                     Popup.popupMenuArray[Popup.comp.popupMenuArrayIndex] = Popup.popupid.BUY_TROPHY;
                     Popup.comp.popupStatus = Popup.popupstatus.GOTO_MENU;
@@ -1427,30 +1424,30 @@ Debug.Log("AW OUT post="+post);
         Popup.comp.quest2background.hiddenRecursive = true;
         Popup.comp.quest3background.hiddenRecursive = true;
         Popup.comp.quest1background.disabled = true;
-        qbutoff(0);
+        selectQuestToSkip(0);
     }
     public void processQuest2ButtonPress()
     {
         Popup.comp.quest1background.hiddenRecursive = true;
         Popup.comp.quest3background.hiddenRecursive = true;
         Popup.comp.quest2background.disabled = true;
-        qbutoff(1);
+        selectQuestToSkip(1);
     }
     public void processQuest3ButtonPress()
     {
         Popup.comp.quest1background.hiddenRecursive = true;
         Popup.comp.quest2background.hiddenRecursive = true;
         Popup.comp.quest3background.disabled = true;
-        qbutoff(2);
+        selectQuestToSkip(2);
     }
 
     /// <summary>
     /// This records the chosen quest, 0 to 2, for skipping. It shows the page buttons, hides button
     /// 0 and the social buttons.
     /// </summary>
-    private void qbutoff(int num)
+    private void selectQuestToSkip(int quest)
     {
-        Popup.questtoskip = num;
+        Popup.questtoskip = quest;
 
         Popup.comp.page1Button.hiddenRecursive = false;
         Popup.comp.page2Button.hiddenRecursive = false;
