@@ -647,28 +647,28 @@ Debug.Log("AW OUT post="+post);
         // Pause Icons for Buttons
 
         Popup.comp.PauseIconStore = NuiPicture.Create("PauseIconStore", Example.comp.popupBlendRenderer, new Vector2(225f, 150f), "Icon_Store.png", 3);
-        Popup.comp.PauseIconStore.parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.PauseIconStore.parent = Popup.comp.popupContainer;
 
         Popup.comp.PauseIconProgress = NuiPicture.Create("PauseIconProgress", Example.comp.popupBlendRenderer, new Vector2(225f, 150f), "Icon_Progress.png", 3);
-        Popup.comp.PauseIconProgress.parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.PauseIconProgress.parent = Popup.comp.popupContainer;
 
         Popup.comp.PauseIconDailyRewards = NuiPicture.Create("PauseIconSettings", Example.comp.popupBlendRenderer, new Vector2(225f, 150f), "Icon_DailyRewards.png", 3);
-        Popup.comp.PauseIconDailyRewards.parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.PauseIconDailyRewards.parent = Popup.comp.popupContainer;
 
         Popup.comp.PauseIconStoreCoins = NuiPicture.Create("PauseIconStoreCoins", Example.comp.popupBlendRenderer, new Vector2(225f, 150f), "Icon_StoreCoins.png", 3);
-        Popup.comp.PauseIconStoreCoins.parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.PauseIconStoreCoins.parent = Popup.comp.popupContainer;
 
         Popup.comp.PauseIconStoreTokens = NuiPicture.Create("PauseIconStoreTokens", Example.comp.popupBlendRenderer, new Vector2(225f, 150f), "Icon_StoreTokens.png", 3);
-        Popup.comp.PauseIconStoreTokens.parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.PauseIconStoreTokens.parent = Popup.comp.popupContainer;
 
         Popup.comp.PauseIconStoreSpecials = NuiPicture.Create("PauseIconStoreSpecials", Example.comp.popupBlendRenderer, new Vector2(225f, 150f), "Icon_SpecialItems.png", 3);
-        Popup.comp.PauseIconStoreSpecials.parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.PauseIconStoreSpecials.parent = Popup.comp.popupContainer;
 
         // Other Things
 
         Popup.comp.iosAchievement = NuiButton.Create("iosachievement", Example.comp.popupBlendRenderer, new Vector2(0.0f, -248f), "Button_GameCircle_An.png", "Button_GameCircle_Ap.png", 4);
         Popup.comp.iosAchievement.downColour = colorWhite;
-        Popup.comp.iosAchievement.parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.iosAchievement.parent = Popup.comp.popupContainer;
         Popup.comp.iosAchievement.onTouchEnded += delegate(NuiButton sender, CustomTouch touch)
         {
             SocialGamingManager.system.ShowAchievements();
@@ -680,7 +680,7 @@ Debug.Log("AW OUT post="+post);
         ctexture[0] = "TreasureChest_Ac.png";
         ctexture[1] = "TreasureChest_Ao.png";
         Popup.comp.TreasureChestPicture = NuiMultiPicture.Create("TreasureChestPicture", Example.comp.popupBlendRenderer, new Vector2(0f, 0f), ctexture, 5);
-        Popup.comp.TreasureChestPicture.parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.TreasureChestPicture.parent = Popup.comp.popupContainer;
 
         Popup.comp.TreasureBoxBubble = NuiPicture.Create("TreasureBoxBubble", Example.comp.popupBlendRenderer, new Vector2(-160f, 70f), "SectionRewardBubble.png", 5);
         Popup.comp.TreasureBoxBubble.parent = Popup.comp.TreasureChestPicture;
@@ -775,37 +775,37 @@ Debug.Log("AW OUT post="+post);
             // All store buttons are created at the same point, (−140, −240), with fo = 0. Any
             // other placement has to be done after creation.
             Popup.comp.storeboxButton[sbi] = NuiButton.Create("storeboxButton"+sbi, Example.comp.popupBlendRenderer, new Vector2(fo+fac_x, fo+fac_y), "CoinsMegaPack.png", "CoinsMegaPack.png", "CoinsMegaPack.png", 5);
-		Popup.comp.storeboxButton[sbi].parent = (NuiElement)Popup.comp.popupContainer;
+		Popup.comp.storeboxButton[sbi].parent = Popup.comp.popupContainer;
 		Popup.comp.storeboxButton[sbi].downColour = whitey;
 		sbi++;
 
             Popup.comp.storeboxButton[sbi] = NuiButton.Create("storeboxButton"+sbi, Example.comp.popupBlendRenderer, new Vector2(fo+fac_x, fo+fac_y), "CoinsSuperPack.png", "CoinsSuperPack.png", "CoinsSuperPack.png", 5);
-		Popup.comp.storeboxButton[sbi].parent = (NuiElement)Popup.comp.popupContainer;
+		Popup.comp.storeboxButton[sbi].parent = Popup.comp.popupContainer;
 		Popup.comp.storeboxButton[sbi].downColour = whitey;
 		sbi++;
 
             Popup.comp.storeboxButton[sbi] = NuiButton.Create("storeboxButton"+sbi, Example.comp.popupBlendRenderer, new Vector2(fo+fac_x, fo+fac_y), "CoinsStarterPack.png", "CoinsStarterPack.png", "CoinsStarterPack.png", 5);
-		Popup.comp.storeboxButton[sbi].parent = (NuiElement)Popup.comp.popupContainer;
+		Popup.comp.storeboxButton[sbi].parent = Popup.comp.popupContainer;
 		Popup.comp.storeboxButton[sbi].downColour = whitey;
 		sbi++;
 
             Popup.comp.storeboxButton[sbi] = NuiButton.Create("storeboxButton"+sbi, Example.comp.popupBlendRenderer, new Vector2(fo+fac_x, fo+fac_y), "TokensMegaPack.png", "TokensMegaPack.png", "TokensMegaPack.png", 5);
-		Popup.comp.storeboxButton[sbi].parent = (NuiElement)Popup.comp.popupContainer;
+		Popup.comp.storeboxButton[sbi].parent = Popup.comp.popupContainer;
 		Popup.comp.storeboxButton[sbi].downColour = whitey;
 		sbi++;
 
             Popup.comp.storeboxButton[sbi] = NuiButton.Create("storeboxButton"+sbi, Example.comp.popupBlendRenderer, new Vector2(fo+fac_x, fo+fac_y), "TokensSuperPack.png", "TokensSuperPack.png", "TokensSuperPack.png", 5);
-		Popup.comp.storeboxButton[sbi].parent = (NuiElement)Popup.comp.popupContainer;
+		Popup.comp.storeboxButton[sbi].parent = Popup.comp.popupContainer;
 		Popup.comp.storeboxButton[sbi].downColour = whitey;
 		sbi++;
 
             Popup.comp.storeboxButton[sbi] = NuiButton.Create("storeboxButton"+sbi, Example.comp.popupBlendRenderer, new Vector2(fo+fac_x, fo+fac_y), "TokensBoosterPack.png", "TokensBoosterPack.png", "TokensBoosterPack.png", 5);
-		Popup.comp.storeboxButton[sbi].parent = (NuiElement)Popup.comp.popupContainer;
+		Popup.comp.storeboxButton[sbi].parent = Popup.comp.popupContainer;
 		Popup.comp.storeboxButton[sbi].downColour = whitey;
 		sbi++;
 
             Popup.comp.storeboxButton[sbi] = NuiButton.Create("storeboxButton"+sbi, Example.comp.popupBlendRenderer, new Vector2(fo+fac_x, fo+fac_y), "TokensStarterPack.png", "TokensStarterPack.png", "TokensStarterPack.png", 5);
-		Popup.comp.storeboxButton[sbi].parent = (NuiElement)Popup.comp.popupContainer;
+		Popup.comp.storeboxButton[sbi].parent = Popup.comp.popupContainer;
 		Popup.comp.storeboxButton[sbi].downColour = whitey;
 		sbi++;
         
@@ -829,9 +829,9 @@ Debug.Log("AW OUT post="+post);
                 Popup.comp.strikethrough2[ii].localRotation = 6f;
                 Popup.comp.strikethrough2[ii].parent = Popup.comp.storeboxButton[ii];
                 Popup.comp.storeboxline1Text[ii] = NuiFlowingText.Create("storeboxline1Text" + ii, Example.comp.popupFontRenderer, new Vector2(-66f, 80f), 300f, "hello1", 0.325f, colorBlue, 3);
-            	Popup.comp.storeboxline1Text[ii].parent = (NuiElement)Popup.comp.storeboxButton[ii];
+            	Popup.comp.storeboxline1Text[ii].parent = Popup.comp.storeboxButton[ii];
                 Popup.comp.storeboxline2Text[ii] = NuiFlowingText.Create("storeboxline2Text" + ii, Example.comp.popupFontRenderer, new Vector2(66f, 80f), 300f, "hello2", 0.325f, colorBlue, 3);
-	        Popup.comp.storeboxline2Text[ii].parent = (NuiElement)Popup.comp.storeboxButton[ii];
+	        Popup.comp.storeboxline2Text[ii].parent = Popup.comp.storeboxButton[ii];
 
         }
 
@@ -858,15 +858,15 @@ Debug.Log("AW OUT post="+post);
         for(int ii = 0; ii < 5; ii++) {
 	        // Both multi-pictures hold two frames: BestValue and ItemOwned.
 	        Popup.comp.priceLabelPicture[ii] = NuiMultiPicture.Create("priceLabelPicture"+ii, Example.comp.popupBlendRenderer, new Vector2(240f, 200f - ii*122), ctext3, 3);
-	        Popup.comp.priceLabelPicture[ii].parent = (NuiElement)Popup.comp.popupContainer;
+	        Popup.comp.priceLabelPicture[ii].parent = Popup.comp.popupContainer;
 	        Popup.comp.priceLabelText[ii] = NuiFlowingText.Create("priceLabelText"+ii, Example.comp.popupFontRenderer, new Vector2(0.0f, popupbuttonspace * 2 / 5), 50, string.Empty, fontscale2, Color.white, 3);
-	        Popup.comp.priceLabelText[ii].parent = (NuiElement)Popup.comp.priceLabelPicture[ii];
+	        Popup.comp.priceLabelText[ii].parent = Popup.comp.priceLabelPicture[ii];
 	        Popup.comp.priceLabelText[ii].lineSpacingScale = 0.9f;
 
 	        Popup.comp.saleLabelPicture[ii] = NuiMultiPicture.Create("saleLabelPicture"+ii, Example.comp.popupBlendRenderer, new Vector2(-240f, 200f - ii*122), ctext3, 3);
 	        Popup.comp.saleLabelPicture[ii].parent = Popup.comp.popupContainer;
 	        Popup.comp.saleLabelText[ii] = NuiFlowingText.Create("saleLabelText"+ii, Example.comp.popupFontRenderer, new Vector2(0.0f, 20f), 50, string.Empty, fontscale2, Color.white, 3);
-	        Popup.comp.saleLabelText[ii].parent = (NuiElement)Popup.comp.saleLabelPicture[ii];
+	        Popup.comp.saleLabelText[ii].parent = Popup.comp.saleLabelPicture[ii];
 	        Popup.comp.saleLabelText[ii].lineSpacingScale = 0.9f;
 
         }
@@ -875,7 +875,7 @@ Debug.Log("AW OUT post="+post);
         // text.
         for(int ii = 0; ii < 7; ii++) {
             Popup.comp.storebuybuttonText[ii] = NuiFlowingText.Create("storebuybuttonText" + ii, Example.comp.popupFontRenderer, new Vector2(0.0f, -64.0f), 300f, "$0.79", 0.375f, Color.white, 3);
-	        Popup.comp.storebuybuttonText[ii].parent = (NuiElement)Popup.comp.storeboxButton[ii];
+	        Popup.comp.storebuybuttonText[ii].parent = Popup.comp.storeboxButton[ii];
         }
 
         //freetokensButton
@@ -886,7 +886,7 @@ Debug.Log("AW OUT post="+post);
         Popup.comp.freetokensButton = NuiButton.Create("freetokensButton", Example.comp.popupBlendRenderer, new Vector2(tokenx, tokeny), "Button_B.png", "Button_B.png", "Button_B.png", 5);
         Popup.comp.freetokensButton.downColour = colorWhite;
         Popup.comp.freetokensButton.lockedColour = colorGrey;
-        Popup.comp.freetokensButton.parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.freetokensButton.parent = Popup.comp.popupContainer;
 
         // The free tokens button runs button 6's handler. From STORE_TOKENS that opens the
         // offerwall.
@@ -896,7 +896,7 @@ Debug.Log("AW OUT post="+post);
         Popup.comp.freetokensText.parent = Popup.comp.freetokensButton;
 
         Popup.comp.watchadvertButton = NuiButton.Create("watchadvertButton", Example.comp.popupBlendRenderer, new Vector2(150f, tokeny), "Button_B.png", "Button_B.png", "Button_B.png", 5);
-        Popup.comp.watchadvertButton.parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.watchadvertButton.parent = Popup.comp.popupContainer;
         Popup.comp.watchadvertButton.downColour = colorWhite;
 
         // The watch-advert button runs button 5's handler, which picks coins or tokens from the
@@ -912,7 +912,7 @@ Debug.Log("AW OUT post="+post);
         //circle buttons
         fontscale2 = 0.45f;
         Popup.comp.circleButton[0] = NuiButton.Create("circleButton0", Example.comp.popupTrophyRenderer, new Vector2(-170f, 180f), "TrophyLocked.png", "TrophyLocked.png", "TrophyLocked.png", 5);
-        Popup.comp.circleButton[0].parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.circleButton[0].parent = Popup.comp.popupContainer;
         // The three circle buttons pass 0, 1 or 2 as their slot within the shown trophy set.
         Popup.comp.circleButton[0].onTouchEnded += delegate(NuiButton sender, CustomTouch touch)
         {
@@ -920,14 +920,14 @@ Debug.Log("AW OUT post="+post);
         };
 
         Popup.comp.circleButton[1] = NuiButton.Create("circleButton1", Example.comp.popupTrophyRenderer, new Vector2(170f, 180f), "TrophyLocked.png", "TrophyLocked.png", "TrophyLocked.png", 5);
-        Popup.comp.circleButton[1].parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.circleButton[1].parent = Popup.comp.popupContainer;
         Popup.comp.circleButton[1].onTouchEnded += delegate(NuiButton sender, CustomTouch touch)
         {
             CircleAction(1);
         };
 
         Popup.comp.circleButton[2] = NuiButton.Create("circleButton2", Example.comp.popupTrophyRenderer, new Vector2(0.0f, -70f), "TrophyLocked.png", "TrophyLocked.png", "TrophyLocked.png", 5);
-        Popup.comp.circleButton[2].parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.circleButton[2].parent = Popup.comp.popupContainer;
         Popup.comp.circleButton[2].onTouchEnded += delegate(NuiButton sender, CustomTouch touch)
         {
             CircleAction(2);
@@ -936,7 +936,7 @@ Debug.Log("AW OUT post="+post);
         // Quest Popup Menu
 
         Popup.comp.questMenuItemContainer = NuiContainer.Create("questmenuitemContainer", new Vector2(0.0f, 0.0f));
-        Popup.comp.questMenuItemContainer.parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.questMenuItemContainer.parent = Popup.comp.popupContainer;
         string[] texture = new string[3];
 
         texture[0] = "Button_E.png";
@@ -988,14 +988,14 @@ Debug.Log("AW OUT post="+post);
         // SecretMessage Menu
 
         Popup.comp.secretmessageMenuItemContainer = NuiContainer.Create("questmenuitemContainer", new Vector2(0.0f, 0.0f));
-        Popup.comp.secretmessageMenuItemContainer.parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.secretmessageMenuItemContainer.parent = Popup.comp.popupContainer;
 
         pictureindex2 = 5;
         fontscale2 = 0.37f;
 
         Popup.comp.secretmessageLabel = NuiFlowingText.Create("profilelabel", Example.comp.popupFontRenderer, new Vector2(0.0f, popupbuttonspace * 2 + 35.0f), 610f, string.Empty, fontscale2, colortext, pictureindex2);
         Popup.comp.secretmessageLabel.alignment = Nui.Alignment.FlushLeft;
-        Popup.comp.secretmessageLabel.parent = (NuiElement)Popup.comp.secretmessageMenuItemContainer;
+        Popup.comp.secretmessageLabel.parent = Popup.comp.secretmessageMenuItemContainer;
         Popup.comp.secretmessageLabel.lineSpacingScale=0.925f;
 
 
@@ -1003,7 +1003,7 @@ Debug.Log("AW OUT post="+post);
 
         fontscale2 = 0.45f;
         Popup.comp.statsMenuItemContainer = NuiContainer.Create("statsmenuitemContainer", new Vector2(0.0f, 0.0f));
-        Popup.comp.statsMenuItemContainer.parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.statsMenuItemContainer.parent = Popup.comp.popupContainer;
 
         const int extratschevvy = -120;
 
@@ -1066,7 +1066,7 @@ Debug.Log("AW OUT post="+post);
         // Achievements Menu
 
         Popup.comp.achievementsMenuItemContainer = NuiContainer.Create("achievementsmenuitemContainer", new Vector2(0.0f, 0.0f));
-        Popup.comp.achievementsMenuItemContainer.parent = (NuiElement)Popup.comp.popupContainer;
+        Popup.comp.achievementsMenuItemContainer.parent = Popup.comp.popupContainer;
 
         float posy0=265f;
 
