@@ -676,10 +676,10 @@ Debug.Log("AW OUT post="+post);
 
         //TreasureChestPicture
 
-        string[] ctexture = new string[2];
-        ctexture[0] = "TreasureChest_Ac.png";
-        ctexture[1] = "TreasureChest_Ao.png";
-        Popup.comp.TreasureChestPicture = NuiMultiPicture.Create("TreasureChestPicture", Example.comp.popupBlendRenderer, new Vector2(0f, 0f), ctexture, 5);
+        string[] chestTextures = new string[2];
+        chestTextures[0] = "TreasureChest_Ac.png";
+        chestTextures[1] = "TreasureChest_Ao.png";
+        Popup.comp.TreasureChestPicture = NuiMultiPicture.Create("TreasureChestPicture", Example.comp.popupBlendRenderer, new Vector2(0f, 0f), chestTextures, 5);
         Popup.comp.TreasureChestPicture.parent = Popup.comp.popupContainer;
 
         Popup.comp.TreasureBoxBubble = NuiPicture.Create("TreasureBoxBubble", Example.comp.popupBlendRenderer, new Vector2(-160f, 70f), "SectionRewardBubble.png", 5);
@@ -849,21 +849,21 @@ Debug.Log("AW OUT post="+post);
 
         //bestvalue
         fontscale2 = 0.4f;
-        string[] ctext3 = new string[2];
-        ctext3[0] = "BestValue.png";
-        ctext3[1] = "ItemOwned_An.png";
+        string[] labelTextures = new string[2];
+        labelTextures[0] = "BestValue.png";
+        labelTextures[1] = "ItemOwned_An.png";
         // There are five label rows, one per stacked button, at y = 200 − ii × 122: 200, 78, −44,
         // −166 and −288. Price labels sit on the right at x = 240, and sale labels on the left at
         // x = −240.
         for(int ii = 0; ii < 5; ii++) {
 	        // Both multi-pictures hold two frames: BestValue and ItemOwned.
-	        Popup.comp.priceLabelPicture[ii] = NuiMultiPicture.Create("priceLabelPicture"+ii, Example.comp.popupBlendRenderer, new Vector2(240f, 200f - ii*122), ctext3, 3);
+	        Popup.comp.priceLabelPicture[ii] = NuiMultiPicture.Create("priceLabelPicture"+ii, Example.comp.popupBlendRenderer, new Vector2(240f, 200f - ii*122), labelTextures, 3);
 	        Popup.comp.priceLabelPicture[ii].parent = Popup.comp.popupContainer;
 	        Popup.comp.priceLabelText[ii] = NuiFlowingText.Create("priceLabelText"+ii, Example.comp.popupFontRenderer, new Vector2(0.0f, popupbuttonspace * 2 / 5), 50, string.Empty, fontscale2, Color.white, 3);
 	        Popup.comp.priceLabelText[ii].parent = Popup.comp.priceLabelPicture[ii];
 	        Popup.comp.priceLabelText[ii].lineSpacingScale = 0.9f;
 
-	        Popup.comp.saleLabelPicture[ii] = NuiMultiPicture.Create("saleLabelPicture"+ii, Example.comp.popupBlendRenderer, new Vector2(-240f, 200f - ii*122), ctext3, 3);
+	        Popup.comp.saleLabelPicture[ii] = NuiMultiPicture.Create("saleLabelPicture"+ii, Example.comp.popupBlendRenderer, new Vector2(-240f, 200f - ii*122), labelTextures, 3);
 	        Popup.comp.saleLabelPicture[ii].parent = Popup.comp.popupContainer;
 	        Popup.comp.saleLabelText[ii] = NuiFlowingText.Create("saleLabelText"+ii, Example.comp.popupFontRenderer, new Vector2(0.0f, 20f), 50, string.Empty, fontscale2, Color.white, 3);
 	        Popup.comp.saleLabelText[ii].parent = Popup.comp.saleLabelPicture[ii];
