@@ -360,7 +360,7 @@ public class FrontEnd : MonoBehaviour
         TextureAtlas.SubTexture subTexture;
         Vector2 minuv = Vector2.zero;
         Vector2 maxuv = Vector2.one;
-        Vector2 afsize;
+        Vector2 frameSize;
 
         for (int state = 0; state < 11; state++)
         {
@@ -368,10 +368,10 @@ public class FrontEnd : MonoBehaviour
             subTexture = atlas.GetSubTexture(spritenames[state]);
             minuv = subTexture.uvMin;
             maxuv = subTexture.uvMax;
-            afsize = new Vector2(subTexture.frame.width, subTexture.frame.height);
+            frameSize = new Vector2(subTexture.frame.width, subTexture.frame.height);
             puzzleMapIconSpritesminUV[state] = minuv;
             puzzleMapIconSpritesmaxUV[state] = maxuv;
-            puzzleMapIconSpritesSize[state] = afsize;
+            puzzleMapIconSpritesSize[state] = frameSize;
 
         }
 
