@@ -111,7 +111,7 @@ public class Info : MonoBehaviour
         }
     };
 
-    static NuiButton.TouchEventHandler onRevealLetterTouched = delegate (NuiButton BinLetterButton, CustomTouch ct) {
+    static NuiButton.TouchEventHandler onRevealLetterTouched = delegate (NuiButton RevealALetterButton, CustomTouch ct) {
         Sfx.instance.Play("Notification");
         PlayerProgress.Settouchedhintorgoldengrid();
         if (PlayerProgress.getShowHintPopup() == 0)
@@ -141,22 +141,22 @@ public class Info : MonoBehaviour
 		Color c = Color.white;
 		// A 32-step-per-second counter drives both the pulse brightness and the low-balance flash
 		// window.
-		int cc = (int)(Time.time * 32.0f);
-		// This is zero when bits 32 and 64 of cc+16 are both clear, which is 32 of every 128
+		int step = (int)(Time.time * 32.0f);
+		// This is zero when bits 32 and 64 of step+16 are both clear, which is 32 of every 128
 		// steps. The counters therefore flash for one second out of every four.
-		int ccx = (cc +16) & 96;
+		int flashphase = (step +16) & 96;
 		// The low five bits form a triangle wave, 0 up to 15 and back to 0, once a second.
-		cc = cc  & 31;
-		if (cc > 15)
+		step = step  & 31;
+		if (step > 15)
 		{
-			cc = 31-cc;
+			step = 31-step;
 		}
-		// The brightness runs from 0.33 to 0.955. For example, cc = 15 gives 15/24 + 0.33 = 0.955.
-		float levelx = (float)((float)(cc) / 24.0f);
-		levelx = levelx + 0.33f;
-		c.r = levelx;
-		c.g = levelx;
-		c.b = levelx;
+		// The brightness runs from 0.33 to 0.955. For example, step = 15 gives 15/24 + 0.33 = 0.955.
+		float brightness = step / 24.0f;
+		brightness = brightness + 0.33f;
+		c.r = brightness;
+		c.g = brightness;
+		c.b = brightness;
 		
 		if (Info.flashPause)
 		{
@@ -181,14 +181,14 @@ public class Info : MonoBehaviour
         sinrot = sinrot * 15.0f;
         salepauseButtonText.localRotation = sinrot;
 
-        // The token counter pulses only when it is empty, and only inside the ccx flash window.
-        if (PlayerProgress.GetTokens() < 1 && ccx == 0)
+        // The token counter pulses only when it is empty, and only inside the flash window.
+        if (PlayerProgress.GetTokens() < 1 && flashphase == 0)
 			tokensText.colour = c;
 		else
 			tokensText.colour = Grid.hudtextcol;
 		
-		// The coin counter pulses only below 100 coins, and only inside the ccx flash window.
-		if (PlayerProgress.GetCoins() < 100 && ccx == 0)
+		// The coin counter pulses only below 100 coins, and only inside the flash window.
+		if (PlayerProgress.GetCoins() < 100 && flashphase == 0)
 			vcText.colour = c;
 		else
 			vcText.colour = Grid.hudtextcol;
@@ -427,22 +427,22 @@ public class Info : MonoBehaviour
     {
         if (PlayerProgress.GetCoinDoubler() != 1)
         {
-            int temppuzzle = PlayerProgress.GetNumTimesShownDoublerAdvert();
+            int timesshown = PlayerProgress.GetNumTimesShownDoublerAdvert();
             int coinsbeforefirst;
             int coinsbeforenext;
             coinsbeforefirst = Dravevia.ConfigHandler.GetInt ("CoinsToUseBeforeFirstDoublerAdvert");
             coinsbeforenext = Dravevia.ConfigHandler.GetInt ("CoinsToUseBeforeNextDoublerAdvert");
             // push the next advert further out for every advert already shown
-            if (temppuzzle > 0)
+            if (timesshown > 0)
             {
 				// For example, first = 200, next = 100 and two showings give 200 + 100*2*2 = 600
 				// coins spent before the next offer.
-				coinsbeforefirst = coinsbeforefirst + (coinsbeforenext*temppuzzle*2);
+				coinsbeforefirst = coinsbeforefirst + (coinsbeforenext*timesshown*2);
 			}
 
-            int tempfifty = PlayerProgress.GetTotalCoinsSpent();
+            int coinsspent = PlayerProgress.GetTotalCoinsSpent();
 
-            if (tempfifty > coinsbeforefirst)
+            if (coinsspent > coinsbeforefirst)
             {
                 Popup.comp.doingPopup = true;
                 Popup.comp.popupStatus = Popup.popupstatus.START;
@@ -450,7 +450,7 @@ public class Info : MonoBehaviour
                 Example.comp.updateTimeFlag = false;
                 // The showing count is raised as the popup starts, so the next threshold moves out
                 // straight away.
-                PlayerProgress.SetNumTimesShownDoublerAdvert(temppuzzle + 1);
+                PlayerProgress.SetNumTimesShownDoublerAdvert(timesshown + 1);
             }
         }
     }
@@ -481,8 +481,7 @@ public class Info : MonoBehaviour
 
     public void UpDateVCText()
     {
-        int tempcoinshown = PlayerProgress.getCoinsShowing();
-        vcText.text = "" + tempcoinshown;
+        vcText.text = "" + PlayerProgress.getCoinsShowing();
         if (PlayerProgress.GetCoinDoubler() == 1)
         {
             // The stored reward already includes the doubling, so it is shown halved with "x2".
@@ -510,16 +509,15 @@ public class Info : MonoBehaviour
         else
         {
             tokensText.text = "" + PlayerProgress.GetTokens() + " (";
-            int g = 0;
+            int seconds = 0;
             // Seconds since local midnight. For example, 13:02:05 gives 46925, which is subtracted
             // from the stored token time.
             System.DateTime thisDay = System.DateTime.Now;
-            g = thisDay.Second;
-            g += thisDay.Minute * 60;
-            g += thisDay.Hour * 60 * 60;
-            int regentimeed = PlayerProgress.getTokenTime();
-            g = regentimeed - g;
-            tokensText.text = tokensText.text + PlayerProgress.makeasmalltimestring(g);
+            seconds = thisDay.Second;
+            seconds += thisDay.Minute * 60;
+            seconds += thisDay.Hour * 60 * 60;
+            seconds = PlayerProgress.getTokenTime() - seconds;
+            tokensText.text = tokensText.text + PlayerProgress.makeasmalltimestring(seconds);
             tokensText.text = tokensText.text + ")";
         }
     }
@@ -562,17 +560,12 @@ public class Info : MonoBehaviour
         // word list.
         if (Example.comp.TTStatus == 2)
         {
-            int numresponsesfortopicnumberfound = 0;
-            numresponsesfortopicnumberfound = PlayerProgress.CalculateNumWordsFoundFromPnum(Grid.comp.validGrids[0]);
-            progressText.text = "" + numresponsesfortopicnumberfound + "/" +
+            progressText.text = "" + PlayerProgress.CalculateNumWordsFoundFromPnum(Grid.comp.validGrids[0]) + "/" +
                 TextDataCreator.comp.getNumWords(Grid.comp.validGrids[0]);
         }
         else
         {
-            int numresponsesfound = PlayerProgress.GetNumberOfWordsFound ();
-            int numresponses;
-            numresponses = TextDataCreator.comp.getWholeNumberOfWords ();
-            progressText.text = "" + numresponsesfound + "/" + numresponses;
+            progressText.text = "" + PlayerProgress.GetNumberOfWordsFound () + "/" + TextDataCreator.comp.getWholeNumberOfWords ();
         }
 
     }
