@@ -103,7 +103,7 @@ public class Titles : MonoBehaviour
 		Grid.SetupColourSwatches ();
 
 		dep=11;
-		float col=0.5f;
+		float textscale=0.5f;
 		offset.x=0;
 		offset.y=25;
 			
@@ -114,8 +114,8 @@ public class Titles : MonoBehaviour
 		shadowcol.a = 0.5f;
 		// The shadow is offset by (3,-3) and parented to the label, so it follows the label's
 		// position and visibility. Its text must be set alongside the label's every time.
-		puzzleTitle.shadow = NuiText.Create("shadow", fontRenderer, new Vector2(3,-3), TextDataCreator.comp.getName(0), col, shadowcol, dep+1);
-		puzzleTitle.label = NuiText.Create("label", fontRenderer, offset, TextDataCreator.comp.getName(0), col, Grid.cluetextcol, dep);
+		puzzleTitle.shadow = NuiText.Create("shadow", fontRenderer, new Vector2(3,-3), TextDataCreator.comp.getName(0), textscale, shadowcol, dep+1);
+		puzzleTitle.label = NuiText.Create("label", fontRenderer, offset, TextDataCreator.comp.getName(0), textscale, Grid.cluetextcol, dep);
 		puzzleTitle.label.parent = root;
 		puzzleTitle.shadow.parent = puzzleTitle.label;
 		puzzleTitle.label.hiddenRecursive = true;
@@ -203,7 +203,7 @@ public class Titles : MonoBehaviour
 		titleboxbackground.parent = titleboxContainer;
 		
 		dep=6;
-		col=0.5f;
+		textscale=0.5f;
 		titleboxTitle = NuiText.Create("titleboxTitle", Example.comp.popupFontRenderer, new Vector2(0,82), Dravevia.TextHandler.GetString("newpuzzleMess"), 0.55f, Color.black, dep);
 		titleboxTitle.parent = titleboxContainer;
 
@@ -282,10 +282,10 @@ public class Titles : MonoBehaviour
 		};
 
 
-		col=0.4f;
+		textscale=0.4f;
 		// These cost labels are placeholders. SwitchOnTitleBox overwrites them for the prize
 		// puzzle.
-		tokensCost = NuiText.Create("tokensCost", Example.comp.popupFontRenderer, new Vector2( 0,20), "10 Tokens", col, Color.white, dep-2);
+		tokensCost = NuiText.Create("tokensCost", Example.comp.popupFontRenderer, new Vector2( 0,20), "10 Tokens", textscale, Color.white, dep-2);
 		tokensCost.parent = titleboxbuyfortokensButton;
 
 		titleboxbuyforcoinsButton = NuiButton.Create("titleboxbuyforcoinsButton", Example.comp.popupBlendRenderer, new Vector2(-130,-68), "Button_PuzzleSection_Coins.png","Button_PuzzleSection_Coins.png",dep-1);
@@ -301,8 +301,8 @@ public class Titles : MonoBehaviour
 			titleboxContainer.hiddenRecursive=true;	
 			titleboxdismissedtime=Time.time;
 		};
-		col=0.4f;
-		coinsCost = NuiText.Create("coinsCost", Example.comp.popupFontRenderer, new Vector2( 0,20), "1000 Coins", col, Color.white, dep-2);
+		textscale=0.4f;
+		coinsCost = NuiText.Create("coinsCost", Example.comp.popupFontRenderer, new Vector2( 0,20), "1000 Coins", textscale, Color.white, dep-2);
 		coinsCost.parent = titleboxbuyforcoinsButton;
 
 
@@ -317,14 +317,14 @@ public class Titles : MonoBehaviour
 			FrontEnd.comp.puzzleMapIconSprites[Grid.comp.validGrids[0]].gameObject.SetActive(true);
 			Grid.comp.SetPuzzleMode();
 		};
-		col=0.4f;
-		newgametext = NuiText.Create("newgametext", Example.comp.popupFontRenderer, new Vector2( 0,18), Dravevia.TextHandler.GetString("lookatanswersMess"), col, bluey, dep-1);
+		textscale=0.4f;
+		newgametext = NuiText.Create("newgametext", Example.comp.popupFontRenderer, new Vector2( 0,18), Dravevia.TextHandler.GetString("lookatanswersMess"), textscale, bluey, dep-1);
 		newgametext.parent = titleboxnewgameButton;
 
-		col=0.5f;
-		titleboxCost = NuiText.Create("titleboxCost", Example.comp.popupFontRenderer, new Vector2(0,6), Dravevia.TextHandler.GetString("costMess"), col, Color.white, dep);
+		textscale=0.5f;
+		titleboxCost = NuiText.Create("titleboxCost", Example.comp.popupFontRenderer, new Vector2(0,6), Dravevia.TextHandler.GetString("costMess"), textscale, Color.white, dep);
 		titleboxCost.parent = titleboxContainer;
-		titleboxOr = NuiText.Create("titleboxOr", Example.comp.popupFontRenderer, new Vector2(0,-44), Dravevia.TextHandler.GetString("orMess"), col, bluey, dep);
+		titleboxOr = NuiText.Create("titleboxOr", Example.comp.popupFontRenderer, new Vector2(0,-44), Dravevia.TextHandler.GetString("orMess"), textscale, bluey, dep);
 		titleboxOr.parent = titleboxContainer;
 
 		titleboxdescription = NuiFlowingText.Create("titleboxdescription", Example.comp.popupFontRenderer, new Vector2(0, 28), 450, string.Empty, 0.375f, Color.white, dep);
@@ -545,12 +545,12 @@ public class Titles : MonoBehaviour
 		if(Grid.comp.firstletterintanswerword>Grid.comp.endhighlightedLetter){
 			// we have arrived at the end of the word having given some letters
 
-			bool fail=true;
+			bool allmatch=true;
 			int bn=Grid.comp.starthighlightedLetter/11;
 			int an=Grid.comp.starthighlightedLetter-bn*11;
 			int tg=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+bn*11*19+an;
 			for(int xoo=0;xoo<Grid.comp.answerprogress;xoo++){
-				if(Grid.comp.answergiven[xoo]!=TextDataCreator.comp.getLetter(tg)){fail=false;}
+				if(Grid.comp.answergiven[xoo]!=TextDataCreator.comp.getLetter(tg)){allmatch=false;}
 				if(Grid.comp.horizontalhighlight){
 					tg+=1;
 				}else{
@@ -559,7 +559,7 @@ public class Titles : MonoBehaviour
 				}
 			}
 			// if we are ok then set up the answer
-			if(fail){
+			if(allmatch){
 				tg=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+bn*11*19+an;
 				for(int xoo=0;xoo<Grid.comp.answerprogress;xoo++){
 					// Marks each cell of the word as solved with status 1 and saves the puzzle
@@ -575,11 +575,11 @@ public class Titles : MonoBehaviour
 				PlayerProgress.IncreaseNumberOfWordsFound();
 				Grid.comp.SetGridFullView();
 				Grid.comp.getGridLetters();
-				string strel=string.Empty;
+				string word=string.Empty;
 				for(int x=0;x<Grid.comp.answerprogress;x++)
-				{strel+=Grid.comp.answergiven[x];			}
-				PlayerProgress.SetStatsForAFoundWord(strel, Grid.comp.horizontalhighlight);
-				Achievements.comp.seeIfAchievement(strel);
+				{word+=Grid.comp.answergiven[x];			}
+				PlayerProgress.SetStatsForAFoundWord(word, Grid.comp.horizontalhighlight);
+				Achievements.comp.seeIfAchievement(word);
 			}
 		}
 
@@ -617,12 +617,12 @@ public class Titles : MonoBehaviour
 		if(Grid.comp.firstletterintanswerword==Grid.comp.endhighlightedLetter){
 			// we have arrived at the end of the word having given all letters
 			
-			bool fail=true;
+			bool allmatch=true;
 			int bn=Grid.comp.starthighlightedLetter/11;
 			int an=Grid.comp.starthighlightedLetter-bn*11;
 			int tg=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+bn*11*19+an;
 			for(int xoo=0;xoo<Grid.comp.answerprogress+1;xoo++){
-				if(Grid.comp.answergiven[xoo]!=TextDataCreator.comp.getLetter(tg)){fail=false;}
+				if(Grid.comp.answergiven[xoo]!=TextDataCreator.comp.getLetter(tg)){allmatch=false;}
 				if(Grid.comp.horizontalhighlight){
 					tg+=1;
 				}else{
@@ -630,7 +630,7 @@ public class Titles : MonoBehaviour
 				}
 			}
 			// if we are ok then set up the answer
-			if(fail){
+			if(allmatch){
 				tg=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+bn*11*19+an;
 				for(int xoo=0;xoo<Grid.comp.answerprogress+1;xoo++){
 					PlayerProgress.SetSolvedGridStatus(tg,(char)1);
@@ -644,11 +644,11 @@ public class Titles : MonoBehaviour
 				PlayerProgress.IncreaseNumberOfWordsFound();
 				Grid.comp.SetGridFullView();
 				Grid.comp.getGridLetters();
-				string strel=string.Empty;
+				string word=string.Empty;
 				for(int x=0;x<Grid.comp.answerprogress+1;x++)
-				{strel+=Grid.comp.answergiven[x];			}
-				PlayerProgress.SetStatsForAFoundWord(strel,Grid.comp.horizontalhighlight);
-				Achievements.comp.seeIfAchievement(strel);
+				{word+=Grid.comp.answergiven[x];			}
+				PlayerProgress.SetStatsForAFoundWord(word,Grid.comp.horizontalhighlight);
+				Achievements.comp.seeIfAchievement(word);
 			}
 		}
 			
@@ -687,9 +687,9 @@ public class Titles : MonoBehaviour
 		SwitchOffAnswerTiles();
 	}
 
-	public void DisableEnableAnswerTiles(bool flag){
+	public void DisableEnableAnswerTiles(bool disabled){
 		for(int x=0;x<12;x++){
-			answertile[x].answerbutton.disabledRecursive = flag;
+			answertile[x].answerbutton.disabledRecursive = disabled;
 		}
 	}
 
@@ -727,11 +727,11 @@ public class Titles : MonoBehaviour
 
 
 	/// <summary>
-	/// titNum is not used. state true hides the label, which is the opposite of "viewable".
+	/// titNum is not used. hide true hides the label, which is the opposite of "viewable".
 	/// </summary>
-	public void setPuzzleTitleViewable(int titNum,bool state){
+	public void setPuzzleTitleViewable(int titNum,bool hide){
 
-		puzzleTitle.label.hiddenRecursive=state;
+		puzzleTitle.label.hiddenRecursive=hide;
 	}
 
 	public void setPuzzleTitleString(string st){
