@@ -389,59 +389,59 @@ public class Titles : MonoBehaviour
 		// Word length comes from the local cell indexes, where a cell is row*11+col. A vertical
 		// word spans multiples of 11. For example, start 23 and end 56 vertical gives 33/11+1 = 4
 		// letters.
-		int ngposs=Grid.comp.endhighlightedLetter-Grid.comp.starthighlightedLetter;
-		if(Grid.comp.horizontalhighlight==false){ngposs/=11;}
+		int wordlength=Grid.comp.endhighlightedLetter-Grid.comp.starthighlightedLetter;
+		if(Grid.comp.horizontalhighlight==false){wordlength/=11;}
 
-		ngposs+=1;
+		wordlength+=1;
 
 		Grid.comp.firstletterintanswerword=Grid.comp.starthighlightedLetter;
 
-		int intact=Grid.comp.firstletterintanswerword;
-		for(int y=0;y<ngposs;y++){
+		int cell=Grid.comp.firstletterintanswerword;
+		for(int y=0;y<wordlength;y++){
 
 			// Converts the local cell into a map-wide index. The map is 11*19 = 209 cells wide,
 			// and gridX and gridY are the puzzle's origin on it. Local cell 25 is row 2, col 3, so
 			// the offset is 2*209+3 = 421.
-			int tt1=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-			int tt4 = intact / 11;
-			int tt5=intact-tt4*11;
-			tt1=tt1+tt4*11*19+tt5;
+			int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
+			int row = cell / 11;
+			int col=cell-row*11;
+			mapcell=mapcell+row*11*19+col;
 			// Pre-fills answergiven with letters already solved in crossing words, so those slots
 			// count as filled.
-			if(PlayerProgress.GetSolvedGridStatus(tt1)==1){
-				char kk=TextDataCreator.comp.getLetter(tt1);
-				Grid.comp.answergiven[y]=kk;
+			if(PlayerProgress.GetSolvedGridStatus(mapcell)==1){
+				char solvedletter=TextDataCreator.comp.getLetter(mapcell);
+				Grid.comp.answergiven[y]=solvedletter;
 			}
 
 
 			if(Grid.comp.horizontalhighlight){
 				Grid.comp.firstletterintanswerword+=1;
-				intact+=1;
+				cell+=1;
 			}else{
 				Grid.comp.firstletterintanswerword+=11;
-				intact+=11;
+				cell+=11;
 			}
 		}
 			
 		Grid.comp.firstletterintanswerword=Grid.comp.starthighlightedLetter;
-		intact=Grid.comp.firstletterintanswerword;
+		cell=Grid.comp.firstletterintanswerword;
 		// Counts filled slots from the start. It stops at the first slot that is still '*' and not
 		// solved, which is where the next letter goes.
-		for(int y=0;y<ngposs;y++){
+		for(int y=0;y<wordlength;y++){
 
-			int tt1=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-			int tt4 = intact / 11;
-			int tt5=intact-tt4*11;
-			tt1=tt1+tt4*11*19+tt5;
+			int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
+			int row = cell / 11;
+			int col=cell-row*11;
+			mapcell=mapcell+row*11*19+col;
 
-			if(Grid.comp.answergiven[y]=='*'&&PlayerProgress.GetSolvedGridStatus(tt1)!=1){break;}
+			if(Grid.comp.answergiven[y]=='*'&&PlayerProgress.GetSolvedGridStatus(mapcell)!=1){break;}
 
 			if(Grid.comp.horizontalhighlight){
 				Grid.comp.firstletterintanswerword+=1;
-				intact+=1;
+				cell+=1;
 			}else{
 				Grid.comp.firstletterintanswerword+=11;
-				intact+=11;
+				cell+=11;
 			}
 			Grid.comp.answerprogress++;
 		}
@@ -457,36 +457,36 @@ public class Titles : MonoBehaviour
 			}else{
 				Grid.comp.firstletterintanswerword+=preferred*11;
 			}
-			intact=Grid.comp.firstletterintanswerword;
+			cell=Grid.comp.firstletterintanswerword;
 		}
 		// Every slot is already filled, so the tile stays visible and nothing is placed.
-		if(Grid.comp.answerprogress==ngposs){return;}
+		if(Grid.comp.answerprogress==wordlength){return;}
 
 
 		answertile[tilenum].answerbutton.hiddenRecursive=true;
 
 		// If the target cell is already solved, step past it so the new letter lands in the next
 		// slot.
-		intact=Grid.comp.firstletterintanswerword;
-		int tt=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-		int tt2 = intact / 11;
-		int tt3=intact-tt2*11;
-		tt=tt+tt2*11*19+tt3;
-		if(PlayerProgress.GetSolvedGridStatus(tt)==1){
-			char kk=TextDataCreator.comp.getLetter(tt);
-			Grid.comp.answergiven[Grid.comp.answerprogress]=kk;
+		cell=Grid.comp.firstletterintanswerword;
+		int targetcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
+		int targetrow = cell / 11;
+		int targetcol=cell-targetrow*11;
+		targetcell=targetcell+targetrow*11*19+targetcol;
+		if(PlayerProgress.GetSolvedGridStatus(targetcell)==1){
+			char solvedletter=TextDataCreator.comp.getLetter(targetcell);
+			Grid.comp.answergiven[Grid.comp.answerprogress]=solvedletter;
 			if(Grid.comp.horizontalhighlight){
 				Grid.comp.firstletterintanswerword+=1;
-				intact+=1;
+				cell+=1;
 			}else{
 				Grid.comp.firstletterintanswerword+=11;
-				intact+=11;
+				cell+=11;
 			}
 			Grid.comp.answerprogress++;
 		}
 
 		// Only the first character of the tile label is used as the letter.
-		char st=answertile[tilenum].label.text.Substring( 0, 1).ToCharArray()[0];
+		char tileletter=answertile[tilenum].label.text.Substring( 0, 1).ToCharArray()[0];
 
 		if(preferred!=-1){
 			Grid.comp.answerprogress=(char)preferred;
@@ -496,47 +496,47 @@ public class Titles : MonoBehaviour
 			}else{
 				Grid.comp.firstletterintanswerword+=preferred*11;
 			}
-			intact=Grid.comp.firstletterintanswerword;
+			cell=Grid.comp.firstletterintanswerword;
 		}
 		// Writes the letter into answergiven and redraws the grid cell's sprite from the font
 		// sheet. Both the UVs and the mesh must be updated for the change to show.
-		Grid.comp.answergiven[Grid.comp.answerprogress]=st;
+		Grid.comp.answergiven[Grid.comp.answerprogress]=tileletter;
 		FontSheet fontSheet = SpriteExample.instance.fontSheetAsset.theFontSheet;
-		FontSheet.Char letter = fontSheet.GetChar(st);
-		Grid.comp.tile[intact].textsprite.minUV = letter.uvMin;
-		Grid.comp.tile[intact].textsprite.maxUV = letter.uvMax;
-		Grid.comp.tile[intact].textsprite.size.x = letter.width;
-		Grid.comp.tile[intact].textsprite.size.y = letter.height;
-		Grid.comp.tile[intact].textsprite.UpdateMeshUVs();
-		Grid.comp.tile[intact].textsprite.UpdateMeshVertices();
+		FontSheet.Char letter = fontSheet.GetChar(tileletter);
+		Grid.comp.tile[cell].textsprite.minUV = letter.uvMin;
+		Grid.comp.tile[cell].textsprite.maxUV = letter.uvMax;
+		Grid.comp.tile[cell].textsprite.size.x = letter.width;
+		Grid.comp.tile[cell].textsprite.size.y = letter.height;
+		Grid.comp.tile[cell].textsprite.UpdateMeshUVs();
+		Grid.comp.tile[cell].textsprite.UpdateMeshVertices();
 
 		
 
 		// Recounts from scratch after placing, since the fill may now reach further than before.
 		Grid.comp.answerprogress=(char)0;
 
-		ngposs=Grid.comp.endhighlightedLetter-Grid.comp.starthighlightedLetter;
-		if(Grid.comp.horizontalhighlight==false){ngposs/=11;}
+		wordlength=Grid.comp.endhighlightedLetter-Grid.comp.starthighlightedLetter;
+		if(Grid.comp.horizontalhighlight==false){wordlength/=11;}
 
-		ngposs+=1;
+		wordlength+=1;
 
 		Grid.comp.firstletterintanswerword=Grid.comp.starthighlightedLetter;
-		intact=Grid.comp.firstletterintanswerword;
-		for(int y=0;y<ngposs;y++){
+		cell=Grid.comp.firstletterintanswerword;
+		for(int y=0;y<wordlength;y++){
 			
-			int tt1=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-			int tt4 = intact / 11;
-			int tt5=intact-tt4*11;
-			tt1=tt1+tt4*11*19+tt5;
+			int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
+			int row = cell / 11;
+			int col=cell-row*11;
+			mapcell=mapcell+row*11*19+col;
 			
-			if(Grid.comp.answergiven[y]=='*'&&PlayerProgress.GetSolvedGridStatus(tt1)!=1){break;}
+			if(Grid.comp.answergiven[y]=='*'&&PlayerProgress.GetSolvedGridStatus(mapcell)!=1){break;}
 			
 			if(Grid.comp.horizontalhighlight){
 				Grid.comp.firstletterintanswerword+=1;
-				intact+=1;
+				cell+=1;
 			}else{
 				Grid.comp.firstletterintanswerword+=11;
-				intact+=11;
+				cell+=11;
 			}
 			Grid.comp.answerprogress++;
 		}
@@ -546,29 +546,29 @@ public class Titles : MonoBehaviour
 			// we have arrived at the end of the word having given some letters
 
 			bool allmatch=true;
-			int bn=Grid.comp.starthighlightedLetter/11;
-			int an=Grid.comp.starthighlightedLetter-bn*11;
-			int tg=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+bn*11*19+an;
+			int startrow=Grid.comp.starthighlightedLetter/11;
+			int startcol=Grid.comp.starthighlightedLetter-startrow*11;
+			int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+startrow*11*19+startcol;
 			for(int xoo=0;xoo<Grid.comp.answerprogress;xoo++){
-				if(Grid.comp.answergiven[xoo]!=TextDataCreator.comp.getLetter(tg)){allmatch=false;}
+				if(Grid.comp.answergiven[xoo]!=TextDataCreator.comp.getLetter(mapcell)){allmatch=false;}
 				if(Grid.comp.horizontalhighlight){
-					tg+=1;
+					mapcell+=1;
 				}else{
 					// Vertical steps on the map are 209 cells, one full map row, not 11.
-					tg+=11*19;
+					mapcell+=11*19;
 				}
 			}
 			// if we are ok then set up the answer
 			if(allmatch){
-				tg=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+bn*11*19+an;
+				mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+startrow*11*19+startcol;
 				for(int xoo=0;xoo<Grid.comp.answerprogress;xoo++){
 					// Marks each cell of the word as solved with status 1 and saves the puzzle
 					// before stats and achievements are updated.
-					PlayerProgress.SetSolvedGridStatus(tg,(char)1);
+					PlayerProgress.SetSolvedGridStatus(mapcell,(char)1);
 					if(Grid.comp.horizontalhighlight){
-						tg+=1;
+						mapcell+=1;
 					}else{
-						tg+=11*19;
+						mapcell+=11*19;
 					}
 				}
 				PlayerProgress.SaveAnIndividualPuzzle((int)Grid.comp.gridX,(int)Grid.comp.gridY);
@@ -593,22 +593,22 @@ public class Titles : MonoBehaviour
 		}
 		Grid.comp.answerprogress++;
 
-		intact=Grid.comp.firstletterintanswerword;
-		tt=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-		tt2 = intact / 11;
-		tt3=intact-tt2*11;
-		tt=tt+tt2*11*19+tt3;
+		cell=Grid.comp.firstletterintanswerword;
+		targetcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
+		targetrow = cell / 11;
+		targetcol=cell-targetrow*11;
+		targetcell=targetcell+targetrow*11*19+targetcol;
 		// 43681 is 209*209, the size of the whole map. A next cell beyond it would index outside
 		// the map.
-		if(tt>=43681){return;}
+		if(targetcell>=43681){return;}
 
 		// answergiven holds 11 letters, so progress at 11 or more cannot be stored.
 		if(Grid.comp.answerprogress>=11){return;}
 
 
-		if(PlayerProgress.GetSolvedGridStatus(tt)==1){
-			char kk=TextDataCreator.comp.getLetter(tt);
-			Grid.comp.answergiven[Grid.comp.answerprogress]=kk;
+		if(PlayerProgress.GetSolvedGridStatus(targetcell)==1){
+			char solvedletter=TextDataCreator.comp.getLetter(targetcell);
+			Grid.comp.answergiven[Grid.comp.answerprogress]=solvedletter;
 		}
 		
 
@@ -618,26 +618,26 @@ public class Titles : MonoBehaviour
 			// we have arrived at the end of the word having given all letters
 			
 			bool allmatch=true;
-			int bn=Grid.comp.starthighlightedLetter/11;
-			int an=Grid.comp.starthighlightedLetter-bn*11;
-			int tg=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+bn*11*19+an;
+			int startrow=Grid.comp.starthighlightedLetter/11;
+			int startcol=Grid.comp.starthighlightedLetter-startrow*11;
+			int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+startrow*11*19+startcol;
 			for(int xoo=0;xoo<Grid.comp.answerprogress+1;xoo++){
-				if(Grid.comp.answergiven[xoo]!=TextDataCreator.comp.getLetter(tg)){allmatch=false;}
+				if(Grid.comp.answergiven[xoo]!=TextDataCreator.comp.getLetter(mapcell)){allmatch=false;}
 				if(Grid.comp.horizontalhighlight){
-					tg+=1;
+					mapcell+=1;
 				}else{
-					tg+=11*19;
+					mapcell+=11*19;
 				}
 			}
 			// if we are ok then set up the answer
 			if(allmatch){
-				tg=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+bn*11*19+an;
+				mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+startrow*11*19+startcol;
 				for(int xoo=0;xoo<Grid.comp.answerprogress+1;xoo++){
-					PlayerProgress.SetSolvedGridStatus(tg,(char)1);
+					PlayerProgress.SetSolvedGridStatus(mapcell,(char)1);
 					if(Grid.comp.horizontalhighlight){
-						tg+=1;
+						mapcell+=1;
 					}else{
-						tg+=11*19;
+						mapcell+=11*19;
 					}
 				}
 				PlayerProgress.SaveAnIndividualPuzzle((int)Grid.comp.gridX,(int)Grid.comp.gridY);
@@ -770,10 +770,10 @@ public class Titles : MonoBehaviour
 
 
 		answerlength=anslen;
-		int num=12;
+		int numtiles=12;
 		
-		if(anslen==0){num=0;}
-		if(num>12){num=12;}
+		if(anslen==0){numtiles=0;}
+		if(numtiles>12){numtiles=12;}
 
 		int seedv=0;
 		for(int x=0;x<anslen;x++)
@@ -784,12 +784,12 @@ public class Titles : MonoBehaviour
 		}
 		Random.seed = seedv; 
 
-		for(int x=answerlength;x<num;x++)
+		for(int x=answerlength;x<numtiles;x++)
 		{
 			// Filler letters are A to Z, since 65 is 'A'.
 			int randnum=Random.Range(0,26);
-			string line=string.Empty+(char)(randnum+65);
-			answertile[x].label.text=line;
+			string letter=string.Empty+(char)(randnum+65);
+			answertile[x].label.text=letter;
 		}
 
 		
@@ -801,12 +801,12 @@ public class Titles : MonoBehaviour
 		float offset1=(float)(-2.5f*wordSpacing);
 		float offset2=-410;
 		
-		float kx1=offset1;
+		float rowstartx=offset1;
 			
-		for(int y=0;y<num;y++){
+		for(int y=0;y<numtiles;y++){
 			answertile[y].answerbutton.hiddenRecursive = false;
 			if(y==6){
-				offset1=kx1;
+				offset1=rowstartx;
 	
 				offset2=-472;
 			}
@@ -816,30 +816,30 @@ public class Titles : MonoBehaviour
 			offset1+=wordSpacing;
 		}
 
-		for(int y=num;y<12;y++){
+		for(int y=numtiles;y<12;y++){
 			answertile[y].answerbutton.hiddenRecursive = true;
 		}
 			
 		// Twenty random swaps shuffle the labels. The last step makes sure the first tile no
 		// longer shows the text it held before the shuffle.
-		string chaps=answertile[0].label.text;
+		string firsttext=answertile[0].label.text;
 		for(int y=0;y<20;y++){
-			int howm1=Random.Range(0,num);
-			int howm2=Random.Range(0,num);
+			int swapa=Random.Range(0,numtiles);
+			int swapb=Random.Range(0,numtiles);
 
-			string btext=answertile[howm1].label.text;
-			answertile[howm1].label.text=answertile[howm2].label.text;
-			answertile[howm2].label.text=btext;
+			string btext=answertile[swapa].label.text;
+			answertile[swapa].label.text=answertile[swapb].label.text;
+			answertile[swapb].label.text=btext;
 		}
 
-		if(answertile[0].label.text==chaps){
+		if(answertile[0].label.text==firsttext){
 			string btext=answertile[0].label.text;
 			answertile[0].label.text=answertile[1].label.text;
 			answertile[1].label.text=btext;
 		}
 
 		// With no word selected, the bin and reveal helpers are hidden too.
-		if(num==0)
+		if(numtiles==0)
 		{
 			Info.comp.BinLettersButton.hiddenRecursive = true;
 			Info.comp.RevealALetterButton.hiddenRecursive = true;
@@ -859,8 +859,8 @@ public class Titles : MonoBehaviour
 		{
 			if(answertile[x].answerbutton.hidden==true)
 			{
-				char kk=answertile[x].label.text.ToCharArray()[0];
-				if(kk==ch)
+				char tileletter=answertile[x].label.text.ToCharArray()[0];
+				if(tileletter==ch)
 				{
 					answertile[x].answerbutton.hiddenRecursive = false;
 					return x;
@@ -892,60 +892,60 @@ public class Titles : MonoBehaviour
 
 		Grid.comp.getGridLetters();
 				
-		int ngposs=Grid.comp.endhighlightedLetter-Grid.comp.starthighlightedLetter;
-		if(Grid.comp.horizontalhighlight==false){ngposs/=11;}
-		ngposs+=1;
+		int wordlength=Grid.comp.endhighlightedLetter-Grid.comp.starthighlightedLetter;
+		if(Grid.comp.horizontalhighlight==false){wordlength/=11;}
+		wordlength+=1;
 
-		int intres=Grid.comp.starthighlightedLetter;
-		char[] holder=new char[11];
-		int counter=0;
+		int cell=Grid.comp.starthighlightedLetter;
+		char[] neededletters=new char[11];
+		int numneeded=0;
 		// Collects the puzzle letters of the word's unsolved cells, at most 11.
-		for(int gr=0;gr<ngposs;gr++)
+		for(int gr=0;gr<wordlength;gr++)
 		{
-			int bob=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-			int intget = intres / 11;
-			int intget2=intres-intget*11;
-			bob=bob+intget*11*19+intget2;
-			char chget=TextDataCreator.comp.getLetter(bob);
-			if(PlayerProgress.GetSolvedGridStatus(bob)!=1)
+			int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
+			int row = cell / 11;
+			int col=cell-row*11;
+			mapcell=mapcell+row*11*19+col;
+			char letter=TextDataCreator.comp.getLetter(mapcell);
+			if(PlayerProgress.GetSolvedGridStatus(mapcell)!=1)
 			{
-				holder[counter]=chget;
-				counter++;
+				neededletters[numneeded]=letter;
+				numneeded++;
 			}
 
 			if(Grid.comp.horizontalhighlight){
-				intres+=1;
+				cell+=1;
 			}else{
-				intres+=11;
+				cell+=11;
 			}
 		}
 
 
-		int[] indexer=new int[11];
-		for(int x=0;x<11;x++){ indexer[x]=-1;}
+		int[] claimedtile=new int[11];
+		for(int x=0;x<11;x++){ claimedtile[x]=-1;}
 
 		// Each needed letter can claim only one tile. Duplicates like the two Ps in APPLE keep two
 		// P tiles, and any extra P tile is hidden.
 		for(int x=0;x<12;x++)
 		{
-			char ct=answertile[x].label.text.ToCharArray()[0];
-			bool foundsome=false;
+			char tileletter=answertile[x].label.text.ToCharArray()[0];
+			bool needed=false;
 
-			for(int y=0;y<counter;y++){
-				if(holder[y]==ct&&indexer[y]==-1){
+			for(int y=0;y<numneeded;y++){
+				if(neededletters[y]==tileletter&&claimedtile[y]==-1){
 
 					bool complies=true;
 					for(int r=0;r<y;r++){
-						if(indexer[r]==x){complies=false;}
+						if(claimedtile[r]==x){complies=false;}
 					}
 					if(complies){
-						foundsome=true;
-						indexer[y]=x;
+						needed=true;
+						claimedtile[y]=x;
 					}
 				}
 			}
 
-			if(foundsome==false)
+			if(needed==false)
 			{
 				answertile[x].answerbutton.hiddenRecursive = true;
 			}
@@ -962,37 +962,37 @@ public class Titles : MonoBehaviour
 	/// </summary>
 	public void RevealALetter(){
 
-		int ngposs=Grid.comp.endhighlightedLetter-Grid.comp.starthighlightedLetter;
-		if(Grid.comp.horizontalhighlight==false){ngposs/=11;}
-		ngposs+=1;
+		int wordlength=Grid.comp.endhighlightedLetter-Grid.comp.starthighlightedLetter;
+		if(Grid.comp.horizontalhighlight==false){wordlength/=11;}
+		wordlength+=1;
 		
-		int intres=Grid.comp.starthighlightedLetter;
+		int cell=Grid.comp.starthighlightedLetter;
 		
-		int indexint = -1;
-		int baseinteg = 0;
+		int slot = -1;
+		int slotmapcell = 0;
 		char baseletter = '*';
-		int buttonint = -1;
+		int tileindex = -1;
 
 		// first find a space to put the letter
-		for(int gr=0;gr<ngposs;gr++)
+		for(int gr=0;gr<wordlength;gr++)
 		{
-			int bob=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-			int intget = intres / 11;
-			int intget2=intres-intget*11;
-			bob=bob+intget*11*19+intget2;
-			char chget=TextDataCreator.comp.getLetter(bob);
-			if(Grid.comp.answergiven[gr]=='*' && PlayerProgress.GetSolvedGridStatus(bob)!=1)
+			int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
+			int row = cell / 11;
+			int col=cell-row*11;
+			mapcell=mapcell+row*11*19+col;
+			char letter=TextDataCreator.comp.getLetter(mapcell);
+			if(Grid.comp.answergiven[gr]=='*' && PlayerProgress.GetSolvedGridStatus(mapcell)!=1)
 			{
-				indexint = gr;
-				baseinteg = bob;
-				baseletter = chget;
+				slot = gr;
+				slotmapcell = mapcell;
+				baseletter = letter;
 				// find a button match 
 				for(int rrt=0;rrt<12;rrt++){
 					if(answertile[rrt].answerbutton.hidden==false)
 					{
-						char ct=answertile[rrt].label.text.ToCharArray()[0];
-						if(ct==baseletter){
-							buttonint=rrt;
+						char tileletter=answertile[rrt].label.text.ToCharArray()[0];
+						if(tileletter==baseletter){
+							tileindex=rrt;
 							break;
 						}
 					}
@@ -1002,35 +1002,35 @@ public class Titles : MonoBehaviour
 			}
 			
 			if(Grid.comp.horizontalhighlight){
-				intres+=1;
+				cell+=1;
 			}else{
-				intres+=11;
+				cell+=11;
 			}
 		}
 
-		if(indexint==-1){
-			intres=Grid.comp.starthighlightedLetter;
+		if(slot==-1){
+			cell=Grid.comp.starthighlightedLetter;
 			
-			for(int gr=0;gr<ngposs;gr++)
+			for(int gr=0;gr<wordlength;gr++)
 			{
-				int bob=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-				int intget = intres / 11;
-				int intget2=intres-intget*11;
-				bob=bob+intget*11*19+intget2;
-				char chget=TextDataCreator.comp.getLetter(bob);
-				if(Grid.comp.answergiven[gr]!='*' && PlayerProgress.GetSolvedGridStatus(bob)!=1)
+				int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
+				int row = cell / 11;
+				int col=cell-row*11;
+				mapcell=mapcell+row*11*19+col;
+				char letter=TextDataCreator.comp.getLetter(mapcell);
+				if(Grid.comp.answergiven[gr]!='*' && PlayerProgress.GetSolvedGridStatus(mapcell)!=1)
 				{
-					Grid.comp.ReturnALetterToThePool(intget2,intget,gr,Grid.comp.answergiven[gr]);
-					indexint = gr;
-					baseinteg = bob;
-					baseletter = chget;
+					Grid.comp.ReturnALetterToThePool(col,row,gr,Grid.comp.answergiven[gr]);
+					slot = gr;
+					slotmapcell = mapcell;
+					baseletter = letter;
 					// find a button match 
 					for(int rrt=0;rrt<12;rrt++){
 						if(answertile[rrt].answerbutton.hidden==false)
 						{
-							char ct=answertile[rrt].label.text.ToCharArray()[0];
-							if(ct==baseletter){
-								buttonint=rrt;
+							char tileletter=answertile[rrt].label.text.ToCharArray()[0];
+							if(tileletter==baseletter){
+								tileindex=rrt;
 								break;
 							}
 						}
@@ -1040,47 +1040,47 @@ public class Titles : MonoBehaviour
 				}
 				
 				if(Grid.comp.horizontalhighlight){
-					intres+=1;
+					cell+=1;
 				}else{
-					intres+=11;
+					cell+=11;
 				}
 			}
 		}
 
-		if(indexint!=-1){			
+		if(slot!=-1){			
 			// now find a corresponding butotn
-			if(buttonint==-1){
-				intres=Grid.comp.starthighlightedLetter;
+			if(tileindex==-1){
+				cell=Grid.comp.starthighlightedLetter;
 
-				for(int gr=0;gr<ngposs;gr++)
+				for(int gr=0;gr<wordlength;gr++)
 				{
-					int bob=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-					int intget = intres / 11;
-					int intget2=intres-intget*11;
-					bob=bob+intget*11*19+intget2;
-					char chget=TextDataCreator.comp.getLetter(bob);
-					if(Grid.comp.answergiven[gr]==baseletter && PlayerProgress.GetSolvedGridStatus(bob)!=1)
+					int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
+					int row = cell / 11;
+					int col=cell-row*11;
+					mapcell=mapcell+row*11*19+col;
+					char letter=TextDataCreator.comp.getLetter(mapcell);
+					if(Grid.comp.answergiven[gr]==baseletter && PlayerProgress.GetSolvedGridStatus(mapcell)!=1)
 					{
-						buttonint = Grid.comp.ReturnALetterToThePool(intget2,intget,gr,Grid.comp.answergiven[gr]);
+						tileindex = Grid.comp.ReturnALetterToThePool(col,row,gr,Grid.comp.answergiven[gr]);
 						break;
 					}
 					
 					if(Grid.comp.horizontalhighlight){
-						intres+=1;
+						cell+=1;
 					}else{
-						intres+=11;
+						cell+=11;
 					}
 				}
 			}
 			
 			// Coins are spent and the cell is marked solved only when a tile was found. The reveal
 			// reuses AnswerTilePressed with a forced slot, so the normal word check runs.
-			if(buttonint!=-1){
+			if(tileindex!=-1){
 				
-				AnswerTilePressed(buttonint,indexint);
+				AnswerTilePressed(tileindex,slot);
 				PlayerProgress.SpendCoins(PlayerProgress.getcostperreveal());
 				Quests.comp.EventHappened(Quests.questType.USEREVEALALETTER);
-				PlayerProgress.SetSolvedGridStatus(baseinteg,(char)1);
+				PlayerProgress.SetSolvedGridStatus(slotmapcell,(char)1);
 				PlayerProgress.SaveAnIndividualPuzzle((int)Grid.comp.gridX,(int)Grid.comp.gridY);
 			}
 		}
