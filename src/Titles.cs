@@ -390,7 +390,7 @@ public class Titles : MonoBehaviour
 		// word spans multiples of 11. For example, start 23 and end 56 vertical gives 33/11+1 = 4
 		// letters.
 		int wordlength=Grid.comp.endhighlightedLetter-Grid.comp.starthighlightedLetter;
-		if(Grid.comp.horizontalhighlight==false){wordlength/=11;}
+		if(Grid.comp.horizontalhighlight==false){wordlength/=Grid.GRIDTILESIZE;}
 
 		wordlength+=1;
 
@@ -402,10 +402,10 @@ public class Titles : MonoBehaviour
 			// Converts the local cell into a map-wide index. The map is 11*19 = 209 cells wide,
 			// and gridX and gridY are the puzzle's origin on it. Local cell 25 is row 2, col 3, so
 			// the offset is 2*209+3 = 421.
-			int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-			int row = cell / 11;
-			int col=cell-row*11;
-			mapcell=mapcell+row*11*19+col;
+			int mapcell=((int)Grid.comp.gridY*Grid.GRIDTILESIZE*19)+(int)Grid.comp.gridX;
+			int row = cell / Grid.GRIDTILESIZE;
+			int col=cell-row*Grid.GRIDTILESIZE;
+			mapcell=mapcell+row*Grid.GRIDTILESIZE*19+col;
 			// Pre-fills answergiven with letters already solved in crossing words, so those slots
 			// count as filled.
 			if(PlayerProgress.GetSolvedGridStatus(mapcell)==1){
@@ -418,8 +418,8 @@ public class Titles : MonoBehaviour
 				Grid.comp.firstletterintanswerword+=1;
 				cell+=1;
 			}else{
-				Grid.comp.firstletterintanswerword+=11;
-				cell+=11;
+				Grid.comp.firstletterintanswerword+=Grid.GRIDTILESIZE;
+				cell+=Grid.GRIDTILESIZE;
 			}
 		}
 			
@@ -429,10 +429,10 @@ public class Titles : MonoBehaviour
 		// solved, which is where the next letter goes.
 		for(int y=0;y<wordlength;y++){
 
-			int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-			int row = cell / 11;
-			int col=cell-row*11;
-			mapcell=mapcell+row*11*19+col;
+			int mapcell=((int)Grid.comp.gridY*Grid.GRIDTILESIZE*19)+(int)Grid.comp.gridX;
+			int row = cell / Grid.GRIDTILESIZE;
+			int col=cell-row*Grid.GRIDTILESIZE;
+			mapcell=mapcell+row*Grid.GRIDTILESIZE*19+col;
 
 			if(Grid.comp.answergiven[y]=='*'&&PlayerProgress.GetSolvedGridStatus(mapcell)!=1){break;}
 
@@ -440,8 +440,8 @@ public class Titles : MonoBehaviour
 				Grid.comp.firstletterintanswerword+=1;
 				cell+=1;
 			}else{
-				Grid.comp.firstletterintanswerword+=11;
-				cell+=11;
+				Grid.comp.firstletterintanswerword+=Grid.GRIDTILESIZE;
+				cell+=Grid.GRIDTILESIZE;
 			}
 			Grid.comp.answerprogress++;
 		}
@@ -455,7 +455,7 @@ public class Titles : MonoBehaviour
 			if(Grid.comp.horizontalhighlight){
 				Grid.comp.firstletterintanswerword+=preferred;
 			}else{
-				Grid.comp.firstletterintanswerword+=preferred*11;
+				Grid.comp.firstletterintanswerword+=preferred*Grid.GRIDTILESIZE;
 			}
 			cell=Grid.comp.firstletterintanswerword;
 		}
@@ -468,10 +468,10 @@ public class Titles : MonoBehaviour
 		// If the target cell is already solved, step past it so the new letter lands in the next
 		// slot.
 		cell=Grid.comp.firstletterintanswerword;
-		int targetcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-		int targetrow = cell / 11;
-		int targetcol=cell-targetrow*11;
-		targetcell=targetcell+targetrow*11*19+targetcol;
+		int targetcell=((int)Grid.comp.gridY*Grid.GRIDTILESIZE*19)+(int)Grid.comp.gridX;
+		int targetrow = cell / Grid.GRIDTILESIZE;
+		int targetcol=cell-targetrow*Grid.GRIDTILESIZE;
+		targetcell=targetcell+targetrow*Grid.GRIDTILESIZE*19+targetcol;
 		if(PlayerProgress.GetSolvedGridStatus(targetcell)==1){
 			char solvedletter=TextDataCreator.comp.getLetter(targetcell);
 			Grid.comp.answergiven[Grid.comp.answerprogress]=solvedletter;
@@ -479,8 +479,8 @@ public class Titles : MonoBehaviour
 				Grid.comp.firstletterintanswerword+=1;
 				cell+=1;
 			}else{
-				Grid.comp.firstletterintanswerword+=11;
-				cell+=11;
+				Grid.comp.firstletterintanswerword+=Grid.GRIDTILESIZE;
+				cell+=Grid.GRIDTILESIZE;
 			}
 			Grid.comp.answerprogress++;
 		}
@@ -494,7 +494,7 @@ public class Titles : MonoBehaviour
 			if(Grid.comp.horizontalhighlight){
 				Grid.comp.firstletterintanswerword+=preferred;
 			}else{
-				Grid.comp.firstletterintanswerword+=preferred*11;
+				Grid.comp.firstletterintanswerword+=preferred*Grid.GRIDTILESIZE;
 			}
 			cell=Grid.comp.firstletterintanswerword;
 		}
@@ -516,7 +516,7 @@ public class Titles : MonoBehaviour
 		Grid.comp.answerprogress=(char)0;
 
 		wordlength=Grid.comp.endhighlightedLetter-Grid.comp.starthighlightedLetter;
-		if(Grid.comp.horizontalhighlight==false){wordlength/=11;}
+		if(Grid.comp.horizontalhighlight==false){wordlength/=Grid.GRIDTILESIZE;}
 
 		wordlength+=1;
 
@@ -524,10 +524,10 @@ public class Titles : MonoBehaviour
 		cell=Grid.comp.firstletterintanswerword;
 		for(int y=0;y<wordlength;y++){
 			
-			int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-			int row = cell / 11;
-			int col=cell-row*11;
-			mapcell=mapcell+row*11*19+col;
+			int mapcell=((int)Grid.comp.gridY*Grid.GRIDTILESIZE*19)+(int)Grid.comp.gridX;
+			int row = cell / Grid.GRIDTILESIZE;
+			int col=cell-row*Grid.GRIDTILESIZE;
+			mapcell=mapcell+row*Grid.GRIDTILESIZE*19+col;
 			
 			if(Grid.comp.answergiven[y]=='*'&&PlayerProgress.GetSolvedGridStatus(mapcell)!=1){break;}
 			
@@ -535,8 +535,8 @@ public class Titles : MonoBehaviour
 				Grid.comp.firstletterintanswerword+=1;
 				cell+=1;
 			}else{
-				Grid.comp.firstletterintanswerword+=11;
-				cell+=11;
+				Grid.comp.firstletterintanswerword+=Grid.GRIDTILESIZE;
+				cell+=Grid.GRIDTILESIZE;
 			}
 			Grid.comp.answerprogress++;
 		}
@@ -546,21 +546,21 @@ public class Titles : MonoBehaviour
 			// we have arrived at the end of the word having given some letters
 
 			bool allmatch=true;
-			int startrow=Grid.comp.starthighlightedLetter/11;
-			int startcol=Grid.comp.starthighlightedLetter-startrow*11;
-			int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+startrow*11*19+startcol;
+			int startrow=Grid.comp.starthighlightedLetter/Grid.GRIDTILESIZE;
+			int startcol=Grid.comp.starthighlightedLetter-startrow*Grid.GRIDTILESIZE;
+			int mapcell=((int)Grid.comp.gridY*Grid.GRIDTILESIZE*19)+(int)Grid.comp.gridX+startrow*Grid.GRIDTILESIZE*19+startcol;
 			for(int xoo=0;xoo<Grid.comp.answerprogress;xoo++){
 				if(Grid.comp.answergiven[xoo]!=TextDataCreator.comp.getLetter(mapcell)){allmatch=false;}
 				if(Grid.comp.horizontalhighlight){
 					mapcell+=1;
 				}else{
 					// Vertical steps on the map are 209 cells, one full map row, not 11.
-					mapcell+=11*19;
+					mapcell+=Grid.GRIDTILESIZE*19;
 				}
 			}
 			// if we are ok then set up the answer
 			if(allmatch){
-				mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+startrow*11*19+startcol;
+				mapcell=((int)Grid.comp.gridY*Grid.GRIDTILESIZE*19)+(int)Grid.comp.gridX+startrow*Grid.GRIDTILESIZE*19+startcol;
 				for(int xoo=0;xoo<Grid.comp.answerprogress;xoo++){
 					// Marks each cell of the word as solved with status 1 and saves the puzzle
 					// before stats and achievements are updated.
@@ -568,7 +568,7 @@ public class Titles : MonoBehaviour
 					if(Grid.comp.horizontalhighlight){
 						mapcell+=1;
 					}else{
-						mapcell+=11*19;
+						mapcell+=Grid.GRIDTILESIZE*19;
 					}
 				}
 				PlayerProgress.SaveAnIndividualPuzzle((int)Grid.comp.gridX,(int)Grid.comp.gridY);
@@ -589,21 +589,21 @@ public class Titles : MonoBehaviour
 		if(Grid.comp.horizontalhighlight){
 			Grid.comp.firstletterintanswerword+=1;
 		}else{
-			Grid.comp.firstletterintanswerword+=(11);
+			Grid.comp.firstletterintanswerword+=(Grid.GRIDTILESIZE);
 		}
 		Grid.comp.answerprogress++;
 
 		cell=Grid.comp.firstletterintanswerword;
-		targetcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-		targetrow = cell / 11;
-		targetcol=cell-targetrow*11;
-		targetcell=targetcell+targetrow*11*19+targetcol;
-		// 43681 is 209*209, the size of the whole map. A next cell beyond it would index outside
+		targetcell=((int)Grid.comp.gridY*Grid.GRIDTILESIZE*19)+(int)Grid.comp.gridX;
+		targetrow = cell / Grid.GRIDTILESIZE;
+		targetcol=cell-targetrow*Grid.GRIDTILESIZE;
+		targetcell=targetcell+targetrow*Grid.GRIDTILESIZE*19+targetcol;
+		// MAXLETTERSINGRID is 209*209, the size of the whole map. A next cell beyond it would index outside
 		// the map.
-		if(targetcell>=43681){return;}
+		if(targetcell>=PlayerProgress.MAXLETTERSINGRID){return;}
 
 		// answergiven holds 11 letters, so progress at 11 or more cannot be stored.
-		if(Grid.comp.answerprogress>=11){return;}
+		if(Grid.comp.answerprogress>=Grid.GRIDTILESIZE){return;}
 
 
 		if(PlayerProgress.GetSolvedGridStatus(targetcell)==1){
@@ -618,26 +618,26 @@ public class Titles : MonoBehaviour
 			// we have arrived at the end of the word having given all letters
 			
 			bool allmatch=true;
-			int startrow=Grid.comp.starthighlightedLetter/11;
-			int startcol=Grid.comp.starthighlightedLetter-startrow*11;
-			int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+startrow*11*19+startcol;
+			int startrow=Grid.comp.starthighlightedLetter/Grid.GRIDTILESIZE;
+			int startcol=Grid.comp.starthighlightedLetter-startrow*Grid.GRIDTILESIZE;
+			int mapcell=((int)Grid.comp.gridY*Grid.GRIDTILESIZE*19)+(int)Grid.comp.gridX+startrow*Grid.GRIDTILESIZE*19+startcol;
 			for(int xoo=0;xoo<Grid.comp.answerprogress+1;xoo++){
 				if(Grid.comp.answergiven[xoo]!=TextDataCreator.comp.getLetter(mapcell)){allmatch=false;}
 				if(Grid.comp.horizontalhighlight){
 					mapcell+=1;
 				}else{
-					mapcell+=11*19;
+					mapcell+=Grid.GRIDTILESIZE*19;
 				}
 			}
 			// if we are ok then set up the answer
 			if(allmatch){
-				mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX+startrow*11*19+startcol;
+				mapcell=((int)Grid.comp.gridY*Grid.GRIDTILESIZE*19)+(int)Grid.comp.gridX+startrow*Grid.GRIDTILESIZE*19+startcol;
 				for(int xoo=0;xoo<Grid.comp.answerprogress+1;xoo++){
 					PlayerProgress.SetSolvedGridStatus(mapcell,(char)1);
 					if(Grid.comp.horizontalhighlight){
 						mapcell+=1;
 					}else{
-						mapcell+=11*19;
+						mapcell+=Grid.GRIDTILESIZE*19;
 					}
 				}
 				PlayerProgress.SaveAnIndividualPuzzle((int)Grid.comp.gridX,(int)Grid.comp.gridY);
@@ -757,7 +757,7 @@ public class Titles : MonoBehaviour
 			int gridstart=Grid.comp.validGrids[0];
 			// Refreshes the daily puzzle status before deciding whether navigation stays
 			// available.
-			PlayerProgress.UpdateStatusOfThisPuzzle((int)Grid.comp.gridX/11,(int)Grid.comp.gridY/11);
+			PlayerProgress.UpdateStatusOfThisPuzzle((int)Grid.comp.gridX/Grid.GRIDTILESIZE,(int)Grid.comp.gridY/Grid.GRIDTILESIZE);
 			int puzstatus=PlayerProgress.GetStatusOfThisPuzzle(Grid.comp.validGrids[0]);
 			if(puzstatus==2){
 				Grid.comp.startNavButtons(true);
@@ -883,7 +883,7 @@ public class Titles : MonoBehaviour
 		}
 			
 		Grid.comp.answerprogress=(char)0;
-		for(int x=0;x<11;x++)
+		for(int x=0;x<Grid.GRIDTILESIZE;x++)
 		{
 			// Clearing answergiven to '*' returns letters already typed. getGridLetters then
 			// redraws the grid.
@@ -893,19 +893,19 @@ public class Titles : MonoBehaviour
 		Grid.comp.getGridLetters();
 				
 		int wordlength=Grid.comp.endhighlightedLetter-Grid.comp.starthighlightedLetter;
-		if(Grid.comp.horizontalhighlight==false){wordlength/=11;}
+		if(Grid.comp.horizontalhighlight==false){wordlength/=Grid.GRIDTILESIZE;}
 		wordlength+=1;
 
 		int cell=Grid.comp.starthighlightedLetter;
-		char[] neededletters=new char[11];
+		char[] neededletters=new char[Grid.GRIDTILESIZE];
 		int numneeded=0;
 		// Collects the puzzle letters of the word's unsolved cells, at most 11.
 		for(int gr=0;gr<wordlength;gr++)
 		{
-			int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-			int row = cell / 11;
-			int col=cell-row*11;
-			mapcell=mapcell+row*11*19+col;
+			int mapcell=((int)Grid.comp.gridY*Grid.GRIDTILESIZE*19)+(int)Grid.comp.gridX;
+			int row = cell / Grid.GRIDTILESIZE;
+			int col=cell-row*Grid.GRIDTILESIZE;
+			mapcell=mapcell+row*Grid.GRIDTILESIZE*19+col;
 			char letter=TextDataCreator.comp.getLetter(mapcell);
 			if(PlayerProgress.GetSolvedGridStatus(mapcell)!=1)
 			{
@@ -916,13 +916,13 @@ public class Titles : MonoBehaviour
 			if(Grid.comp.horizontalhighlight){
 				cell+=1;
 			}else{
-				cell+=11;
+				cell+=Grid.GRIDTILESIZE;
 			}
 		}
 
 
-		int[] claimedtile=new int[11];
-		for(int x=0;x<11;x++){ claimedtile[x]=-1;}
+		int[] claimedtile=new int[Grid.GRIDTILESIZE];
+		for(int x=0;x<Grid.GRIDTILESIZE;x++){ claimedtile[x]=-1;}
 
 		// Each needed letter can claim only one tile. Duplicates like the two Ps in APPLE keep two
 		// P tiles, and any extra P tile is hidden.
@@ -963,7 +963,7 @@ public class Titles : MonoBehaviour
 	public void RevealALetter(){
 
 		int wordlength=Grid.comp.endhighlightedLetter-Grid.comp.starthighlightedLetter;
-		if(Grid.comp.horizontalhighlight==false){wordlength/=11;}
+		if(Grid.comp.horizontalhighlight==false){wordlength/=Grid.GRIDTILESIZE;}
 		wordlength+=1;
 		
 		int cell=Grid.comp.starthighlightedLetter;
@@ -976,10 +976,10 @@ public class Titles : MonoBehaviour
 		// first find a space to put the letter
 		for(int gr=0;gr<wordlength;gr++)
 		{
-			int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-			int row = cell / 11;
-			int col=cell-row*11;
-			mapcell=mapcell+row*11*19+col;
+			int mapcell=((int)Grid.comp.gridY*Grid.GRIDTILESIZE*19)+(int)Grid.comp.gridX;
+			int row = cell / Grid.GRIDTILESIZE;
+			int col=cell-row*Grid.GRIDTILESIZE;
+			mapcell=mapcell+row*Grid.GRIDTILESIZE*19+col;
 			char letter=TextDataCreator.comp.getLetter(mapcell);
 			if(Grid.comp.answergiven[gr]=='*' && PlayerProgress.GetSolvedGridStatus(mapcell)!=1)
 			{
@@ -1004,7 +1004,7 @@ public class Titles : MonoBehaviour
 			if(Grid.comp.horizontalhighlight){
 				cell+=1;
 			}else{
-				cell+=11;
+				cell+=Grid.GRIDTILESIZE;
 			}
 		}
 
@@ -1013,10 +1013,10 @@ public class Titles : MonoBehaviour
 			
 			for(int gr=0;gr<wordlength;gr++)
 			{
-				int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-				int row = cell / 11;
-				int col=cell-row*11;
-				mapcell=mapcell+row*11*19+col;
+				int mapcell=((int)Grid.comp.gridY*Grid.GRIDTILESIZE*19)+(int)Grid.comp.gridX;
+				int row = cell / Grid.GRIDTILESIZE;
+				int col=cell-row*Grid.GRIDTILESIZE;
+				mapcell=mapcell+row*Grid.GRIDTILESIZE*19+col;
 				char letter=TextDataCreator.comp.getLetter(mapcell);
 				if(Grid.comp.answergiven[gr]!='*' && PlayerProgress.GetSolvedGridStatus(mapcell)!=1)
 				{
@@ -1042,7 +1042,7 @@ public class Titles : MonoBehaviour
 				if(Grid.comp.horizontalhighlight){
 					cell+=1;
 				}else{
-					cell+=11;
+					cell+=Grid.GRIDTILESIZE;
 				}
 			}
 		}
@@ -1054,10 +1054,10 @@ public class Titles : MonoBehaviour
 
 				for(int gr=0;gr<wordlength;gr++)
 				{
-					int mapcell=((int)Grid.comp.gridY*11*19)+(int)Grid.comp.gridX;
-					int row = cell / 11;
-					int col=cell-row*11;
-					mapcell=mapcell+row*11*19+col;
+					int mapcell=((int)Grid.comp.gridY*Grid.GRIDTILESIZE*19)+(int)Grid.comp.gridX;
+					int row = cell / Grid.GRIDTILESIZE;
+					int col=cell-row*Grid.GRIDTILESIZE;
+					mapcell=mapcell+row*Grid.GRIDTILESIZE*19+col;
 					char letter=TextDataCreator.comp.getLetter(mapcell);
 					if(Grid.comp.answergiven[gr]==baseletter && PlayerProgress.GetSolvedGridStatus(mapcell)!=1)
 					{
@@ -1068,7 +1068,7 @@ public class Titles : MonoBehaviour
 					if(Grid.comp.horizontalhighlight){
 						cell+=1;
 					}else{
-						cell+=11;
+						cell+=Grid.GRIDTILESIZE;
 					}
 				}
 			}
