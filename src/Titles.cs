@@ -126,7 +126,7 @@ public class Titles : MonoBehaviour
 		// Initial layout spaces the tiles 60 apart starting at -300. bringOnAnswerTiles later
 		// repositions them into two rows of six.
 		for(int r=0;r<12;r++){
-			float offset1=((float)(r)*wordSpacing-5.0f*wordSpacing);
+			float offset1=(r*wordSpacing-5.0f*wordSpacing);
 			float offset2=-474;
 			dep=9;
 			// Tiles from index 6 onward form the second row, and they get a different depth value.
@@ -340,7 +340,6 @@ public class Titles : MonoBehaviour
 	/// </summary>
 	void AnswerTileEnded(int tilenum)
 	{
-		float offscale=1.101f;
 		float offset2=-410;
 		if(tilenum>=6){offset2=-472;}
 
@@ -660,10 +659,9 @@ public class Titles : MonoBehaviour
 	/// </summary>
 	public void updateGridTitles()
 	{
-		float offset=TitlesBoxOffset;
 		Vector2 offset1;
 		offset1.x=0;
-		offset1.y=-354 +offset+25-10-2;
+		offset1.y=-354 +TitlesBoxOffset+25-10-2;
 		puzzleTitle.label.position=offset1;
 		offset1.x=0;offset1.y=25;
 		offset1.x=0.5f;				offset1.y=0.5f;
@@ -754,7 +752,6 @@ public class Titles : MonoBehaviour
 
 		if(FrontEnd.comp.DoingDailyDiamond)
 		{
-			int gridstart=Grid.comp.validGrids[0];
 			// Refreshes the daily puzzle status before deciding whether navigation stays
 			// available.
 			PlayerProgress.UpdateStatusOfThisPuzzle((int)Grid.comp.gridX/Grid.GRIDTILESIZE,(int)Grid.comp.gridY/Grid.GRIDTILESIZE);
@@ -798,7 +795,7 @@ public class Titles : MonoBehaviour
 		wordSpacing*=offscale;
 		// Two rows of six, spaced 72 apart and starting at -180. Tile 6 starts the second row at Y
 		// -472.
-		float offset1=(float)(-2.5f*wordSpacing);
+		float offset1=-2.5f*wordSpacing;
 		float offset2=-410;
 		
 		float rowstartx=offset1;
@@ -1098,10 +1095,6 @@ public class Titles : MonoBehaviour
 		titleboxContainer.hiddenRecursive=false;
 		puzzleTitle.label.hiddenRecursive=true;
 
-		int wf=Grid.comp.validGrids[0]/20;
-		wf+=1;
-		int he=Grid.comp.validGrids[0]/20;
-		he=19-he;
 
 		titleboxaimXco=aimxco;
 		titleboxaimYco=aimyco;
