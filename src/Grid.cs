@@ -743,13 +743,13 @@ public class Grid : MonoBehaviour
                     Sfx.instance.Play("selectletter");
 
 
-                    bool reuse = false;
+                    bool insideword = false;
                     if (horizontalhighlight == true)
                     {
                         if (gx4 + gy4 * GRIDTILESIZE >= starthighlightedLetter
                             && gx4 + gy4 * GRIDTILESIZE <= endhighlightedLetter)
                         {
-                            reuse = true;
+                            insideword = true;
                         }
                     }
                     else
@@ -764,11 +764,11 @@ public class Grid : MonoBehaviour
                             && tempinta - (tempinta / GRIDTILESIZE * GRIDTILESIZE) == 0
                             && tempintb - (tempintb / GRIDTILESIZE * GRIDTILESIZE) == 0)
                         {
-                            reuse = true;
+                            insideword = true;
                         }
                     }
 
-                    if (reuse == true)
+                    if (insideword == true)
                     {
                         // Global index into the 19x19 map of 11x11 puzzles: (gridY + gy) * 209 +
                         // gridX + gx. Solved cells are fixed, so only unsolved ones can give a
@@ -801,7 +801,7 @@ public class Grid : MonoBehaviour
                         }
                     }
 
-                    if (reuse == false)
+                    if (insideword == false)
                     {
                         SetGridFullView();
                         getGridLetters();
@@ -859,13 +859,13 @@ public class Grid : MonoBehaviour
 
                 currenttouchpos = touchpos1;
 
-                bool reuse = false;
+                bool insideword = false;
                 if (horizontalhighlight == true)
                 {
                     if (gx + gy * GRIDTILESIZE >= starthighlightedLetter
                         && gx + gy * GRIDTILESIZE <= endhighlightedLetter)
                     {
-                        reuse = true;
+                        insideword = true;
                     }
                 }
                 else
@@ -877,11 +877,11 @@ public class Grid : MonoBehaviour
                         && tempinta - (tempinta / GRIDTILESIZE * GRIDTILESIZE) == 0
                         && tempintb - (tempintb / GRIDTILESIZE * GRIDTILESIZE) == 0)
                     {
-                        reuse = true;
+                        insideword = true;
                     }
                 }
 
-                if (reuse == false)
+                if (insideword == false)
                 {
                     int lastx = lastinitialhighlightedLetter % GRIDTILESIZE;
                     int lasty = lastinitialhighlightedLetter / GRIDTILESIZE;
@@ -914,7 +914,7 @@ public class Grid : MonoBehaviour
             if (viewMode == 1f
                 && modeWhenBegun == 1f)
             {
-                bool reuse = true;
+                bool canpan = true;
                 // Touches over the title box, about -260..240 by -150..80 around its position, do
                 // not pan the map.
                 if (Titles.comp.titleboxContainer.hidden == false)
@@ -926,13 +926,13 @@ public class Grid : MonoBehaviour
                         && tempb > -150f
                         && tempb < 80f)
                     {
-                        reuse = false;
+                        canpan = false;
                     }
                 }
 
                 if (Grid.touchpos.y > -300f
                     && Grid.touchpos.y < 340f + 30f
-                    && reuse == true
+                    && canpan == true
                     && Tutorials.comp.doingTutorial == false
                     && mapzoomMode == 1f)
                 {
@@ -977,13 +977,13 @@ public class Grid : MonoBehaviour
             {
                 justFoundWord = false;
             }
-            bool reuse = true;
+            bool cantap = true;
             float td = Time.time - Titles.comp.titleboxdismissedtime;
             // Ignores a release within 0.25 s of the title box closing, so the tap that closed it
             // does not pick a puzzle.
             if (td >= 0f && td < 0.25f)
             {
-                reuse = false;
+                cantap = false;
             }
             if (Titles.comp.titleboxContainer.hidden == false)
             {
@@ -994,11 +994,11 @@ public class Grid : MonoBehaviour
                     && tempb > -150f
                     && tempb < 80f)
                 {
-                    reuse = false;
+                    cantap = false;
                 }
             }
 
-            if (reuse && Tutorials.comp.doingTutorial == false
+            if (cantap && Tutorials.comp.doingTutorial == false
                 && viewMode == 1f
                 && modeWhenBegun == 1f
                 )
@@ -1146,8 +1146,8 @@ public class Grid : MonoBehaviour
         scalee = 0.55f;
         m_gridScale = scalee;
         Transform spriteContainer = SpriteExample.instance.spriteToClone.transform.parent;
-        Color newblack = Color.cyan;
-        newblack.a = 0f;
+        Color transparent = Color.cyan;
+        transparent.a = 0f;
         // i is the row and j the column, so tile index i * 11 + j matches the column + row * 11
         // rule used elsewhere.
         for (int i = 0; i < GRIDTILESIZE; i++)
@@ -1204,7 +1204,7 @@ public class Grid : MonoBehaviour
                 tile[i * GRIDTILESIZE + j].textback.size = newSize;
 
                 // Fully transparent backing until UpdateMeshForGridText colours it.
-                tile[i * GRIDTILESIZE + j].textback.color = newblack;
+                tile[i * GRIDTILESIZE + j].textback.color = transparent;
 
                 tile[i * GRIDTILESIZE + j].textback.UpdateMeshColors();
                 tile[i * GRIDTILESIZE + j].textback.UpdateMeshUVs();
@@ -2210,14 +2210,14 @@ public class Grid : MonoBehaviour
 
         if (viewMode != 0f)
         {
-            Transform gridLifeSaverContainer = SpriteExample.instance.MainAtlasSpriteToClone.transform.parent;
-            gridLifeSaverContainer.localScale = new Vector3(1f, 1f, 1f);
-            gridLifeSaverContainer.localPosition = new Vector3(0f, 0f, 0f);
+            Transform atlasSpriteContainer = SpriteExample.instance.MainAtlasSpriteToClone.transform.parent;
+            atlasSpriteContainer.localScale = new Vector3(1f, 1f, 1f);
+            atlasSpriteContainer.localPosition = new Vector3(0f, 0f, 0f);
 
-            Color newblack2 = maplockedcol;
-            newblack2.a = viewMode;
-            Color newblack3 = mapopenedcol;
-            newblack3.a = viewMode;
+            Color lockedcol = maplockedcol;
+            lockedcol.a = viewMode;
+            Color openedcol = mapopenedcol;
+            openedcol.a = viewMode;
             float scale = mapzoomMode * 1.5f + 1f;
             float spacing = 34.7f * scale;
 
@@ -2239,11 +2239,11 @@ public class Grid : MonoBehaviour
                 SuSprite tileSprite = FrontEnd.comp.puzzleMapIconSprites[i];
                 if (PlayerProgress.MiniPuzzleStatus[i] != 2)
                 {
-                    tileSprite.color = newblack2;
+                    tileSprite.color = lockedcol;
                 }
                 else
                 {
-                    tileSprite.color = newblack3;
+                    tileSprite.color = openedcol;
                 }
                 tileSprite.UpdateMeshColors();
                 }
@@ -2325,11 +2325,11 @@ public class Grid : MonoBehaviour
             tempdistancex = px2 * tempfloat + temp1x;
             p2x2 = p2x2 * tempfloat2 + temp2x - 4f;
 
-            Transform gridLifeSaverContainer = SpriteExample.instance.spriteToClone.transform.parent;
+            Transform spriteContainer = SpriteExample.instance.spriteToClone.transform.parent;
             float xpre = tempdistancex + tempxStep * 6f;
             float p2xpre = p2x2 + tempxStep2 * 6f;
             float ypre = tempdistancey * tempfloat + temp1y - m_yStep * 6f;
-            gridLifeSaverContainer.localPosition = new Vector3(xpre, ypre, 0f);
+            spriteContainer.localPosition = new Vector3(xpre, ypre, 0f);
 
             Color litexture = Color.black;
             litexture.a = tempfloat;
@@ -2519,25 +2519,25 @@ public class Grid : MonoBehaviour
             }
             if (Grid.comp.starthighlightedLetter != -1)
             {
-                int sr21 = Grid.comp.starthighlightedLetter % GRIDTILESIZE;
-                int sc21 = Grid.comp.starthighlightedLetter / GRIDTILESIZE;
+                int startcol = Grid.comp.starthighlightedLetter % GRIDTILESIZE;
+                int startrow = Grid.comp.starthighlightedLetter / GRIDTILESIZE;
 
-                int sr22 = Grid.comp.endhighlightedLetter % GRIDTILESIZE;
-                int sc22 = Grid.comp.endhighlightedLetter / GRIDTILESIZE;
-                int d21 = sr21 - sr22;
-                int d22 = sc21 - sc22;
-                if (d21 < 0)
+                int endcol = Grid.comp.endhighlightedLetter % GRIDTILESIZE;
+                int endrow = Grid.comp.endhighlightedLetter / GRIDTILESIZE;
+                int dcol = startcol - endcol;
+                int drow = startrow - endrow;
+                if (dcol < 0)
                 {
-                    d21 = -d21;
+                    dcol = -dcol;
                 }
-                if (d22 < 0)
+                if (drow < 0)
                 {
-                    d22 = -d22;
+                    drow = -drow;
                 }
                 // A span that is neither straight nor diagonal collapses to the end cell.
-                if ((d21 != 0) && (d22 != 0) && (d21 != d22))
+                if ((dcol != 0) && (drow != 0) && (dcol != drow))
                 {
-                    Grid.comp.starthighlightedLetter = Grid.comp.endhighlightedLetter = sr22 + sc22 * GRIDTILESIZE;
+                    Grid.comp.starthighlightedLetter = Grid.comp.endhighlightedLetter = endcol + endrow * GRIDTILESIZE;
                 }
             }
         }
@@ -2613,10 +2613,10 @@ public class Grid : MonoBehaviour
     {
         viewModeChangedFlag = false;
 
-        Color newblack = gridbackgroundcolour;
-        newblack.a = gridbackgroundcolour.a * (1f - viewMode);
+        Color fadedbackground = gridbackgroundcolour;
+        fadedbackground.a = gridbackgroundcolour.a * (1f - viewMode);
 
-        gridbackground.colour = newblack;
+        gridbackground.colour = fadedbackground;
         if (FrontEnd.comp.DoingDailyDiamond == true)
         {
             gridbackground.textureIndex = 1;
@@ -2815,10 +2815,10 @@ public class Grid : MonoBehaviour
     {
         gridContainer.hiddenRecursive = flag;
 
-        bool flag2 = false;
+        bool visible = false;
         if (flag == false)
         {
-            flag2 = true;
+            visible = true;
         }
         for (int n = 0; n < GRIDTILESIZE * GRIDTILESIZE; n++)
         {
@@ -2829,8 +2829,8 @@ public class Grid : MonoBehaviour
             }
             else
             {
-                tile[n].textsprite.gameObject.SetActive(flag2);
-                tile[n].textback.gameObject.SetActive(flag2);
+                tile[n].textsprite.gameObject.SetActive(visible);
+                tile[n].textback.gameObject.SetActive(visible);
             }
         }
     }
