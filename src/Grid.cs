@@ -713,7 +713,7 @@ public class Grid : MonoBehaviour
                 dy4 = ((py - 40f) + yStep4 * 5.5f) / yStep4;
 
                 gx4 = (int)dx4;
-                gy4 = (int)((float)GRIDTILESIZE - dy4);
+                gy4 = (int)(GRIDTILESIZE - dy4);
                 if (gx4 > GRIDTILESIZE - 1)
                 {
                     gx4 = GRIDTILESIZE - 1;
@@ -839,7 +839,7 @@ public class Grid : MonoBehaviour
                 dy = ((py - 40f) + yStep2 * 5.5f) / yStep2;
 
                 gx = (int)dx;
-                gy = (int)((float)GRIDTILESIZE - dy);
+                gy = (int)(GRIDTILESIZE - dy);
                 if (gx > GRIDTILESIZE - 1)
                 {
                     gx = GRIDTILESIZE - 1;
@@ -1161,7 +1161,7 @@ public class Grid : MonoBehaviour
                 string tileName = string.Format("{0},{1}", i, j);
 
                 //sprite text
-                SuSprite tileSprite = (SuSprite)UnityEngine.Object.Instantiate(SpriteExample.instance.spriteToClone);
+                SuSprite tileSprite = UnityEngine.Object.Instantiate(SpriteExample.instance.spriteToClone);
                 tileSprite.name = tileName;
                 tileSprite.transform.parent = spriteContainer;
                 tileSprite.transform.localPosition = new Vector3(offsetxx, offsetyy - 31f, 0f);
@@ -1179,7 +1179,7 @@ public class Grid : MonoBehaviour
                 //sprite textback
                 tileName = string.Format("{0},{1}", i, j);
 
-                SuSprite tileSprite2 = (SuSprite)UnityEngine.Object.Instantiate(SpriteExample.instance.MainAtlasSpriteToClone);
+                SuSprite tileSprite2 = UnityEngine.Object.Instantiate(SpriteExample.instance.MainAtlasSpriteToClone);
                 tileSprite2.name = tileName;
                 tileSprite2.transform.parent = spriteContainer;
                 tileSprite2.transform.localPosition = new Vector3(offsetxx, offsetyy - 31f, 0f);
@@ -1644,7 +1644,7 @@ public class Grid : MonoBehaviour
         dy2 = ((pos.y - 40f) + yStep2 * 5.5f) / yStep2;
 
         gx2 = (int)dx2;
-        gy2 = (int)((float)GRIDTILESIZE - dy2);
+        gy2 = (int)(GRIDTILESIZE - dy2);
         if (gx2 > GRIDTILESIZE - 1)
         {
             gx2 = GRIDTILESIZE - 1;
@@ -1947,9 +1947,9 @@ public class Grid : MonoBehaviour
 
 
         // Rounds gridX and gridY down to a multiple of 11, so 37.4 becomes 33.
-        int utemp = (int)(gridX / 11);
+        int utemp = (int)(gridX / GRIDTILESIZE);
         gridX = utemp * GRIDTILESIZE;
-        utemp = (int)(gridY / 11);
+        utemp = (int)(gridY / GRIDTILESIZE);
         gridY = utemp * GRIDTILESIZE;
 
         updateValidGrids();
@@ -1983,7 +1983,7 @@ public class Grid : MonoBehaviour
         }
 
         int ns = TextDataCreator.GetIntRandomRange(0, 360);
-        for (int n = 0; n < 361; n++)
+        for (int n = 0; n < PlayerProgress.MAXMINIPUZZLES; n++)
         {
             if (prizepuzzle == -1)
             {
@@ -1998,7 +1998,7 @@ public class Grid : MonoBehaviour
                 ns++;
                 if (ns > 360)
                 {
-                    ns -= 361;
+                    ns -= PlayerProgress.MAXMINIPUZZLES;
                 }
             }
         }
@@ -2144,9 +2144,6 @@ public class Grid : MonoBehaviour
             return;
         }
 
-        Color newblack = Color.black;
-        newblack.a = 0f;
-
         for (int n = 0; n < GRIDTILESIZE * GRIDTILESIZE; n++) //Loop through the grid and update the colours
         {
             if (Grid.comp.tile[n].letter != '*')
@@ -2234,7 +2231,7 @@ public class Grid : MonoBehaviour
             // Positions and scale are set only when the map is settled.
             if (viewMode != 1f || viewModeChangedFlag == true)
             {
-                for (int i = 0; i < 361; i++)
+                for (int i = 0; i < PlayerProgress.MAXMINIPUZZLES; i++)
                 {
                 SuSprite tileSprite = FrontEnd.comp.puzzleMapIconSprites[i];
                 if (PlayerProgress.MiniPuzzleStatus[i] != 2)
@@ -2250,7 +2247,7 @@ public class Grid : MonoBehaviour
             }
             else
             {
-                for (int m = 0; m < 361; m += 19)
+                for (int m = 0; m < PlayerProgress.MAXMINIPUZZLES; m += 19)
                 {
                     newlocalpos.x = tempoffsetX;
                     for (int a = 0; a < 19; a++)
@@ -2478,11 +2475,8 @@ public class Grid : MonoBehaviour
                 d1 = -d1;
             }
 
-            String answerstring = String.Empty;
-
             int tempint = (int)(gridY) * GRIDTILESIZE * 19 + (int)(gridX);
             tempint = tempint + sr1 * GRIDTILESIZE * 19 + sc1;
-            Vector2 ch = Vector2.one;
             if (d1 == 0)
             {
                 for (int n = 0; n < d2 + 1; n++)
@@ -2496,7 +2490,6 @@ public class Grid : MonoBehaviour
                     {
                         Grid.comp.tile[tempint2].colstate = 4;
                     }
-                    answerstring += Grid.comp.tile[tempint2].letter;
                     tempint++;
                 }
             }
@@ -2513,7 +2506,6 @@ public class Grid : MonoBehaviour
                     {
                         Grid.comp.tile[tempint2].colstate = 4;
                     }
-                    answerstring += Grid.comp.tile[tempint2].letter;
                     tempint += 19 * GRIDTILESIZE;
                 }
             }
@@ -2553,12 +2545,6 @@ public class Grid : MonoBehaviour
         int ypo = (int)gridY * GRIDTILESIZE * 19 + (int)gridX;
         for (int n = 0; n < GRIDTILESIZE; n++)
         {
-            int m = ((int)gridY + n) / GRIDTILESIZE;
-            if (m > 18)
-            {
-                m = 18;
-            }
-            m *= GRIDTILESIZE;
             int mn = n * GRIDTILESIZE;
             int mn2 = mn * 19 + ypo;
             for (int m2 = 0; m2 < GRIDTILESIZE; m2++)
@@ -2593,8 +2579,7 @@ public class Grid : MonoBehaviour
         {
             if (validGrids[0] != -1)
             {
-                int tempint = (int)validGrids[0];
-                FrontEnd.comp.puzzleMapIconSprites[tempint].gameObject.SetActive(true);
+                FrontEnd.comp.puzzleMapIconSprites[validGrids[0]].gameObject.SetActive(true);
             }
         }
 
