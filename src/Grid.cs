@@ -527,17 +527,17 @@ public class Grid : MonoBehaviour
         // Builds a triangle wave for the HUD flashing. (Time.time * 32) & 31 runs from 0 to 31
         // once a second and is folded back at 16, giving 0..15..0. Dividing by 24 and adding 0.33
         // gives a brightness of 0.33 to about 0.955.
-        int tempint = (int)(Time.time * 32);
-        tempint &= 31;
-        if (tempint > 15)
+        int step = (int)(Time.time * 32);
+        step &= 31;
+        if (step > 15)
         {
-            tempint = 31 - tempint;
+            step = 31 - step;
         }
-        float temp = tempint / 24f;
-        temp += 0.33f;
-        flashers.r = temp;
-        flashers.g = temp;
-        flashers.b = temp;
+        float brightness = step / 24f;
+        brightness += 0.33f;
+        flashers.r = brightness;
+        flashers.g = brightness;
+        flashers.b = brightness;
 
         if (flashVC)
         {
@@ -1049,14 +1049,14 @@ public class Grid : MonoBehaviour
                         }
                     }
 
-                    bool freshtack = false;
+                    bool newpuzzle = false;
                     if (px * GRIDTILESIZE != gridX)
                     {
-                        freshtack = true;
+                        newpuzzle = true;
                     }
                     if (py * GRIDTILESIZE != gridY)
                     {
-                        freshtack = true;
+                        newpuzzle = true;
                     }
 
                     // Until the first puzzle is beaten, any map tap opens the first puzzle zoomed
@@ -1065,7 +1065,7 @@ public class Grid : MonoBehaviour
                     {
                         px = PlayerProgress.firstpuzzleX;
                         py = PlayerProgress.firstpuzzleY;
-                        freshtack = false;
+                        newpuzzle = false;
                         mapzoomMode = 1f;
                     }
 
@@ -1074,7 +1074,7 @@ public class Grid : MonoBehaviour
 
                     // A tap on a different puzzle, or on any puzzle while zoomed out, zooms in and
                     // opens its title box. A second tap on the same zoomed puzzle does nothing.
-                    if (freshtack || mapzoomMode != 1f)
+                    if (newpuzzle || mapzoomMode != 1f)
                     {
                         mapzoomModeAim = 1f;
                         mapzoomModeTimer = 5f;
@@ -1085,7 +1085,7 @@ public class Grid : MonoBehaviour
 
                         int gridnum = Grid.comp.validGrids[0];
 
-                        int reward = TextDataCreator.comp.getTokenCost(gridnum);
+                        int cost = TextDataCreator.comp.getTokenCost(gridnum);
 
                         // A negative lesson timer holds back the tap-puzzle tutorial.
                         Tutorials.lessonTimer[(int)Tutorials.tutorialid.TAP_PUZZLE] = -30f;
@@ -1115,8 +1115,8 @@ public class Grid : MonoBehaviour
                         else if (PlayerProgress.GetStatusOfThisPuzzle(Grid.comp.validGrids[0]) == 2)
                         {
                             status = 2;
-                            reward = PlayerProgress.getcostpertimedchallenge();
-                            if (reward > 50)
+                            cost = PlayerProgress.getcostpertimedchallenge();
+                            if (cost > 50)
                             {
                                 duffpriceflag = true;
                             }
@@ -1124,16 +1124,16 @@ public class Grid : MonoBehaviour
                         else if (PlayerProgress.GetStatusOfThisPuzzle(Grid.comp.validGrids[0]) == 0)
                         {
                             status = 1;
-                            reward = 0;
+                            cost = 0;
                         }
                         else
                         {
                             status = 3;
-                            reward = 0;
+                            cost = 0;
                         }
 
                         Titles.comp.SwitchOnTitleBox(
-                            status, 9, reward, duffpriceflag, xoffset, yoffset);
+                            status, 9, cost, duffpriceflag, xoffset, yoffset);
                     }
                 }
             }
@@ -1615,18 +1615,18 @@ public class Grid : MonoBehaviour
     public int ReturnALetterToThePool(int xpos, int ypos, int apos, char ch)
     {
         answergiven[apos] = '*';
-        int move = Titles.comp.SwitchOnNextAvailableAnswerTile(ch);
+        int tilenum = Titles.comp.SwitchOnNextAvailableAnswerTile(ch);
 
-        int blah = ypos * GRIDTILESIZE + xpos;
+        int cell = ypos * GRIDTILESIZE + xpos;
         FontSheet fontSheet = SpriteExample.instance.fontSheetAsset.theFontSheet;
         FontSheet.Char fontChar = fontSheet.GetChar(' ');
-        Grid.comp.tile[blah].textsprite.minUV = fontChar.uvMin;
-        Grid.comp.tile[blah].textsprite.maxUV = fontChar.uvMax;
-        Grid.comp.tile[blah].textsprite.size.x = fontChar.width;
-        Grid.comp.tile[blah].textsprite.size.y = fontChar.height;
-        Grid.comp.tile[blah].textsprite.UpdateMeshUVs();
-        Grid.comp.tile[blah].textsprite.UpdateMeshVertices();
-        return move;
+        Grid.comp.tile[cell].textsprite.minUV = fontChar.uvMin;
+        Grid.comp.tile[cell].textsprite.maxUV = fontChar.uvMax;
+        Grid.comp.tile[cell].textsprite.size.x = fontChar.width;
+        Grid.comp.tile[cell].textsprite.size.y = fontChar.height;
+        Grid.comp.tile[cell].textsprite.UpdateMeshUVs();
+        Grid.comp.tile[cell].textsprite.UpdateMeshVertices();
+        return tilenum;
     }
 
     /// <summary>
@@ -2542,29 +2542,29 @@ public class Grid : MonoBehaviour
     public void getGridLetters()
     {
         FontSheet fontSheet = SpriteExample.instance.fontSheetAsset.theFontSheet;
-        int ypo = (int)gridY * GRIDTILESIZE * 19 + (int)gridX;
+        int windowstart = (int)gridY * GRIDTILESIZE * 19 + (int)gridX;
         for (int n = 0; n < GRIDTILESIZE; n++)
         {
-            int mn = n * GRIDTILESIZE;
-            int mn2 = mn * 19 + ypo;
-            for (int m2 = 0; m2 < GRIDTILESIZE; m2++)
+            int rowstart = n * GRIDTILESIZE;
+            int maprowstart = rowstart * 19 + windowstart;
+            for (int col = 0; col < GRIDTILESIZE; col++)
             {
-                int mn3 = mn + m2;
-                char letter = TextDataCreator.comp.getLetter(mn2 + m2);
-                tile[mn3].letter = letter;
+                int tileindex = rowstart + col;
+                char letter = TextDataCreator.comp.getLetter(maprowstart + col);
+                tile[tileindex].letter = letter;
                
-                if (PlayerProgress.GetSolvedGridStatus(mn2 + m2) == 0)
+                if (PlayerProgress.GetSolvedGridStatus(maprowstart + col) == 0)
                 {
                     letter = ' ';
                 }
                 FontSheet.Char fontChar = fontSheet.GetChar(letter);
-                tile[mn3].textsprite.minUV = fontChar.uvMin;
-                tile[mn3].textsprite.maxUV = fontChar.uvMax;
-                tile[mn3].textsprite.size.x = fontChar.width;
-                tile[mn3].textsprite.size.y = fontChar.height;
+                tile[tileindex].textsprite.minUV = fontChar.uvMin;
+                tile[tileindex].textsprite.maxUV = fontChar.uvMax;
+                tile[tileindex].textsprite.size.x = fontChar.width;
+                tile[tileindex].textsprite.size.y = fontChar.height;
 
-                tile[mn3].textsprite.UpdateMeshUVs();
-                tile[mn3].textsprite.UpdateMeshVertices();
+                tile[tileindex].textsprite.UpdateMeshUVs();
+                tile[tileindex].textsprite.UpdateMeshVertices();
             }
         }
     }
@@ -2842,9 +2842,9 @@ public class Grid : MonoBehaviour
 
         int n = prizepuzzle;
         SuSprite tileSprite = FrontEnd.comp.puzzleMapIconSprites[n];
-        int tn = (int)ppframe + 5;
-        tileSprite.minUV = FrontEnd.comp.puzzleMapIconSpritesminUV[tn];
-        tileSprite.maxUV = FrontEnd.comp.puzzleMapIconSpritesmaxUV[tn];
+        int frame = (int)ppframe + 5;
+        tileSprite.minUV = FrontEnd.comp.puzzleMapIconSpritesminUV[frame];
+        tileSprite.maxUV = FrontEnd.comp.puzzleMapIconSpritesmaxUV[frame];
         tileSprite.UpdateMeshUVs();
     }
 
@@ -2858,24 +2858,24 @@ public class Grid : MonoBehaviour
         {
             for (int n = 0; n < 19; n++)
             {
-                int tempint = n + m * 19;
-                SuSprite tileSprite = FrontEnd.comp.puzzleMapIconSprites[tempint];
-                int tn = 0;
-                if (PlayerProgress.IsThisPuzzleLocked(tempint) == false)
+                int puzzle = n + m * 19;
+                SuSprite tileSprite = FrontEnd.comp.puzzleMapIconSprites[puzzle];
+                int frame = 0;
+                if (PlayerProgress.IsThisPuzzleLocked(puzzle) == false)
                 {
-                    tn = PlayerProgress.GetStatusOfThisPuzzle(tempint) + 1;
-                    if (tn == 3)
+                    frame = PlayerProgress.GetStatusOfThisPuzzle(puzzle) + 1;
+                    if (frame == 3)
                     {
-                        tn = 4;
+                        frame = 4;
                     }
                 }
-                else if (tempint == prizepuzzle)
+                else if (puzzle == prizepuzzle)
                 {
-                    tn = 5;
+                    frame = 5;
                 }
 
-                tileSprite.minUV = FrontEnd.comp.puzzleMapIconSpritesminUV[tn];
-                tileSprite.maxUV = FrontEnd.comp.puzzleMapIconSpritesmaxUV[tn];
+                tileSprite.minUV = FrontEnd.comp.puzzleMapIconSpritesminUV[frame];
+                tileSprite.maxUV = FrontEnd.comp.puzzleMapIconSpritesmaxUV[frame];
                 tileSprite.UpdateMeshUVs();
             }
         }
