@@ -1095,7 +1095,6 @@ public class Titles : MonoBehaviour
 		titleboxContainer.hiddenRecursive=false;
 		puzzleTitle.label.hiddenRecursive=true;
 
-
 		titleboxaimXco=aimxco;
 		titleboxaimYco=aimyco;
 
