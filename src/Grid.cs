@@ -1982,23 +1982,23 @@ public class Grid : MonoBehaviour
             return;
         }
 
-        int ns = TextDataCreator.GetIntRandomRange(0, 360);
+        int candidate = TextDataCreator.GetIntRandomRange(0, 360);
         for (int n = 0; n < PlayerProgress.MAXMINIPUZZLES; n++)
         {
             if (prizepuzzle == -1)
             {
-                if (PlayerProgress.IsThisPuzzleLocked(ns) == true)
+                if (PlayerProgress.IsThisPuzzleLocked(candidate) == true)
                 {
-                    int reward = TextDataCreator.comp.getSectionReward(ns);
+                    int reward = TextDataCreator.comp.getSectionReward(candidate);
                     if (reward < 10)
                     {
-                        prizepuzzle = ns;
+                        prizepuzzle = candidate;
                     }
                 }
-                ns++;
-                if (ns > 360)
+                candidate++;
+                if (candidate > 360)
                 {
-                    ns -= PlayerProgress.MAXMINIPUZZLES;
+                    candidate -= PlayerProgress.MAXMINIPUZZLES;
                 }
             }
         }
@@ -2265,14 +2265,14 @@ public class Grid : MonoBehaviour
             // The prize icon is animated instead.
             if (Grid.comp.validGrids[0] != Grid.comp.prizepuzzle)
             {
-                int tempint = (int)(Time.time * 4f);
-                tempint &= 1;
+                int blink = (int)(Time.time * 4f);
+                blink &= 1;
 
                 int n = Grid.comp.validGrids[0];
 
                 if( ( Titles.comp.titleboxContainer.hidden == false )
                     && ( Grid.comp.validGrids[0] != -1 ) ){  
-                    FrontEnd.comp.puzzleMapIconSprites[n].gameObject.SetActive(tempint==1);
+                    FrontEnd.comp.puzzleMapIconSprites[n].gameObject.SetActive(blink==1);
                 }
             }
 
