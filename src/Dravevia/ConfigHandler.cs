@@ -34,8 +34,7 @@ namespace Dravevia
             // if a lack of file is an error, this code is 'wrong' here
             if (file == null)
             {
-                string name = "config";
-                file = (TextAsset)Resources.Load(name, typeof(TextAsset));
+                file = (TextAsset)Resources.Load("config", typeof(TextAsset));
             }
 
             string[] lines = Dravevia.TextUtils.Lines(file.text);
@@ -130,10 +129,9 @@ namespace Dravevia
             if (KeyExists(key))
             {
                 key = key.ToLower();
-                string[] result = (string[])m_Dictionary[key];
+                string[] result = m_Dictionary[key];
                 // An index past the row's value count throws.
-                string ret = result[index];
-                return ret;
+                return result[index];
             }
             // A missing key gives an empty string, which GetInt and GetFloat turn into 0.
             return string.Empty;

@@ -32,8 +32,7 @@ namespace Dravevia
 			
 			if(file == null)
 			{
-				string filename = "TGtext";
-				file = Resources.Load(filename, typeof(TextAsset)) as TextAsset;
+				file = Resources.Load("TGtext", typeof(TextAsset)) as TextAsset;
 			}
 
 			string[] lines = TextUtils.Lines(file.text);
@@ -56,28 +55,28 @@ namespace Dravevia
 						//first line. Use this to grab the languages
 						//need to know the language of localization
 						NumberOfLanguages = 0;
-						bool which = true;
+						bool readingNames = true;
 						
-						while( which == true )
+						while( readingNames == true )
 						{
 							//skip the left most which is the name "langageheadingMess"
-							string t = tabSplit[NumberOfLanguages+1];
+							string heading = tabSplit[NumberOfLanguages+1];
 							//set up names of all languages
 							int num = 0;
 
 							bool res = false;
-							res = int.TryParse(t, out num);
+							res = int.TryParse(heading, out num);
 
 							
 							if ( res == false )
 							{
 								//not parseable as an int so is a language name
-								languagenames[NumberOfLanguages] = t;
+								languagenames[NumberOfLanguages] = heading;
 								NumberOfLanguages++;
 							}
 							else
 							{
-								which = false;
+								readingNames = false;
 							}
 						}
 						
@@ -96,11 +95,11 @@ namespace Dravevia
 					
 					// Keys are lower-cased, and only keys ending in "mess" are stored. GetString
 					// lower-cases its label to match.
-					string ts = tabSplit[0].ToLower();
+					string key = tabSplit[0].ToLower();
 					
-					if(ts.EndsWith("mess"))
+					if(key.EndsWith("mess"))
 					{
-						AddToken(ts, tabSplit[languageIndex]);	
+						AddToken(key, tabSplit[languageIndex]);	
 					}
 				}
 			}
@@ -132,28 +131,28 @@ namespace Dravevia
 						//first line. Use this to grab the languages
 						//need to know the language of localization
 						NumberOfLanguages = 0;
-						bool which = true;
+						bool readingNames = true;
 						
-						while( which == true )
+						while( readingNames == true )
 						{
 							//skip the left most which is the name "langageheadingMess"
-							string t = tabSplit[NumberOfLanguages+1];
+							string heading = tabSplit[NumberOfLanguages+1];
 							//set up names of all languages
 							int num = 0;
 
 							bool res = false;
-							res = int.TryParse(t, out num);
+							res = int.TryParse(heading, out num);
 
 							
 							if ( res == false )
 							{
 								//not parseable as an int so is a language name
-								languagenames[NumberOfLanguages] = t;
+								languagenames[NumberOfLanguages] = heading;
 								NumberOfLanguages++;
 							}
 							else
 							{
-								which = false;
+								readingNames = false;
 							}
 						}
 						
@@ -170,11 +169,11 @@ namespace Dravevia
 						looked = true;
 					}
 					
-					string ts = tabSplit[0].ToLower();
+					string key = tabSplit[0].ToLower();
 					
-					if(ts.EndsWith("mess"))
+					if(key.EndsWith("mess"))
 					{
-						AddToken(ts, tabSplit[languageIndex]);	
+						AddToken(key, tabSplit[languageIndex]);	
 					}
 				}
 			}

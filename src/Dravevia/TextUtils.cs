@@ -9,8 +9,7 @@ namespace Dravevia
 	{
 		public static string[] Lines(string text)
 		{
-			LineFilter filter = null;
-			return Lines(text, filter);
+			return Lines(text, null);
 		}
 		
 		public static string[] Lines(string text, LineFilter filter)
