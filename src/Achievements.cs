@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class Achievements : MonoBehaviour
 {
-	public achievementData[] achievements = new achievementData[20];
+	public achievementData[] achievements = new achievementData[PlayerProgress.MAXACHIEVEMENTS];
 	
     string questinfostring;
 
@@ -70,7 +70,7 @@ public class Achievements : MonoBehaviour
 	/// </summary>
 	public void setupAchievements()
 	{
-		bool flag = false;
+		bool parsed = false;
 
 		string alldata = Data.instance.GetText("WBCW_Achievements");
 		
@@ -79,21 +79,21 @@ public class Achievements : MonoBehaviour
 		// parsed.
 		lf.m_StartsWith.m_Require = new string[] { "#" };
 		
-		string[] line = Dravevia.TextUtils.Lines(alldata, lf);
+		string[] lines = Dravevia.TextUtils.Lines(alldata, lf);
 
 		int loop = 0;
 		
-		foreach (var s in line)
+		foreach (var s in lines)
 		{
 			// Empty columns are dropped, so a blank cell shifts every later column left. Each row
 			// needs at least seven non-empty columns or the indexing below throws.
-			string[] text = s.Split(new char[] { '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+			string[] columns = s.Split(new char[] { '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
 			
 			achievementType type = achievementType.INVALIDTYPE;
 
 			// An unknown type name leaves the slot as INVALIDTYPE, which progress and award checks
 			// skip.
-			switch (text[1]) {
+			switch (columns[1]) {
 				case "COMPLETEXSECTIONS":
 					type = achievementType.COMPLETEXSECTIONS;
 					break;
@@ -120,12 +120,12 @@ public class Achievements : MonoBehaviour
 
 			// More than 20 matching rows overflow the fixed array and throw.
 			achievements[loop].type = type;
-			achievements[loop].title = text[2];
-			achievements[loop].task1 = text[3];
-			achievements[loop].task2 = text[4];
-			achievements[loop].word = text[5];
+			achievements[loop].title = columns[2];
+			achievements[loop].task1 = columns[3];
+			achievements[loop].task2 = columns[4];
+			achievements[loop].word = columns[5];
 			// A target that fails to parse is left at 0.
-			flag = int.TryParse(text[6], out achievements[loop].num);
+			parsed = int.TryParse(columns[6], out achievements[loop].num);
 
 			loop++;
 		}
