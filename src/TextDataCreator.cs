@@ -83,9 +83,7 @@ public class TextDataCreator : MonoBehaviour {
     public void setupCrosswordPuzzle()
     {
         bool res = false;
-        string sFilename = "WBCW_Puzzle";
-
-        string text = Data.instance.GetText(sFilename);
+        string text = Data.instance.GetText("WBCW_Puzzle");
 
         TextUtils.LineFilter lineFilter = new TextUtils.LineFilter();
         lineFilter.m_StartsWith.m_Require = new string[] { "ANSWERGRID" };
@@ -100,10 +98,10 @@ public class TextDataCreator : MonoBehaviour {
             {
                 string letter = tabSplit[1].Substring(i, 1);
                 char letterchar = letter[0];
-                if (letterchar != (char)'*')
+                if (letterchar != '*')
                 {
                     //Capitalize the character
-                    letterchar = (char)((int)letterchar - (int)('a' - 'A'));
+                    letterchar = (char)(letterchar - ('a' - 'A'));
                 }
                 gridLetters[count * 11 * 19 + i] = letterchar;
             }
@@ -251,9 +249,7 @@ public class TextDataCreator : MonoBehaviour {
     public void setupDailyDiamonds()
     {
         bool res = false;
-        string sFilename = "WBCW_DailyDiamonds";
-
-        string text = Data.instance.GetText(sFilename);
+        string text = Data.instance.GetText("WBCW_DailyDiamonds");
 
         TextUtils.LineFilter lineFilter = new TextUtils.LineFilter();
         lineFilter.m_StartsWith.m_Require = new string[] { "ANSWERGRID" };
@@ -266,10 +262,10 @@ public class TextDataCreator : MonoBehaviour {
             {
                 string letter = tabSplit[1].Substring(i, 1);
                 char letterchar = letter[0];
-                if (letterchar != (char)'*')
+                if (letterchar != '*')
                 {
                     //Capitalize the character
-                    letterchar = (char)((int)letterchar - (int)('a' - 'A'));
+                    letterchar = (char)(letterchar - ('a' - 'A'));
                 }
                 DDgridLetters[count * 11 * 19 + i] = letterchar;
             }
@@ -355,7 +351,7 @@ public class TextDataCreator : MonoBehaviour {
         // checked.
         if (num >= 11 * 19 * 11 * 19)
         {
-            return (char)'A';
+            return 'A';
         }
         else
         {
@@ -374,7 +370,7 @@ public class TextDataCreator : MonoBehaviour {
     {
         if (num >= 11 * 19 * 11 * 19)
         {
-            return (char)'-';
+            return '-';
         }
         else
         {
@@ -710,7 +706,7 @@ public class TextDataCreator : MonoBehaviour {
             case Quests.questType.COMPLETETHEMEDSECTION:
                 {
                     //can't do more sections than are left to do
-                    int countremaining = 361 - PlayerProgress.GetNumberOfSectionsCompleted();
+                    int countremaining = PlayerProgress.MAXMINIPUZZLES - PlayerProgress.GetNumberOfSectionsCompleted();
                     if (countremaining < required)
                     {
                         //cant do more sections than are left
@@ -721,7 +717,7 @@ public class TextDataCreator : MonoBehaviour {
             case Quests.questType.USEREMOVELETTERS:
                 {
                     //how many sections uncompleted?
-                    int countremaining = 361 - PlayerProgress.GetNumberOfSectionsCompleted();
+                    int countremaining = PlayerProgress.MAXMINIPUZZLES - PlayerProgress.GetNumberOfSectionsCompleted();
                     if (countremaining < required)
                     {
                         //cant do more sections than are left
