@@ -40,7 +40,7 @@ public class Quests : MonoBehaviour {
 	/// Holds up to 100 rows; rows past index 99 in the table would overflow this array. 19 groups
 	/// of 3 use indices 0..56.
 	/// </summary>
-	private questData[] questdata = new questData[100];
+	private questData[] questdata = new questData[PlayerProgress.MAXQUESTS];
 
 
 
@@ -66,7 +66,7 @@ public class Quests : MonoBehaviour {
 	void Start () {
 		// number = -1 marks a row never loaded. Start runs after Awake, so this also overwrites
 		// numbers if setupQuests ran earlier.
-		for (int tt=0;tt<100;tt++) {questdata[tt].number=-1;}
+		for (int i=0;i<PlayerProgress.MAXQUESTS;i++) {questdata[i].number=-1;}
 	}
 	
 	void Update () {
@@ -296,8 +296,8 @@ public class Quests : MonoBehaviour {
 				questType qtype=questdata[firstNonBeatenPack*3+slot].type;	
 		if(qtype==questType.COMPLETETOPROW){		
 			int rowsCompleted =0;
-			for(int wordID=0;wordID<19;wordID++){
-				if(PlayerProgress.GetStatusOfThisPuzzle(wordID)== 2){rowsCompleted++;}
+			for(int i=0;i<19;i++){
+				if(PlayerProgress.GetStatusOfThisPuzzle(i)== 2){rowsCompleted++;}
 			}	
 			// Uses the NoInfo setter, so recounting shows no popup or sound, and never marks the
 			// quest beaten even when the count reaches M1.
@@ -305,22 +305,22 @@ public class Quests : MonoBehaviour {
 		}	
 		if(qtype==questType.COMPLETEBOTTOMROW){		
 			int rowsCompleted =0;
-			for(int wordID=0;wordID<19;wordID++){
-				if(PlayerProgress.GetStatusOfThisPuzzle(342+wordID)== 2){rowsCompleted++;}
+			for(int i=0;i<19;i++){
+				if(PlayerProgress.GetStatusOfThisPuzzle(342+i)== 2){rowsCompleted++;}
 			}	
 			SetQuestProgressedNoInfo(firstNonBeatenPack*3+slot, rowsCompleted);
 		}	
 		if(qtype==questType.COMPLETELEFTCOLUMN){
             int colsCompleted = 0;
-			for(int wordID=0;wordID<19;wordID++){
-				if(PlayerProgress.GetStatusOfThisPuzzle(19*wordID)== 2){colsCompleted++;}
+			for(int i=0;i<19;i++){
+				if(PlayerProgress.GetStatusOfThisPuzzle(19*i)== 2){colsCompleted++;}
 			}	
 			SetQuestProgressedNoInfo(firstNonBeatenPack*3+slot, colsCompleted);
 		}	
 		if(qtype==questType.COMPLETERIGHTCOLUMN){
 			int colsCompleted = 0;
-			for(int wordID=0;wordID<19;wordID++){
-				if(PlayerProgress.GetStatusOfThisPuzzle((18+19*wordID))== 2){colsCompleted++;}
+			for(int i=0;i<19;i++){
+				if(PlayerProgress.GetStatusOfThisPuzzle((18+19*i))== 2){colsCompleted++;}
 			}
 			SetQuestProgressedNoInfo(firstNonBeatenPack*3+slot, colsCompleted);
 		}
@@ -361,18 +361,16 @@ public class Quests : MonoBehaviour {
 	/// <summary>
 	/// Formats seconds as mm:ss; hours are dropped, so 3725 gives "02:05".
 	/// </summary>
-	string getTimeString(int tm) {
-		int originaltime = tm;
-		int minutesinthetime=(originaltime%3600)/60;
-		int secondsinthetime=(originaltime%3600)%60;
+	string getTimeString(int seconds) {
+		int minutesinthetime=(seconds%3600)/60;
+		int secondsinthetime=(seconds%3600)%60;
 		string minutesinthestring;
 		if (minutesinthetime<10){minutesinthestring="0"+minutesinthetime;}
 		else{minutesinthestring=""+minutesinthetime;}
 		string secondsinthestring;
 		if (secondsinthetime<10){secondsinthestring="0"+secondsinthetime;}
 		else {secondsinthestring=""+secondsinthetime;}	
-		string whatToReturn=minutesinthestring +":"+secondsinthestring;
-		return whatToReturn;
+		return minutesinthestring +":"+secondsinthestring;
 	}
 
 
@@ -656,8 +654,8 @@ public class Quests : MonoBehaviour {
 			case questType.COMPLETELEFTCOLUMN:
 				if(qtype==questType.COMPLETETHEMEDSECTION){
 					// Column is id % 19: 0 is the left column, 18 the right.
-					int cn =PlayerProgress.GetLastThemedPuzzleCompleted()%19;
-					if(cn==0){
+					int column =PlayerProgress.GetLastThemedPuzzleCompleted()%19;
+					if(column==0){
 						//need to count the number of rows completed
 						int rowsCompleted =0;
 						for(int i = 0;i<19;i++){
@@ -675,8 +673,8 @@ public class Quests : MonoBehaviour {
 					break;				
 			case questType.COMPLETERIGHTCOLUMN:
 				if(qtype==questType.COMPLETETHEMEDSECTION){
-					int cn =PlayerProgress.GetLastThemedPuzzleCompleted()%19;
-					if(cn==18){
+					int column =PlayerProgress.GetLastThemedPuzzleCompleted()%19;
+					if(column==18){
 						//need to count the number of rows completed
 						int rowsCompleted =0;
 						for(int i = 0;i<19;i++){
