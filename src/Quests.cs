@@ -216,10 +216,10 @@ public class Quests : MonoBehaviour {
 	public bool hasPlayerBeatenQuestInSlot(int slot){
 		int firstNonBeatenPack = findFirstNonCompleteQuestGroup();
 		if(firstNonBeatenPack==19){return true;}
-		int achievement=PlayerProgress.GetHasPlayerBeatenQuests(firstNonBeatenPack*3+slot);
+		int progress=PlayerProgress.GetHasPlayerBeatenQuests(firstNonBeatenPack*3+slot);
 		int target=questdata[firstNonBeatenPack*3+slot].M1;
-		if(achievement==target){return true;}
-		if(achievement==65535){return true;}
+		if(progress==target){return true;}
+		if(progress==65535){return true;}
 		return false;
 	}
 	
@@ -243,9 +243,9 @@ public class Quests : MonoBehaviour {
 		}
 		string questname = Dravevia.TextHandler.GetString(questdata[firstNonBeatenPack*3+slot].title);
 		questType qtype=questdata[firstNonBeatenPack*3+slot].type;	
-		int achievement=PlayerProgress.GetHasPlayerBeatenQuests(firstNonBeatenPack*3+slot);
+		int progress=PlayerProgress.GetHasPlayerBeatenQuests(firstNonBeatenPack*3+slot);
 		int target=questdata[firstNonBeatenPack*3+slot].M1;
-		if(forcereportcompleted){achievement=target;}
+		if(forcereportcompleted){progress=target;}
 		switch(qtype){
 		case questType.FINDXHORIZONTAL:
 		case questType.FINDXVERTICAL:
@@ -267,16 +267,16 @@ public class Quests : MonoBehaviour {
 		case questType.EARNXCOINS:
 		case questType.FINDXYLETTERINAROW:
 		case questType.FINDXWORDSWITHYINTHEM:
-			if (achievement==65535) {achievement=target;}
+			if (progress==65535) {progress=target;}
 			// Single-step quests (target 1) show no counter.
 			if(target!=1){
-				questname+=" ("+achievement+"/"+target+")";
+				questname+=" ("+progress+"/"+target+")";
 				}
 				break;
 		case questType.PLAYFORXMOREMINUTES:
-			if (achievement==65535) {achievement=target;}			
+			if (progress==65535) {progress=target;}			
 			// Time quests store seconds; e.g. 125 of 300 renders "(02:05 / 05:00)".
-			questname+=" ("+getTimeString(achievement)+" / "+ getTimeString(target)+")";
+			questname+=" ("+getTimeString(progress)+" / "+ getTimeString(target)+")";
 			break;
 		default:
 			break;
@@ -341,10 +341,10 @@ public class Quests : MonoBehaviour {
 		
 		for(int rowit=0;rowit<3;rowit++) {
 			questType qtype=questdata[firstNonBeatenPack*3+rowit].type;	
-			int achievement=PlayerProgress.GetHasPlayerBeatenQuests(firstNonBeatenPack*3+rowit);
-			if(achievement==65535){continue;}
+			int progress=PlayerProgress.GetHasPlayerBeatenQuests(firstNonBeatenPack*3+rowit);
+			if(progress==65535){continue;}
 			int target=questdata[firstNonBeatenPack*3+rowit].M1;
-			int gapToGo = target-achievement;
+			int gapToGo = target-progress;
 			string subTypeString = questdata[firstNonBeatenPack*3+rowit].subtype;
 			bool valid = TextDataCreator.comp.checkValidQuest(qtype, gapToGo, subTypeString);
 			if(!valid){
@@ -384,8 +384,8 @@ public class Quests : MonoBehaviour {
 		if(firstNonBeatenPack==19){return;}
 		string wordstring = PlayerProgress.GetLastWordFoundString();
 		for(int rowit=0;rowit<3;rowit++) {
-			int achievement=PlayerProgress.GetHasPlayerBeatenQuests(firstNonBeatenPack*3+rowit);
-			if(achievement==65535){continue;}
+			int progress=PlayerProgress.GetHasPlayerBeatenQuests(firstNonBeatenPack*3+rowit);
+			if(progress==65535){continue;}
 			switch(questdata[firstNonBeatenPack*3+rowit].type)
             {
 			case questType.EARNXCOINS:
@@ -403,62 +403,62 @@ public class Quests : MonoBehaviour {
                 }
                 if(found) 
                 {
-                    achievement++;
+                    progress++;
                     // Exact equality with M1: progress already above M1 would never trigger
                     // beaten.
-                    if (achievement == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
-                    else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, achievement); }
+                    if (progress == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
+                    else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, progress); }
                 }
 					break;
 			case questType.FINDXYLETTERINAROW:
 				// "In a row" length quest: M2 is the required word length and M1 the streak; any
 				// word of another length resets the streak to 0.
 				if(wordstring.Length==questdata[firstNonBeatenPack*3+rowit].M2){
-				    achievement++;
-				    if (achievement == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
-				    else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, achievement); }
+				    progress++;
+				    if (progress == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
+				    else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, progress); }
 				}
 				else{
-					if(achievement!=0){
-						achievement=0;
-						SetQuestProgressed(firstNonBeatenPack*3+rowit, achievement);
+					if(progress!=0){
+						progress=0;
+						SetQuestProgressed(firstNonBeatenPack*3+rowit, progress);
 					}
 				}
 					break;
 			case questType.FINDXHORIZONTAL:
 				if(PlayerProgress.GetLastWordFoundIsHoriz()){
-				    achievement++;
-				    if (achievement == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
-				    else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, achievement); }
+				    progress++;
+				    if (progress == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
+				    else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, progress); }
 				}
 					break;				
 			case questType.FINDXVERTICAL:
 				if(!PlayerProgress.GetLastWordFoundIsHoriz()){
-				    achievement++;
-				    if (achievement == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
-				    else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, achievement); }
+				    progress++;
+				    if (progress == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
+				    else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, progress); }
 				}
 					break;
 			case questType.FINDXWORDS:
-				achievement++;
-				if(achievement>=questdata[firstNonBeatenPack*3+rowit].M1){SetQuestBeaten(firstNonBeatenPack*3+rowit);}
-				else{SetQuestProgressed(firstNonBeatenPack*3+rowit, achievement);}
+				progress++;
+				if(progress>=questdata[firstNonBeatenPack*3+rowit].M1){SetQuestBeaten(firstNonBeatenPack*3+rowit);}
+				else{SetQuestProgressed(firstNonBeatenPack*3+rowit, progress);}
 					break;
 			case questType.FINDWORDBEGINNINGWITH:
 			    // Substring(0,1) needs a non-empty word and subtype.
 			    if (wordstring.Substring(0, 1) == questdata[firstNonBeatenPack * 3 + rowit].subtype.Substring(0, 1))
 			    {
-			        achievement++;
-			        if (achievement == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
-			        else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, achievement); }
+			        progress++;
+			        if (progress == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
+			        else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, progress); }
 			    }
 					break;								
 			case questType.FINDWORDENDINGWITH:
 			    if (wordstring.Substring(wordstring.Length-1, 1) == questdata[firstNonBeatenPack * 3 + rowit].subtype.Substring(0, 1))
 			    {
-			        achievement++;
-			        if (achievement == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
-			        else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, achievement); }
+			        progress++;
+			        if (progress == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
+			        else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, progress); }
 			    }
 					break;
 			case questType.FINDWORDSTARTANDENDWITH:
@@ -466,28 +466,28 @@ public class Quests : MonoBehaviour {
 					// A subtype of "?" accepts any word whose first and last letters match.
 					if (wordstring.Substring(0, 1) == questdata[firstNonBeatenPack * 3 + rowit].subtype.Substring(0, 1) || questdata[firstNonBeatenPack * 3 + rowit].subtype.Substring(0, 1) == "?")
 					{
-                        achievement++;
-                        if (achievement == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
-                        else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, achievement); }
+                        progress++;
+                        if (progress == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
+                        else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, progress); }
 					}
 				}
 					break;
             case questType.FINDXHORIZONTALINAROW:
                 if (PlayerProgress.GetLastWordFoundIsHoriz())
                 {
-                    achievement++;
-                    if (achievement == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
-                    else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, achievement); }
+                    progress++;
+                    if (progress == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
+                    else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, progress); }
 			    }
-                else { if (achievement != 0) { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, 0); } }
+                else { if (progress != 0) { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, 0); } }
                 break;
             case questType.FINDXVERTICALINAROW:
 			    if(!PlayerProgress.GetLastWordFoundIsHoriz()){
-				    achievement++;
-				    if (achievement == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
-				    else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, achievement); }
+				    progress++;
+				    if (progress == questdata[firstNonBeatenPack * 3 + rowit].M1) { SetQuestBeaten(firstNonBeatenPack * 3 + rowit); }
+				    else { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, progress); }
 			    }
-                else { if (achievement != 0) { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, 0); } }
+                else { if (progress != 0) { SetQuestProgressed(firstNonBeatenPack * 3 + rowit, 0); } }
                 break;
 			}
 		}
@@ -545,30 +545,30 @@ public class Quests : MonoBehaviour {
 		int firstNonBeatenPack = findFirstNonCompleteQuestGroup();
 		if(firstNonBeatenPack==19){return;}		
 		for(int rowit=0;rowit<3;rowit++) {
-			int achievement=PlayerProgress.GetHasPlayerBeatenQuests(firstNonBeatenPack*3+rowit);
-			if(achievement==65535){continue;}			
+			int progress=PlayerProgress.GetHasPlayerBeatenQuests(firstNonBeatenPack*3+rowit);
+			if(progress==65535){continue;}			
 			switch(questdata[firstNonBeatenPack*3+rowit].type){
 			case questType.COMPLETETHEMEDSECTION:
 				if(qtype==questType.COMPLETETHEMEDSECTION)
 				{
-					achievement++;
-					if(achievement==questdata[firstNonBeatenPack*3+rowit].M1){
+					progress++;
+					if(progress==questdata[firstNonBeatenPack*3+rowit].M1){
 						SetQuestBeaten(firstNonBeatenPack*3+rowit);
 					}
 					else{
-						SetQuestProgressed(firstNonBeatenPack*3+rowit, achievement);
+						SetQuestProgressed(firstNonBeatenPack*3+rowit, progress);
 					}					
 				}
 					break;
 			case questType.FINDATROPHY:
 				if(qtype==questType.FINDATROPHY)
 				{
-					achievement++;
-					if(achievement==questdata[firstNonBeatenPack*3+rowit].M1){
+					progress++;
+					if(progress==questdata[firstNonBeatenPack*3+rowit].M1){
 						SetQuestBeaten(firstNonBeatenPack*3+rowit);
 					}
 					else{
-						SetQuestProgressed(firstNonBeatenPack*3+rowit, achievement);
+						SetQuestProgressed(firstNonBeatenPack*3+rowit, progress);
 					}					
 				}
 					break;												
@@ -583,12 +583,12 @@ public class Quests : MonoBehaviour {
 						&&PlayerProgress.GetDoesPlayerOwnTrophy(lastTrophyTypeSet*3+1)==1
 						&&PlayerProgress.GetDoesPlayerOwnTrophy(lastTrophyTypeSet*3+2)==1
 						){
-						achievement++;
-						if(achievement==questdata[firstNonBeatenPack*3+rowit].M1){
+						progress++;
+						if(progress==questdata[firstNonBeatenPack*3+rowit].M1){
 							SetQuestBeaten(firstNonBeatenPack*3+rowit);
 						}
 						else{
-							SetQuestProgressed(firstNonBeatenPack*3+rowit, achievement);
+							SetQuestProgressed(firstNonBeatenPack*3+rowit, progress);
 						}
 					}
 				}
@@ -596,24 +596,24 @@ public class Quests : MonoBehaviour {
 			case questType.USEREMOVELETTERS:
 				if(qtype==questType.USEREMOVELETTERS)
 				{
-					achievement++;
-					if(achievement==questdata[firstNonBeatenPack*3+rowit].M1){
+					progress++;
+					if(progress==questdata[firstNonBeatenPack*3+rowit].M1){
 						SetQuestBeaten(firstNonBeatenPack*3+rowit);
 					}
 					else{
-						SetQuestProgressed(firstNonBeatenPack*3+rowit, achievement);
+						SetQuestProgressed(firstNonBeatenPack*3+rowit, progress);
 					}					
 				}
 					break;		
 			case questType.USEREVEALALETTER:
 				if(qtype==questType.USEREVEALALETTER)
 				{
-					achievement++;
-					if(achievement==questdata[firstNonBeatenPack*3+rowit].M1){
+					progress++;
+					if(progress==questdata[firstNonBeatenPack*3+rowit].M1){
 						SetQuestBeaten(firstNonBeatenPack*3+rowit);
 					}
 					else{
-						SetQuestProgressed(firstNonBeatenPack*3+rowit, achievement);
+						SetQuestProgressed(firstNonBeatenPack*3+rowit, progress);
 					}					
 				}
 					break;					
@@ -626,12 +626,12 @@ public class Quests : MonoBehaviour {
 						for(int i = 0;i<19;i++){
 							if(PlayerProgress.GetStatusOfThisPuzzle(i)== 2){rowsCompleted++;}
 						}	
-						achievement=rowsCompleted;
-						if(achievement==questdata[firstNonBeatenPack*3+rowit].M1){
+						progress=rowsCompleted;
+						if(progress==questdata[firstNonBeatenPack*3+rowit].M1){
 							SetQuestBeaten(firstNonBeatenPack*3+rowit);
 						}
 						else{
-							SetQuestProgressed(firstNonBeatenPack*3+rowit, achievement);
+							SetQuestProgressed(firstNonBeatenPack*3+rowit, progress);
 						}					
 					}
 					break;			
@@ -642,12 +642,12 @@ public class Quests : MonoBehaviour {
 					for(int i = 0;i<19;i++){
 						if(PlayerProgress.GetStatusOfThisPuzzle(342+i)== 2){rowsCompleted++;}
 					}	
-					achievement=rowsCompleted;
-					if(achievement==questdata[firstNonBeatenPack*3+rowit].M1){
+					progress=rowsCompleted;
+					if(progress==questdata[firstNonBeatenPack*3+rowit].M1){
 						SetQuestBeaten(firstNonBeatenPack*3+rowit);
 					}
 					else{
-						SetQuestProgressed(firstNonBeatenPack*3+rowit, achievement);
+						SetQuestProgressed(firstNonBeatenPack*3+rowit, progress);
 					}					
 				}
 					break;						
@@ -661,12 +661,12 @@ public class Quests : MonoBehaviour {
 						for(int i = 0;i<19;i++){
 							if(PlayerProgress.GetStatusOfThisPuzzle(i*19)== 2){rowsCompleted++;}
 						}	
-						achievement=rowsCompleted;
-						if(achievement==questdata[firstNonBeatenPack*3+rowit].M1){
+						progress=rowsCompleted;
+						if(progress==questdata[firstNonBeatenPack*3+rowit].M1){
 							SetQuestBeaten(firstNonBeatenPack*3+rowit);
 						}
 						else{
-							SetQuestProgressed(firstNonBeatenPack*3+rowit, achievement);
+							SetQuestProgressed(firstNonBeatenPack*3+rowit, progress);
 						}
 					}
 				}
@@ -680,28 +680,28 @@ public class Quests : MonoBehaviour {
 						for(int i = 0;i<19;i++){
 							if(PlayerProgress.GetStatusOfThisPuzzle(i*19+18)== 2){rowsCompleted++;}
 						}	
-						achievement=rowsCompleted;
-						if(achievement==questdata[firstNonBeatenPack*3+rowit].M1){
+						progress=rowsCompleted;
+						if(progress==questdata[firstNonBeatenPack*3+rowit].M1){
 							SetQuestBeaten(firstNonBeatenPack*3+rowit);
 						}
 						else{
-							SetQuestProgressed(firstNonBeatenPack*3+rowit, achievement);
+							SetQuestProgressed(firstNonBeatenPack*3+rowit, progress);
 						}
 					}
 				}
 					break;	
 			case questType.EARNXCOINS:
 				if(qtype==questType.EARNXCOINS){
-					achievement+=PlayerProgress.getlastCoinsReward();
+					progress+=PlayerProgress.getlastCoinsReward();
 					// Coin and time quests use >= because their progress jumps by more than 1.
-					if(achievement>=questdata[firstNonBeatenPack*3+rowit].M1){
+					if(progress>=questdata[firstNonBeatenPack*3+rowit].M1){
 						SetQuestBeaten(firstNonBeatenPack*3+rowit);
 					}
 					else{
 						// Only totals that are multiples of 5 get the popup and sound; others are
 						// saved silently.
-						if(achievement%5==0){SetQuestProgressed(firstNonBeatenPack*3+rowit, achievement);}
-						else {SetQuestProgressedNoInfo(firstNonBeatenPack*3+rowit, achievement);}
+						if(progress%5==0){SetQuestProgressed(firstNonBeatenPack*3+rowit, progress);}
+						else {SetQuestProgressedNoInfo(firstNonBeatenPack*3+rowit, progress);}
 					}					
 				}
 					break;									
@@ -719,17 +719,17 @@ public class Quests : MonoBehaviour {
 		int firstNonBeatenPack = findFirstNonCompleteQuestGroup();
 		if(firstNonBeatenPack==19){return;}		
 		for(int rowit=0;rowit<3;rowit++) {
-			int achievement=PlayerProgress.GetHasPlayerBeatenQuests(firstNonBeatenPack*3+rowit);
-			if(achievement==65535){continue;}		
+			int progress=PlayerProgress.GetHasPlayerBeatenQuests(firstNonBeatenPack*3+rowit);
+			if(progress==65535){continue;}		
 			questType qtype=questdata[firstNonBeatenPack*3+rowit].type;
 			switch(qtype){
 			case questType.PLAYFORXMOREMINUTES:
-				achievement+=5;
-				if(achievement>=questdata[firstNonBeatenPack*3+rowit].M1){
+				progress+=5;
+				if(progress>=questdata[firstNonBeatenPack*3+rowit].M1){
 					SetQuestBeaten(firstNonBeatenPack*3+rowit);
 				}
 				else{
-					SetQuestProgressedNoInfo(firstNonBeatenPack*3+rowit, achievement);
+					SetQuestProgressedNoInfo(firstNonBeatenPack*3+rowit, progress);
 				}					
 					break;		
 			default:
