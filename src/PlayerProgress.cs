@@ -424,8 +424,8 @@ public class PlayerProgress {
 		DDscompleted = 0;
 		
 		// Volumes are kept as integers scaled by 1000, so 500 means 0.5.
-		MusicVol = (int)(500);
-		SFXVol = (int)(500);
+		MusicVol = 500;
+		SFXVol = 500;
 		
 		Example.comp.musicVolume = (float)(MusicVol) / 1000.0f; 
 		Example.comp.sfxVolume = (float)(SFXVol) /  1000.0f;
@@ -621,8 +621,7 @@ public class PlayerProgress {
 		// Stored as Year * 365 + DayOfYear. This gives a rough day count that grows day by day,
 		// not a calendar date.
 		System.DateTime time = System.DateTime.Now;
-		int t = time.Year * 365 + time.DayOfYear;
-		DateFirstPlayed = t;
+		DateFirstPlayed = time.Year * 365 + time.DayOfYear;
 		
 		touchedhintorgoldengrid = 0;
 		touchedpausebutton = 0;
@@ -648,7 +647,7 @@ public class PlayerProgress {
 	public static void ForcePrefsSave()
 	{
 		forceprefssave = true;
-		NeedtoSave |= 1;
+		NeedtoSave |= SAVESETTINGS;
 	}
 
 	/// <summary>
@@ -1498,9 +1497,7 @@ public class PlayerProgress {
 	
 	public static string getTimeString()
 	{
-		int t = getMainTime();
-		string str = makeatimestring(t);
-		return(str);
+		return(makeatimestring(getMainTime()));
 	}
 	
 	/// <summary>
@@ -1557,8 +1554,7 @@ public class PlayerProgress {
 		if(secs < 10) secsstring = "0" + secs.ToString();
 		else secsstring = secs.ToString();
 
-		string str = minsstring + ":" + secsstring;
-		return (str);
+		return (minsstring + ":" + secsstring);
 	}
 		
 	/// <summary>
