@@ -861,8 +861,8 @@ public class PlayerProgress {
 	public static void ChooseAorB()
 	{
 		System.DateTime time = System.DateTime.Now;
-		int b = time.TimeOfDay.Seconds;
-		if((b & 1) == 0)
+		int seconds = time.TimeOfDay.Seconds;
+		if((seconds & 1) == 0)
 		{
 			AorB = 0;
 		}
@@ -1005,7 +1005,7 @@ public class PlayerProgress {
 			// DecodeGridBitWise writes into the daily diamond buffer or the main grid depending on
 			// this flag. It is cleared for the section loop, set for the "DD" keys, and then put
 			// back to what it was.
-			bool DD = FrontEnd.comp.DoingDailyDiamond;
+			bool wasDoingDailyDiamond = FrontEnd.comp.DoingDailyDiamond;
 			FrontEnd.comp.DoingDailyDiamond = false;
 
 			for(int j = 0; j < MAXMINIPUZZLES; ++j)
@@ -1033,7 +1033,7 @@ public class PlayerProgress {
 			gridbitwise[3] = PlayerPrefs.GetInt (s3);
 			DecodeGridBitWise();
 
-			FrontEnd.comp.DoingDailyDiamond = DD;
+			FrontEnd.comp.DoingDailyDiamond = wasDoingDailyDiamond;
 
 			// Must run after the grids are decoded, because section status is counted from solved
 			// cells.
@@ -1485,13 +1485,13 @@ public class PlayerProgress {
 	
 	public static int GetNumberOfSectionsStarted()
 	{
-		int numcomp = 0;
+		int numstarted = 0;
 		for(int i = 0; i < MAXMINIPUZZLES; ++i)
 		{
 			if(MiniPuzzleStatus[i] != 0)
-				numcomp++;
+				numstarted++;
 		}
-		return numcomp;
+		return numstarted;
 	}
 	
 	
@@ -1804,11 +1804,11 @@ public class PlayerProgress {
 			LocalNotifications.instance.CancelAll();
 			int hours = 1;
 			System.DateTime time = System.DateTime.Now;
-			int t = time.Hour;
-			if(t >= 20 || t < 7)
+			int hour = time.Hour;
+			if(hour >= 20 || hour < 7)
 			{
-				if(t < 7) t += 24;
-				int total = 32 - t;
+				if(hour < 7) hour += 24;
+				int total = 32 - hour;
 				
 				hours += total;
 			}
@@ -2079,8 +2079,8 @@ public class PlayerProgress {
 	/// </summary>
 	public static void IncreaseCoins(int amountToAdd)
 	{
-		int temporarymoneyflange = GetCoins();
-		coinsshowing = temporarymoneyflange;
+		int coinsBefore = GetCoins();
+		coinsshowing = coinsBefore;
 		if(CoinDoubler == 1)
 		{
 			amountToAdd = amountToAdd * 2;
@@ -2089,15 +2089,15 @@ public class PlayerProgress {
 		lastCoinsRewardshowtime = 5.0f;
 		
 		TotalCoinsWon += amountToAdd;
-		SetCoins(temporarymoneyflange + amountToAdd);
+		SetCoins(coinsBefore + amountToAdd);
 		
 		Quests.comp.EventHappened(Quests.questType.EARNXCOINS);
 	}
 	
 	public static void IncreaseCoins2(int amountToAdd)
 	{
-		int temporarymoneyflange = GetCoins();
-		coinsshowing = temporarymoneyflange;
+		int coinsBefore = GetCoins();
+		coinsshowing = coinsBefore;
 		if(CoinDoubler == 1)
 		{
 			amountToAdd = amountToAdd * 2;
@@ -2106,7 +2106,7 @@ public class PlayerProgress {
 		lastCoinsRewardshowtime = 5.0f;
 		
 		TotalCoinsWon += amountToAdd;
-		SetCoins(temporarymoneyflange + amountToAdd);
+		SetCoins(coinsBefore + amountToAdd);
 	}
 
 	public static int getlastCoinsReward()
@@ -2119,9 +2119,9 @@ public class PlayerProgress {
 		return lastCoinsRewardshowtime;
 	}
 
-	public static void setlastCoinsRewardshowtime(float tt)
+	public static void setlastCoinsRewardshowtime(float time)
 	{
-		lastCoinsRewardshowtime = tt;
+		lastCoinsRewardshowtime = time;
 	}
 	
 	
@@ -2238,15 +2238,15 @@ public class PlayerProgress {
 	/// </summary>
 	public static void DecTokenTime()
 	{
-		bool carryon = false;
-		bool changedyesorno = false;
+		bool done = false;
+		bool tokensGiven = false;
 		
 		int HowLongTillI = 0;
 		int HowLongForNext = 0;
 		
-		while(!carryon)
+		while(!done)
 		{
-			carryon = true;
+			done = true;
 			switch(Tokens)
 			{
 			case 0:
@@ -2303,12 +2303,12 @@ public class PlayerProgress {
 				{
 					Tokens++;
 					TokenTime += HowLongForNext;
-					changedyesorno = true;
-					carryon = false;
+					tokensGiven = true;
+					done = false;
 				}
 			}
 		}
-		if(changedyesorno)
+		if(tokensGiven)
 		{
 			SetMainTimeSave();
 			NeedtoSave |= SAVESETTINGS;
@@ -2512,7 +2512,7 @@ public class PlayerProgress {
 	/// </summary>
 	public static bool OnlyLockedSectionsAvailable()
 	{
-		int numlocked = 0;
+		int numunlocked = 0;
 		int initiallyopenpuzzles = Dravevia.ConfigHandler.GetInt("InitialOpenedPuzzles");
 		int limit = 3;
 		if(initiallyopenpuzzles >=  4) limit += 2;
@@ -2528,9 +2528,9 @@ public class PlayerProgress {
 		    }
 			if(MiniPuzzlesLocked[i] == 0)
 			{
-				numlocked++;
+				numunlocked++;
 			}
-			if(numlocked > limit)
+			if(numunlocked > limit)
 			{
 				return(false);
 			}
@@ -2861,13 +2861,13 @@ public class PlayerProgress {
 			Tutorials.lessonUserData[2] = 1;
 		}
 		
-		int istrophyword = TextDataCreator.comp.IsWordATrophyWord(wordstring);
-		if(istrophyword != -1)
+		int trophynum = TextDataCreator.comp.IsWordATrophyWord(wordstring);
+		if(trophynum != -1)
 		{
 			IncreaseCoins(getRewardForTrophyWord());
 
 			int currentcoinreward =  getRewardForTrophyWord();
-			SetPlayerOwnsTrophy(istrophyword);
+			SetPlayerOwnsTrophy(trophynum);
 			
 			Popup.comp.QueueAPopup(Popup.popupid.TROPHY_WORD_FOUND, false);
 			
@@ -2937,14 +2937,14 @@ public class PlayerProgress {
 
 		// Timed mode is switched off during the count so GetSolvedGridStatus reads the main grid,
 		// then it is put back.
-		int holder = Example.comp.TTStatus;
+		int savedTTStatus = Example.comp.TTStatus;
 		Example.comp.TTStatus = 0;
 		int total = 0;
 		for(int i = 0; i < MAXMINIPUZZLES; ++i)
 		{
 			total += CalculateNumWordsFoundFromPnum(i);
 		}
-		Example.comp.TTStatus = holder;
+		Example.comp.TTStatus = savedTTStatus;
 		return(total);
 	}
 	
