@@ -2706,9 +2706,9 @@ public class PlayerProgress {
 		gridbitwise[2] = 0;
 		gridbitwise[3] = 0;
 
-		int flag = 1;
+		int bit = 1;
 		int numincurrentbinarray = 0;
-		int whicbinaryarray = 0;
+		int whichbinaryarray = 0;
 		
 		if(FrontEnd.comp.DoingDailyDiamond)
 		{
@@ -2719,18 +2719,18 @@ public class PlayerProgress {
 					int t = DDSolvedStatus[cx + cy * 11];
 					if(t != 0)
 					{
-						gridbitwise[whicbinaryarray] = gridbitwise[whicbinaryarray] | flag;
+						gridbitwise[whichbinaryarray] = gridbitwise[whichbinaryarray] | bit;
 					}
 					numincurrentbinarray++;
 					if(numincurrentbinarray == 32)
 					{
-						flag = 1;
-						whicbinaryarray++;
+						bit = 1;
+						whichbinaryarray++;
 						numincurrentbinarray = 0;
 					}
 					else
 					{
-						flag = flag * 2;
+						bit = bit * 2;
 					}
 				}
 			}
@@ -2753,18 +2753,18 @@ public class PlayerProgress {
 				int t = SolvedGridStatus[pos + cx + cy * 11 * 19];
 				if(t != 0)
 				{
-					gridbitwise[whicbinaryarray] = gridbitwise[whicbinaryarray] | flag;
+					gridbitwise[whichbinaryarray] = gridbitwise[whichbinaryarray] | bit;
 				}
 				numincurrentbinarray++;
 				if(numincurrentbinarray == 32)
 				{
-					flag = 1;
-					whicbinaryarray++;
+					bit = 1;
+					whichbinaryarray++;
 					numincurrentbinarray = 0;
 				}
 				else
 				{
-					flag = flag * 2;
+					bit = bit * 2;
 				}
 			}
 		}
@@ -2777,7 +2777,7 @@ public class PlayerProgress {
 	public static void DecodeGridBitWise()
 	{
 		
-		int flag = 1;
+		int bit = 1;
 		int numincurrentbinarray = 0;
 		int whichbinaryarray = 0;
 		
@@ -2787,8 +2787,8 @@ public class PlayerProgress {
 			{
 				for(int cx=0;cx<11;++cx)
 				{
-					int allbits = gridbitwise[whichbinaryarray] & flag;
-					if(allbits == 0)
+					int cellbit = gridbitwise[whichbinaryarray] & bit;
+					if(cellbit == 0)
 					{
 						DDSolvedStatus[cx + cy * 11] = 0;
 					}
@@ -2799,13 +2799,13 @@ public class PlayerProgress {
 					numincurrentbinarray++;
 					if(numincurrentbinarray == 32)
 					{
-						flag = 1;
+						bit = 1;
 						whichbinaryarray++;
 						numincurrentbinarray = 0;
 					}
 					else
 					{
-						flag = flag * 2;
+						bit = bit * 2;
 					}
 				}
 			}
@@ -2823,8 +2823,8 @@ public class PlayerProgress {
 		{
 			for(int cx=0;cx<11;++cx)
 			{
-				int allbits = gridbitwise[whichbinaryarray] & flag;
-				if(allbits == 0)
+				int cellbit = gridbitwise[whichbinaryarray] & bit;
+				if(cellbit == 0)
 				{
 					SolvedGridStatus[pos + cx + cy * 11 * 19] = (char)0;
 				}
@@ -2835,13 +2835,13 @@ public class PlayerProgress {
 				numincurrentbinarray++;
 				if(numincurrentbinarray == 32)
 				{
-					flag = 1;
+					bit = 1;
 					whichbinaryarray++;
 					numincurrentbinarray = 0;
 				}
 				else
 				{
-					flag = flag * 2;
+					bit = bit * 2;
 				}
 			}
 		}
@@ -2968,10 +2968,10 @@ public class PlayerProgress {
 		
 		char c;  
 		char solvedstatus;
-		int num = 0;
+		int numdownwords = 0;
 		int lengthofstring;
 		
-		int numwords = 0;
+		int numacrosswords = 0;
 		for(int tempposy = 0; tempposy < 11; ++tempposy)
 		{
 			//first calculate horizontal
@@ -2991,7 +2991,7 @@ public class PlayerProgress {
 				{
 					if(c == '*' && lengthofstring > 1)
 					{
-						numwords++;
+						numacrosswords++;
 					}
 					tempposx++;
 					lengthofstring = (c == '*') ? 0 : -11;
@@ -2999,7 +2999,7 @@ public class PlayerProgress {
 			}
 			if(lengthofstring > 1)
 			{
-				numwords++;
+				numacrosswords++;
 			}
 			
 			tempposx = 0;
@@ -3020,7 +3020,7 @@ public class PlayerProgress {
 				{
 					if(c == '*' && lengthofstring > 1)
 					{
-						num++;
+						numdownwords++;
 					}
 					tempposx++;
 					lengthofstring = (c == '*') ? 0 : -11;
@@ -3028,10 +3028,10 @@ public class PlayerProgress {
 			}
 			if(lengthofstring > 1)
 			{
-				num++;
+				numdownwords++;
 			}
 		}
-		return(numwords + num);
+		return(numacrosswords + numdownwords);
 	}
 	
 	/// <summary>
@@ -3045,10 +3045,10 @@ public class PlayerProgress {
 		int storeposinlettergrid = bigy * 11 * 11 * 19 + bigx * 11;
 		
 		char c;  
-		int num = 0;
+		int numdownwords = 0;
 		int lengthofstring;
 		
-		int numwords = 0;
+		int numacrosswords = 0;
 		for(int tempposy = 0; tempposy < 11; ++tempposy)
 		{
 			//first calculate horizontal
@@ -3067,7 +3067,7 @@ public class PlayerProgress {
 				{
 					if(c == '*' && lengthofstring > 1)
 					{
-						numwords++;
+						numacrosswords++;
 					}
 					tempposx++;
 					lengthofstring = 0;
@@ -3075,7 +3075,7 @@ public class PlayerProgress {
 			}
 			if(lengthofstring > 1)
 			{
-				numwords++;
+				numacrosswords++;
 			}
 			
 			tempposx = 0;
@@ -3093,7 +3093,7 @@ public class PlayerProgress {
 				{
 					if(c == '*' && lengthofstring > 1)
 					{
-						num++;
+						numdownwords++;
 					}
 					tempposx++;
 					lengthofstring = 0;
@@ -3101,9 +3101,9 @@ public class PlayerProgress {
 			}
 			if(lengthofstring > 1)
 			{
-				num++;
+				numdownwords++;
 			}
 		}
-		return(numwords + num);
+		return(numacrosswords + numdownwords);
 	}
 }
