@@ -11,7 +11,7 @@ public class PlayerProgress {
 
 	/// <summary>
 	/// The first section is numbered firstpuzzleY * 19 + firstpuzzleX, which is 8 * 19 + 9 = 161.
-	/// SetWhichPuzzlesLocked leaves only that section open on a fresh start.
+	/// GetInitialPuzzleLocked leaves only that section open on a fresh start.
 	/// </summary>
 	public static int firstpuzzleX = 9;
 	public static int firstpuzzleY = 8;
@@ -476,7 +476,7 @@ public class PlayerProgress {
 		// Every section except the first starts locked.
 		for(int i = 0; i < MAXMINIPUZZLES; ++i)
 		{
-			MiniPuzzlesLocked[i] = SetWhichPuzzlesLocked(i);
+			MiniPuzzlesLocked[i] = GetInitialPuzzleLocked(i);
 		}
 		
 		
@@ -2413,7 +2413,7 @@ public class PlayerProgress {
 		Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_PUZZLE_SECTION_UNLOCKED);
 	}
 	
-	public static int SetWhichPuzzlesLocked(int pnum)
+	public static int GetInitialPuzzleLocked(int pnum)
 	{
 		if(pnum == (firstpuzzleY * 19 + firstpuzzleX))
 		{
