@@ -2580,28 +2580,28 @@ public class PlayerProgress {
 	public static void SetSolvedGridStatus(int place, char value)
 	{
 		// Maps a full-grid index to a position inside its 11 by 11 section. Example: place = 2 *
-		// 2299 + 3 * 209 + 5 * 11 + 7 gives s = 3, a = 62, then 62 mod 11 = 7, so index 7 + 33 =
+		// 2299 + 3 * 209 + 5 * 11 + 7 gives row = 3, column = 62, then 62 mod 11 = 7, so index 7 + 33 =
 		// 40. Daily diamond writes go only to DDSolvedStatus.
 		if(FrontEnd.comp.DoingDailyDiamond)
 		{
-			int w = place / 2299;
-			int w2 = place - w * 2299;
-			int s = w2 / 209;
-			int a = w2 - s * 11 * 19;
-			a = a - (a/11)*11;
+			int sectionrow = place / 2299;
+			int offsetinsectionrow = place - sectionrow * 2299;
+			int row = offsetinsectionrow / 209;
+			int column = offsetinsectionrow - row * 11 * 19;
+			column = column - (column/11)*11;
 			
-			DDSolvedStatus[a + s * 11] = value;
+			DDSolvedStatus[column + row * 11] = value;
 			return;
 		}
 		// In timed mode the value goes to the temporary buffer and to the main grid.
 		if(Example.comp.TTStatus != 0)
 		{
-			int w = place / 2299;
-			int w2 = place - w * 2299;
-			int s = w2 / 209;
-			int a = w2 - s * 11 * 19;
-			a = a - (a/11)*11;
-			Example.tempSolvedStatus[a + s * 11] = value;
+			int sectionrow = place / 2299;
+			int offsetinsectionrow = place - sectionrow * 2299;
+			int row = offsetinsectionrow / 209;
+			int column = offsetinsectionrow - row * 11 * 19;
+			column = column - (column/11)*11;
+			Example.tempSolvedStatus[column + row * 11] = value;
 		}
 		SolvedGridStatus[place] = value;
 	}
@@ -2612,32 +2612,32 @@ public class PlayerProgress {
 		// from the 121-cell buffer at the same section position.
 		if(FrontEnd.comp.DoingDailyDiamond)
 		{
-			char c = TextDataCreator.comp.getLetter(place);
-			if(c == '*')
+			char letter = TextDataCreator.comp.getLetter(place);
+			if(letter == '*')
 			{
 				return ((char)1);
 			}
-			int w = place / 2299;
-			int w2 = place - w * 2299;
-			int s = w2 / 209;
-			int a = w2 - s * 11 * 19;
-			a = a - (a/11)*11;
-			return ((char)DDSolvedStatus[a + s * 11]);	
+			int sectionrow = place / 2299;
+			int offsetinsectionrow = place - sectionrow * 2299;
+			int row = offsetinsectionrow / 209;
+			int column = offsetinsectionrow - row * 11 * 19;
+			column = column - (column/11)*11;
+			return ((char)DDSolvedStatus[column + row * 11]);	
 		}
 		
 		if(Example.comp.TTStatus != 0)
 		{
-			char c = TextDataCreator.comp.getLetter(place);
-			if(c == '*')
+			char letter = TextDataCreator.comp.getLetter(place);
+			if(letter == '*')
 			{
 				return ((char)1);
 			}
-			int w = place / 2299;
-			int w2 = place - w * 2299;
-			int s = w2 / 209;
-			int a = w2 - s * 11 * 19;
-			a = a - (a/11)*11;
-			return ((char)Example.tempSolvedStatus[a + s * 11]);
+			int sectionrow = place / 2299;
+			int offsetinsectionrow = place - sectionrow * 2299;
+			int row = offsetinsectionrow / 209;
+			int column = offsetinsectionrow - row * 11 * 19;
+			column = column - (column/11)*11;
+			return ((char)Example.tempSolvedStatus[column + row * 11]);
 		}
 		return (SolvedGridStatus[place]);
 	}
