@@ -486,22 +486,22 @@ public partial class Popup : MonoBehaviour
 		Info.comp.BinLettersButton.disabledRecursive=true;
 		Info.comp.RevealALetterButton.disabledRecursive=true;
 		Titles.comp.DisableEnableAnswerTiles(true);
-		disabledButtonsArray[disabledButtonsArrayIndex]=0; 
+		disabledButtonsArray[disabledButtonsArrayIndex]=TOP_BUTTONS_DISABLED; 
 		disabledButtonsArrayIndex++;
 
 	    Grid.comp.navButtonsContainer.disabledRecursive=true;
 
-		disabledButtonsArray[disabledButtonsArrayIndex]=1; 
+		disabledButtonsArray[disabledButtonsArrayIndex]=NAV_BUTTONS_DISABLED; 
 		disabledButtonsArrayIndex++;
 		
 		Grid.comp.gridContainer.disabledRecursive=true;
 		Grid.comp.gridtouch.disabledRecursive=true;
 
-		disabledButtonsArray[disabledButtonsArrayIndex]=2; 
+		disabledButtonsArray[disabledButtonsArrayIndex]=GRID_DISABLED; 
 		disabledButtonsArrayIndex++;
 		
 		
-		disabledButtonsArray[disabledButtonsArrayIndex]=3; 
+		disabledButtonsArray[disabledButtonsArrayIndex]=NAMEMODE_DISABLED; 
 		disabledButtonsArrayIndex++;
 		
 	}

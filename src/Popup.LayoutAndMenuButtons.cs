@@ -294,9 +294,8 @@ public partial class Popup : MonoBehaviour
     public void restoreDisabledButtons()
     {
 		for (int i = 0; i < this.disabledButtonsArrayIndex; i++) {
-			int num = this.disabledButtonsArray [i];
-			switch (num) {
-			case 0:
+			switch (this.disabledButtonsArray [i]) {
+			case TOP_BUTTONS_DISABLED:
 				Info.comp.topTouchButtonsContainer.disabledRecursive = false;
 				Info.comp.pauseButton.disabledRecursive = false;
 				Info.comp.salepauseButton.disabledRecursive = false;
@@ -308,10 +307,10 @@ public partial class Popup : MonoBehaviour
 				Info.comp.RevealALetterButton.disabledRecursive = false;
 				Titles.comp.DisableEnableAnswerTiles (false);
 				break;
-			case 1:
+			case NAV_BUTTONS_DISABLED:
 				Grid.comp.navButtonsContainer.disabledRecursive = false;
 				break;
-			case 2:
+			case GRID_DISABLED:
 				Grid.comp.gridContainer.disabledRecursive = false;
 				Grid.comp.gridtouch.disabledRecursive = false;
 				break;
