@@ -388,8 +388,8 @@ public partial class Popup : MonoBehaviour
 			{
 				PlayerProgress.SetTokens(PlayerProgress.GetTokens()-pricetocomplete);
 				PlayerProgress.OpenMiniPuzzle(vgridnum);
-				// The lesson at index 7 is marked done once a section has been bought.
-				Tutorials.lessonStatus[7]=1;
+				// The BUY_SECTION lesson is marked done once a section has been bought.
+				Tutorials.lessonStatus[(int)Tutorials.tutorialid.BUY_SECTION]=1;
 				Grid.comp.getGridLetters();
 				Titles.comp.updateGridTitles();
 				restartTimerFlag=true;

@@ -145,7 +145,7 @@ public partial class Popup : MonoBehaviour
 		this.PelraTec.hiddenRecursive = true;
 		this.popupTitle.scale = new Vector2 (0.85f, 0.85f);
 		this.popupTitle.localPositionY = 406f;
-		this.popupButton [0].localPositionY = 190f;
+		this.popupButton [0].localPositionY = POP_UP_BUTTON_Y;
 		this.popupButton [1].localPositionY = 50f;
 		this.popupButton [2].localPositionY = -90f;
 		this.popupButton [3].localPositionY = -230f;

@@ -165,7 +165,7 @@ public partial class Popup : MonoBehaviour
 				disabledButtonsArrayIndex = 0;
 				buttonPress = -1;
 				popupStatus = Popup.popupstatus.WAITING_FOR_INPUT;
-				popupButton [0].localPositionY = 190f;
+				popupButton [0].localPositionY = POP_UP_BUTTON_Y;
 				popuptext1.hiddenRecursive = true;
 				popuptext2.hiddenRecursive = true;
 				popuptext3.hiddenRecursive = true;
@@ -520,10 +520,10 @@ public partial class Popup : MonoBehaviour
 					popuptext2.hiddenRecursive = false;
 					int sectcom = PlayerProgress.GetNumberOfSectionsCompleted ();
 					string outstring;
-					if (sectcom == 361) {
+					if (sectcom == PlayerProgress.MAXMINIPUZZLES) {
 						outstring = Dravevia.TextHandler.GetString ("lastbeatenMess");
 					} else {
-						outstring = Dravevia.TextHandler.GetString ("youvebeatenMess") + " " + sectcom + " " + Dravevia.TextHandler.GetString ("sectionsMess") + " " + (361 - sectcom) + " " + Dravevia.TextHandler.GetString ("togoMess");
+						outstring = Dravevia.TextHandler.GetString ("youvebeatenMess") + " " + sectcom + " " + Dravevia.TextHandler.GetString ("sectionsMess") + " " + (PlayerProgress.MAXMINIPUZZLES - sectcom) + " " + Dravevia.TextHandler.GetString ("togoMess");
 					}
 					if (sectcom == 1) {
 						outstring = Dravevia.TextHandler.GetString ("youvebeatensingleMess");
