@@ -83,21 +83,21 @@ public partial class Popup : MonoBehaviour
     /// </summary>
     private void setTrophyStartPosAndScale()
     {
-		float num = -200f;
-		float num2 = 240f;
+		float x = -200f;
+		float y = 240f;
 		for (int i = 0; i < 15; i++) {
 			// The row wrap is skipped for i == 0 so the first row keeps the starting y of 240.
 			if (i % 3 == 0 && i > 0) {
-				num = -200f;
-				num2 -= 120f;
+				x = -200f;
+				y -= 120f;
 			}
-			this.trophySet [i].button.localPosition = new Vector2 (num, num2);
+			this.trophySet [i].button.localPosition = new Vector2 (x, y);
 			// Trophy positions are relative to their set, 60 apart and centred on x = 0, so every
 			// set shares the same inner layout.
 			this.trophySet [i].trophy1.localPosition = new Vector2 (-60f, -12f);
 			this.trophySet [i].trophy2.localPosition = new Vector2 (0f, -12f);
 			this.trophySet [i].trophy3.localPosition = new Vector2 (60f, -12f);
-			num += 200f;
+			x += 200f;
 		}
     }
 
@@ -337,14 +337,12 @@ public partial class Popup : MonoBehaviour
 			this.popuptext2.localPosition = new Vector2 (-100f, -220f);
             this.page1Button.hiddenRecursive = true;
             this.page2Button.hiddenRecursive = false;
-            NuiButton recursive = this.style1Button;
-			bool Hidden = true;
-			this.styleTick.hiddenRecursive = Hidden;
-			this.style5Button.hiddenRecursive = Hidden;
-			this.style4Button.hiddenRecursive = Hidden;
-			this.style3Button.hiddenRecursive = Hidden;
-			this.style2Button.hiddenRecursive = Hidden;
-			recursive.hiddenRecursive = Hidden;
+			this.styleTick.hiddenRecursive = true;
+			this.style5Button.hiddenRecursive = true;
+			this.style4Button.hiddenRecursive = true;
+			this.style3Button.hiddenRecursive = true;
+			this.style2Button.hiddenRecursive = true;
+			this.style1Button.hiddenRecursive = true;
 			this.pageTick.hiddenRecursive = true;
 			for (int i = 0; i < 5; i++) {
 				this.achievements [i].trophyPic.hiddenRecursive = false;
@@ -373,16 +371,16 @@ public partial class Popup : MonoBehaviour
 				Popup.popupMenuArray [this.popupMenuArrayIndex] = Popup.popupid.NOT_ENOUGH_COINS;
 				this.popupStatus = Popup.popupstatus.GOTO_MENU;
 			} else {
-				int num = Quests.comp.findFirstNonCompleteQuestGroup ();
+				int group = Quests.comp.findFirstNonCompleteQuestGroup ();
 				// When the quest group lookup returns 19, nothing happens and no coins are spent.
-				if (num != 19) {
-					// The quest to skip is slot questtoskip within group num, flattened the same
-					// way as trophies (num * 3 + slot).
-					int hasPlayerBeatenQuests = PlayerProgress.GetHasPlayerBeatenQuests (num * 3 + Popup.questtoskip);
+				if (group != 19) {
+					// The quest to skip is slot questtoskip within that group, flattened the same
+					// way as trophies (group * 3 + slot).
+					int hasPlayerBeatenQuests = PlayerProgress.GetHasPlayerBeatenQuests (group * 3 + Popup.questtoskip);
 					// Coins are only taken when the stored value for this quest differs from
 					// 65535.
 					if (hasPlayerBeatenQuests != 65535) {
-						Quests.comp.SetQuestBeaten (num * 3 + Popup.questtoskip);
+						Quests.comp.SetQuestBeaten (group * 3 + Popup.questtoskip);
 						this.restartTimerFlag = true;
 						this.popupStatus = Popup.popupstatus.DISMISS_POPUP;
 						// Coins are spent after the quest is marked beaten, and the progress and
