@@ -536,13 +536,13 @@ public partial class Popup : MonoBehaviour
 	public void seeIfSetSpecialBackgroundFlag()
 	{
 		int whichset= PlayerProgress.GetLastTrophyFound()/3;
-		int setscomplete=0;
+		int trophiesowned=0;
 		for(int i=0; i<3;i++)
 		{
 			if(PlayerProgress.GetDoesPlayerOwnTrophy(whichset*3+i)==1)
-				setscomplete++;
+				trophiesowned++;
 		}
-		if(setscomplete==3)
+		if(trophiesowned==3)
 		{
 			setSpecialBackgroundFlag=true;
 		}
@@ -550,9 +550,9 @@ public partial class Popup : MonoBehaviour
 	
 	string GetSkipQuestString ()
 	{
-		string retrunstr = TextHandler.GetString ("skipMess");
-		retrunstr = retrunstr + PlayerProgress.getCostPerQuest () + " " + TextHandler.GetString ("coinsMess");
-		return retrunstr;
+		string skipText = TextHandler.GetString ("skipMess");
+		skipText = skipText + PlayerProgress.getCostPerQuest () + " " + TextHandler.GetString ("coinsMess");
+		return skipText;
 	}
 	
 	/// <summary>
@@ -567,8 +567,7 @@ public partial class Popup : MonoBehaviour
 		// Equality is used, so a count already past the target will not pay out.
 		if (adCount == PlayerProgress.GetAdvertsNeededToGetAToken ()) {
 			PlayerProgress.GiveTokens(1);
-			int tokensToGive = PlayerProgress.GetNumFreeTokensFromWatchingAd ();
-			PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts (tokensToGive - 1);
+			PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts (PlayerProgress.GetNumFreeTokensFromWatchingAd () - 1);
 			adCount = 0;
 		}
 		Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_NEW_REWARDED_AD_WATCHED);
@@ -588,7 +587,7 @@ public partial class Popup : MonoBehaviour
 	/// Puts the store's watch-advert and free-tokens buttons side by side when both are on, or
 	/// centres the one that is on.
 	/// </summary>
-	void awPositionAdButtonsDependingOnSettings ()
+	void PositionAdButtonsDependingOnSettings ()
 	{
 		bool tapjoyOn = PlayerProgress.GetTapjoyOn () && !Exchange.comp.AreTokensOnSpecialOffer ();
 		watchadvertButton.localPositionX = tapjoyOn ? 150f : 0f;

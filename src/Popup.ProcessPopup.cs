@@ -3300,7 +3300,7 @@ public partial class Popup : MonoBehaviour
 							}
 						}
 					}
-					awPositionAdButtonsDependingOnSettings ();
+					PositionAdButtonsDependingOnSettings ();
 
 					break;
 
