@@ -270,9 +270,8 @@ public partial class Popup : MonoBehaviour
 					popupTitle.text = Dravevia.TextHandler.GetString ("sectionsuperstarMess");
 
 					popuptext2.hiddenRecursive = false;
-					string ss2 = Dravevia.TextHandler.GetString ("sectionsuperstar2Mess");
 					popuptext2.localPositionY = 100;
-					popuptext2.text = ss2;
+					popuptext2.text = Dravevia.TextHandler.GetString ("sectionsuperstar2Mess");
 					popuptext2.scale = new Vector2(0.6f,0.6f);
 					Example.comp.setUpFlurryAnalyticsEvent (Example.flurryEvent.FE_REPLAY_PUZZLE_WON);
 
@@ -294,12 +293,12 @@ public partial class Popup : MonoBehaviour
 					popuptext2.text = ss;
 					popuptext3.hiddenRecursive = false;
 					popuptext3.localPositionY += 20f;
-					int nct = PlayerProgress.getcostpertimedchallenge();
+					int tokenCost = PlayerProgress.getcostpertimedchallenge();
 					ss = "" + Dravevia.TextHandler.GetString ("ttextra2aMess") + " ";
-					if (nct == 1) {
-						ss = ss + nct + " " + Dravevia.TextHandler.GetString ("lowertokenMess");
+					if (tokenCost == 1) {
+						ss = ss + tokenCost + " " + Dravevia.TextHandler.GetString ("lowertokenMess");
 					} else {
-						ss = ss + nct + " " + Dravevia.TextHandler.GetString ("lowertokensMess");
+						ss = ss + tokenCost + " " + Dravevia.TextHandler.GetString ("lowertokensMess");
 					}
 					ss = ss + " " + Dravevia.TextHandler.GetString ("ttextra2bMess");
 					popuptext3.text = ss;
@@ -375,11 +374,11 @@ public partial class Popup : MonoBehaviour
 					popupLabel [8].text = Dravevia.TextHandler.GetString ("settingsMess");
 					popupLabel [9].text = Dravevia.TextHandler.GetString ("mainmenuMess");
 
-					Vector2 vbig = new Vector2 (0.45f, 0.45f);
-					popupLabel [5].scale = vbig;
-					popupLabel [6].scale = vbig;
-					popupLabel [8].scale = vbig;
-					popupLabel [9].scale = vbig;
+					Vector2 smallLabelScale = new Vector2 (0.45f, 0.45f);
+					popupLabel [5].scale = smallLabelScale;
+					popupLabel [6].scale = smallLabelScale;
+					popupLabel [8].scale = smallLabelScale;
+					popupLabel [9].scale = smallLabelScale;
 					popupLabel [5].localPositionY = 24f;
 					popupLabel [6].localPositionY = 24f;
 					popupLabel [8].localPositionY = 24f;
@@ -439,19 +438,19 @@ public partial class Popup : MonoBehaviour
 					//Round DOWN to nearest 3.
 					whichTrophySet = PlayerProgress.GetLastTrophyFound () / 3;
 					trophySet [whichTrophySet].button.localPosition = new Vector2 (0f, 0f);
-					int whichnum = PlayerProgress.GetLastTrophyFound () % 3;
+					int slotInSet = PlayerProgress.GetLastTrophyFound () % 3;
 					//unhide the found trophy and scale to full and center
-					if (whichnum == 0) {
+					if (slotInSet == 0) {
 						trophySet [whichTrophySet].trophy1.hidden = false;
 						trophySet [whichTrophySet].trophy1.scale = new Vector2 (1f, 1f);
 						trophySet [whichTrophySet].trophy1.localPosition = new Vector2 (0f, 60f);
 					}
-					if (whichnum == 1) {		
+					if (slotInSet == 1) {		
 						trophySet [whichTrophySet].trophy2.hidden = false;
 						trophySet [whichTrophySet].trophy2.scale = new Vector2 (1f, 1f);
 						trophySet [whichTrophySet].trophy2.localPosition = new Vector2 (0f, 60f);
 					}
-					if (whichnum == 2) {
+					if (slotInSet == 2) {
 						trophySet [whichTrophySet].trophy3.hidden = false;
 						trophySet [whichTrophySet].trophy3.scale = new Vector2 (1f, 1f);
 						trophySet [whichTrophySet].trophy3.localPosition = new Vector2 (0f, 60f);
@@ -461,13 +460,13 @@ public partial class Popup : MonoBehaviour
 					trophySet [whichTrophySet].Trophy1Background.hidden = true;
 					trophySet [whichTrophySet].Trophy2Background.hidden = true;
 					trophySet [whichTrophySet].Trophy3Background.hidden = true;
-					if (whichnum == 0) {
+					if (slotInSet == 0) {
 						trophySet [whichTrophySet].Trophy1Background.hidden = false;
 					}
-					if (whichnum == 1) {
+					if (slotInSet == 1) {
 						trophySet [whichTrophySet].Trophy2Background.hidden = false;
 					}
-					if (whichnum == 2) {
+					if (slotInSet == 2) {
 						trophySet [whichTrophySet].Trophy3Background.hidden = false;
 					}				
 					break;
@@ -497,16 +496,16 @@ public partial class Popup : MonoBehaviour
 						faceBookButtonText.hidden = true;
 						faceBookButtonPicture.hidden = true;
 					} else {
-						int numtt = Dravevia.ConfigHandler.GetInt ("NumTokensForFaceBookPost");
-						faceBookButtonText.text = "+" + numtt;
+						int rewardTokens = Dravevia.ConfigHandler.GetInt ("NumTokensForFaceBookPost");
+						faceBookButtonText.text = "+" + rewardTokens;
 					}
 					twitterButton.hiddenRecursive = false;
 					if (PlayerProgress.GetNumTwitterTweets () > 0) {
 						twitterButtonText.hidden = true;
 						twitterButtonPicture.hidden = true;
 					} else {
-						int numtt = Dravevia.ConfigHandler.GetInt ("NumTokensForTweet");
-						twitterButtonText.text = "+" + numtt;
+						int rewardTokens = Dravevia.ConfigHandler.GetInt ("NumTokensForTweet");
+						twitterButtonText.text = "+" + rewardTokens;
 					}	
 
 					xButton.hiddenRecursive = true;
@@ -518,14 +517,14 @@ public partial class Popup : MonoBehaviour
 					popupTitle.scale = new Vector2 (0.7f, 0.7f);
 					popupTitle.localPositionY = 398f;
 					popuptext2.hiddenRecursive = false;
-					int sectcom = PlayerProgress.GetNumberOfSectionsCompleted ();
+					int sectionsCompleted = PlayerProgress.GetNumberOfSectionsCompleted ();
 					string outstring;
-					if (sectcom == PlayerProgress.MAXMINIPUZZLES) {
+					if (sectionsCompleted == PlayerProgress.MAXMINIPUZZLES) {
 						outstring = Dravevia.TextHandler.GetString ("lastbeatenMess");
 					} else {
-						outstring = Dravevia.TextHandler.GetString ("youvebeatenMess") + " " + sectcom + " " + Dravevia.TextHandler.GetString ("sectionsMess") + " " + (PlayerProgress.MAXMINIPUZZLES - sectcom) + " " + Dravevia.TextHandler.GetString ("togoMess");
+						outstring = Dravevia.TextHandler.GetString ("youvebeatenMess") + " " + sectionsCompleted + " " + Dravevia.TextHandler.GetString ("sectionsMess") + " " + (PlayerProgress.MAXMINIPUZZLES - sectionsCompleted) + " " + Dravevia.TextHandler.GetString ("togoMess");
 					}
-					if (sectcom == 1) {
+					if (sectionsCompleted == 1) {
 						outstring = Dravevia.TextHandler.GetString ("youvebeatensingleMess");
 					}
 					popuptext2.text = outstring;
@@ -546,23 +545,23 @@ public partial class Popup : MonoBehaviour
 						popuptext2.text = Dravevia.TextHandler.GetString ("DDcompletedMess") + " " + PlayerProgress.DDscompleted;
 						popuptext2.scale = new Vector2(0.55f,0.55f);
 						popuptext2.localPositionY = 240f;
-						string ct = Dravevia.TextHandler.GetString ("DDcurrentstreakMess") + " " + PlayerProgress.DDcurrentstreak + " ";
+						string streakText = Dravevia.TextHandler.GetString ("DDcurrentstreakMess") + " " + PlayerProgress.DDcurrentstreak + " ";
 						if (PlayerProgress.DDcurrentstreak == 1) {
-							ct += Dravevia.TextHandler.GetString ("DDdayMess");
+							streakText += Dravevia.TextHandler.GetString ("DDdayMess");
 						} else {	
-							ct += Dravevia.TextHandler.GetString ("DDdaysMess");
+							streakText += Dravevia.TextHandler.GetString ("DDdaysMess");
 						}
-						popuptext4.text = ct;
+						popuptext4.text = streakText;
 						popuptext4.localPositionY = 188f;
 						popuptext4.scale = new Vector2(0.475f,0.475f);
 						popuptext4.hidden = false;
-						ct = Dravevia.TextHandler.GetString ("DDstreakMess") + " " + PlayerProgress.DDlongeststreak + " ";
+						streakText = Dravevia.TextHandler.GetString ("DDstreakMess") + " " + PlayerProgress.DDlongeststreak + " ";
 						if (PlayerProgress.DDlongeststreak == 1) {
-							ct += Dravevia.TextHandler.GetString ("DDdayMess");
+							streakText += Dravevia.TextHandler.GetString ("DDdayMess");
 						} else {
-							ct += Dravevia.TextHandler.GetString ("DDdaysMess");
+							streakText += Dravevia.TextHandler.GetString ("DDdaysMess");
 						}
-						popuptext5.text = ct;
+						popuptext5.text = streakText;
 						popuptext5.localPositionY = 140f;
 						popuptext5.scale = new Vector2(0.475f,0.475f);
 						popuptext5.hidden = false;
@@ -763,9 +762,8 @@ public partial class Popup : MonoBehaviour
 						advancement = 0;
 					}
 					statsLabel [7].hidden = false;
-					string strx = "statuslevel" + (PlayerProgress.GetNumberOfQuestsBeaten () / 3 + advancement) + "Mess";
-					string strxx = Dravevia.TextHandler.GetString (strx);
-					statsDataLabel [7].text = strxx;
+					string levelKey = "statuslevel" + (PlayerProgress.GetNumberOfQuestsBeaten () / 3 + advancement) + "Mess";
+					statsDataLabel [7].text = Dravevia.TextHandler.GetString (levelKey);
 					statsDataLabel [7].hidden = false;
 					statsPanel.hidden = false;
 					spacerAbar.hidden = false;
@@ -1189,9 +1187,9 @@ public partial class Popup : MonoBehaviour
 					popuptext1.text = Dravevia.TextHandler.GetString ("doyouwanttounlockMess");
 					popuptext1.localPositionY = 250f;
 					popuptext2.localPositionY = 170f;
-					int gnum = Grid.comp.validGrids [0];
+					int gridNum = Grid.comp.validGrids [0];
 	
-					int cost = TextDataCreator.comp.getTokenCost (gnum);
+					int cost = TextDataCreator.comp.getTokenCost (gridNum);
 	
 					popuptext2.text = Dravevia.TextHandler.GetString ("costMess") + " " + cost + " ";
 					if (cost > 1) {
@@ -1215,8 +1213,8 @@ public partial class Popup : MonoBehaviour
 						popuptext4.text = Dravevia.TextHandler.GetString ("newtokeninMess") + tt2 + ",";
 						popuptext4.hiddenRecursive = false;
 						//Watching adverts for free tokens is turned off
-						bool dowe = false;
-						if ((PlayerProgress.GetNumFreeTokensFromWatchingAd () > 0) & (dowe)) {
+						bool adTokensOn = false;
+						if ((PlayerProgress.GetNumFreeTokensFromWatchingAd () > 0) & (adTokensOn)) {
 							popuptext5.text = Dravevia.TextHandler.GetString ("orgainfreeMess");
 							popuptext6.localPositionY = -165f;
 							popuptext6.text = Dravevia.TextHandler.GetString ("orbuymorenowMess");
@@ -1226,7 +1224,7 @@ public partial class Popup : MonoBehaviour
 							popuptext5.text = Dravevia.TextHandler.GetString ("orbuymorenowMess");
 							popuptext5.hiddenRecursive = false;
 						}
-						if ((PlayerProgress.GetNumFreeTokensFromWatchingAd () > 0) & (dowe)) {
+						if ((PlayerProgress.GetNumFreeTokensFromWatchingAd () > 0) & (adTokensOn)) {
 							popupButton [2].hiddenRecursive = false;
 							popupButton [2].localPositionY = -145f; 
 							popupLabel [2].scale = new Vector2 (0.5f, 0.5f);
@@ -1282,17 +1280,17 @@ public partial class Popup : MonoBehaviour
 					string[] achievementstoreport = new string[10] {"wbcw_ach_upandrunning", "wbcw_ach_makingprogress", 
 		"wbcw_ach_aforaction", "wbcw_ach_littlewords", "wbcw_ach_bigwords", 
 		"wbcw_ach_sectionmaster", "wbcw_ach_wordmaster", "wbcw_ach_eattheend", "wbcw_ach_wordexpert", "wbcw_ach_sectionexpert"};
-					int wr = 0;
-					// wr ends as currentAchievement capped at 20. It indexes the 10-entry report
+					int reportIndex = 0;
+					// reportIndex ends as currentAchievement capped at 20. It indexes the 10-entry report
 					// array.
-					for (int qq = 0; qq < 20; qq++) {
-						if (qq >= currentAchievement) {
+					for (int i = 0; i < 20; i++) {
+						if (i >= currentAchievement) {
 							continue;
 						}
-						wr++;
+						reportIndex++;
 					}
 					Achievements.comp.getAchievementPerCent ();
-					SocialGamingManager.system.ReportAchievement (achievementstoreport [wr], Achievements.achievementPerCent [wr]);
+					SocialGamingManager.system.ReportAchievement (achievementstoreport [reportIndex], Achievements.achievementPerCent [reportIndex]);
 					break;			
 				case Popup.popupid.STORE_COINS:
 					DisableLotsOfButtons ();
@@ -2186,8 +2184,8 @@ public partial class Popup : MonoBehaviour
 								statsLabel [7].colour = col1;
 								statsDataLabel [7].hiddenRecursive = false;
 								int advancement = 1;
-								string strx = "statuslevel" + (PlayerProgress.GetNumberOfQuestsBeaten () / 3 + advancement) + "Mess";
-								statsDataLabel [7].text = Dravevia.TextHandler.GetString (strx);
+								string levelKey = "statuslevel" + (PlayerProgress.GetNumberOfQuestsBeaten () / 3 + advancement) + "Mess";
+								statsDataLabel [7].text = Dravevia.TextHandler.GetString (levelKey);
 								col1 = statsDataLabel [7].colour;
 								zz = popupTimer - 9.5f;
 								if (zz < 0) {
@@ -2208,8 +2206,8 @@ public partial class Popup : MonoBehaviour
 								faceBookButtonText.hidden = false;
 								faceBookButtonPicture.hidden = false; 
 					
-								int numtt = Dravevia.ConfigHandler.GetInt ("NumTokensForQuestFacebookPost");
-								faceBookButtonText.text = "+" + numtt;
+								int rewardTokens = Dravevia.ConfigHandler.GetInt ("NumTokensForQuestFacebookPost");
+								faceBookButtonText.text = "+" + rewardTokens;
 								facebookposttype = 1;
 					
 								twitterButton.hiddenRecursive = false;
@@ -2217,8 +2215,8 @@ public partial class Popup : MonoBehaviour
 								twitterButtonText.hidden = false;
 								twitterButtonPicture.hidden = false; 
 					
-								numtt = Dravevia.ConfigHandler.GetInt ("NumTokensForQuestTweet");
-								twitterButtonText.text = "+" + numtt;				
+								rewardTokens = Dravevia.ConfigHandler.GetInt ("NumTokensForQuestTweet");
+								twitterButtonText.text = "+" + rewardTokens;				
 							}
 						}
 					}
@@ -2850,11 +2848,11 @@ public partial class Popup : MonoBehaviour
 					popupLabel [8].text = Dravevia.TextHandler.GetString ("settingsMess");
 					popupLabel [9].text = Dravevia.TextHandler.GetString ("mainmenuMess");
 
-					Vector2 vbig = new Vector2 (0.45f, 0.45f);
-					popupLabel [5].scale = vbig;
-					popupLabel [6].scale = vbig;
-					popupLabel [8].scale = vbig;
-					popupLabel [9].scale = vbig;
+					Vector2 smallLabelScale = new Vector2 (0.45f, 0.45f);
+					popupLabel [5].scale = smallLabelScale;
+					popupLabel [6].scale = smallLabelScale;
+					popupLabel [8].scale = smallLabelScale;
+					popupLabel [9].scale = smallLabelScale;
 
 					popupLabel [5].localPositionY = 24f;
 					popupLabel [6].localPositionY = 24f;
@@ -3687,9 +3685,8 @@ public partial class Popup : MonoBehaviour
 					questMenuItemContainer.hiddenRecursive = false;
 
 					statsLabel [7].hidden = false;
-					string strx = "statuslevel" + (PlayerProgress.GetNumberOfQuestsBeaten () / 3 + 1) + "Mess";
-					string strxx = Dravevia.TextHandler.GetString (strx);
-					statsDataLabel [7].text = strxx;
+					string levelKey = "statuslevel" + (PlayerProgress.GetNumberOfQuestsBeaten () / 3 + 1) + "Mess";
+					statsDataLabel [7].text = Dravevia.TextHandler.GetString (levelKey);
 					statsDataLabel [7].hidden = false;
 					statsPanel.hidden = false;
 
@@ -4044,8 +4041,8 @@ public partial class Popup : MonoBehaviour
 					statsDataLabel [4].text = "" + PlayerProgress.getNumberOfAchievements () + "/10";
 					statsDataLabel [5].text = PlayerProgress.getTimeString ();
 
-					strx = "statuslevel" + (PlayerProgress.GetNumberOfQuestsBeaten () / 3 + 1) + "Mess";
-					statsDataLabel [7].text = Dravevia.TextHandler.GetString (strx);
+					levelKey = "statuslevel" + (PlayerProgress.GetNumberOfQuestsBeaten () / 3 + 1) + "Mess";
+					statsDataLabel [7].text = Dravevia.TextHandler.GetString (levelKey);
 
 					statsDataLabel [6].text = "" + (PlayerProgress.DDscompleted);
 					int vv = PlayerProgress.DDlongeststreak;
@@ -4230,9 +4227,9 @@ public partial class Popup : MonoBehaviour
 					popuptext1.localPositionY = 250f;
 					popuptext1.colour = textCol;
 					popuptext2.localPositionY = 170f;
-					int gnum = Grid.comp.validGrids [0];
+					int gridNum = Grid.comp.validGrids [0];
 
-					int cost = TextDataCreator.comp.getTokenCost (gnum);
+					int cost = TextDataCreator.comp.getTokenCost (gridNum);
 	
 					popuptext2.text = Dravevia.TextHandler.GetString ("costMess") + " " + cost + " ";
 					if (cost > 1) {
@@ -4257,8 +4254,8 @@ public partial class Popup : MonoBehaviour
 						popuptext4.text = Dravevia.TextHandler.GetString ("newtokeninMess") + tt2 + ",";
 						popuptext4.hiddenRecursive = false;
 						//Watching adverts for free tokens is turned off
-						bool dowe = false;
-						if ((PlayerProgress.GetNumFreeTokensFromWatchingAd () > 0) & (dowe)) {
+						bool adTokensOn = false;
+						if ((PlayerProgress.GetNumFreeTokensFromWatchingAd () > 0) & (adTokensOn)) {
 							popuptext5.text = Dravevia.TextHandler.GetString ("orgainfreeMess");
 							popuptext6.localPositionY = -165f;
 							popuptext6.text = Dravevia.TextHandler.GetString ("orbuymorenowMess");
@@ -4268,7 +4265,7 @@ public partial class Popup : MonoBehaviour
 							popuptext5.text = Dravevia.TextHandler.GetString ("orbuymorenowMess");
 							popuptext5.hiddenRecursive = false;
 						}
-						if ((PlayerProgress.GetNumFreeTokensFromWatchingAd () > 0) & (dowe)) {
+						if ((PlayerProgress.GetNumFreeTokensFromWatchingAd () > 0) & (adTokensOn)) {
 							popupButton [2].hiddenRecursive = false;
 							popupButton [2].localPositionY = -145f; 
 							popupLabel [2].scale = new Vector2 (0.5f, 0.5f);
