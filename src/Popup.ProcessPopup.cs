@@ -1346,8 +1346,8 @@ public partial class Popup : MonoBehaviour
 				float timc = Mathf.Sin (Time.time * 5f);
 				timc = timc * 15;
 				//Special coins bonus item sparkling...
-				for (int fg = 0; fg < 5; fg++) {
-					saleLabelPicture [fg].localRotation = timc;
+				for (int i = 0; i < 5; i++) {
+					saleLabelPicture [i].localRotation = timc;
 				}
 
 
@@ -1674,10 +1674,10 @@ public partial class Popup : MonoBehaviour
 					}
 
 					if (switchedontapjoybutton==false && switchedontapjoybuttontimer>=0) {
-						int thev = (int)switchedontapjoybuttontimer;
+						int secondBefore = (int)switchedontapjoybuttontimer;
 						switchedontapjoybuttontimer -= Time.deltaTime;
-						int thev2 = (int)switchedontapjoybuttontimer;
-						if (thev != thev2) {
+						int secondAfter = (int)switchedontapjoybuttontimer;
+						if (secondBefore != secondAfter) {
 							if (TJManager.system.IsPlacementAvailable ("offerwall")) {
 								freetokensButton.hiddenRecursive = false;
 								switchedontapjoybutton = true;
@@ -1728,8 +1728,7 @@ public partial class Popup : MonoBehaviour
 							rattlecount -= Time.deltaTime;
 							if (rattlecount < 0) {
 								int r = TextDataCreator.GetIntRandomRange (1, 4);
-								string rs = "nut_pickup" + r;
-								Sfx.instance.Play (rs);
+								Sfx.instance.Play ("nut_pickup" + r);
 								rattlecount = 0.05f;
 							}
 							if (rattlecount > 0.1f) {
@@ -1846,10 +1845,10 @@ public partial class Popup : MonoBehaviour
 
 					break;
 				case Popup.popupid.SECTION_LOCKED:
-					int ui = Grid.comp.validGrids [0];
-					int uii = TextDataCreator.comp.getTokenCost (ui);
+					int gridNum = Grid.comp.validGrids [0];
+					int tokenCost = TextDataCreator.comp.getTokenCost (gridNum);
 
-					if (((PlayerProgress.GetTokens () < uii) & (PlayerProgress.GetTokens () < PlayerProgress.getMaxRegenTokens ())) | ((PlayerProgress.GetTokens () == 0) & (PlayerProgress.getMaxRegenTokens () == 0))) {
+					if (((PlayerProgress.GetTokens () < tokenCost) & (PlayerProgress.GetTokens () < PlayerProgress.getMaxRegenTokens ())) | ((PlayerProgress.GetTokens () == 0) & (PlayerProgress.getMaxRegenTokens () == 0))) {
 						//Updates the regeneration time on screen
 						System.DateTime t1 = System.DateTime.Now;
 						int t2 = t1.Second;
@@ -1877,11 +1876,10 @@ public partial class Popup : MonoBehaviour
 						num = 31 - num;
 					}
 					//num is currently 0..15 up and down
-					float numish = num;
-					numish /= 24f;
-					numish += 0.3f;
+					float shimmerAlpha = num;
+					shimmerAlpha /= 24f;
+					shimmerAlpha += 0.3f;
 
-					float numish2 = numish;
 					int todaynum = PlayerProgress.GetTodaysDayNum ();
 					if (popupID == Popup.popupid.DAILY_REWARDS) {
 						todaynum++;
@@ -1896,7 +1894,7 @@ public partial class Popup : MonoBehaviour
 						Color c;
 						if (todaynum == j + 1) {
 							c = achievements [j].trophyPic.colour;
-							c.a = numish2;
+							c.a = shimmerAlpha;
 							achievements [j].trophyPic.colour = c;
 						} else {
 							c = achievements [j].trophyPic.colour;
@@ -1913,10 +1911,10 @@ public partial class Popup : MonoBehaviour
 
 					num = PlayerProgress.LastQuestBeaten;
 					gBeatenGroup = false;
-					bool gg1 = false;
+					bool wholeGroupBeaten = false;
 					if ((Quests.comp.hasPlayerBeatenQuestInSlot (0) == false) & (Quests.comp.hasPlayerBeatenQuestInSlot (1) == false) & (Quests.comp.hasPlayerBeatenQuestInSlot (2) == false)) {
 						//Set to true for the badge case at the end of the menu.
-						gg1 = true;
+						wholeGroupBeaten = true;
 						gBeatenGroup = true; 
 						questGroup = Quests.comp.findFirstNonCompleteQuestGroup ();
 						questGroup -= 1;
@@ -1924,7 +1922,7 @@ public partial class Popup : MonoBehaviour
 					float exit = 1;
 					// A beaten whole group runs the longer fade and new-quests sequence, so
 					// continue appears at 11s, not 1s.
-					if (gg1 == true) {
+					if (wholeGroupBeaten == true) {
 						exit = 11f;
 					}			
 
@@ -1946,9 +1944,8 @@ public partial class Popup : MonoBehaviour
 						float numishx = xx;
 
 						quest1background.hiddenRecursive = false;
-						string quest = Quests.comp.findNameofValidQuestforSlotNum (0, false, gg1);
-						quest1Label.text = quest;
-						if ((Quests.comp.hasPlayerBeatenQuestInSlot (0) == true) | (gg1 == true)) {
+						quest1Label.text = Quests.comp.findNameofValidQuestforSlotNum (0, false, wholeGroupBeaten);
+						if ((Quests.comp.hasPlayerBeatenQuestInSlot (0) == true) | (wholeGroupBeaten == true)) {
 							quest1Label.colour = Color.white;
 							quest1background.locked = true;
 							quest1Label2.text = Dravevia.TextHandler.GetString ("completeMess");
@@ -1968,9 +1965,8 @@ public partial class Popup : MonoBehaviour
 						quest1background.lockedColour = col1; 
 
 						quest2background.hiddenRecursive = false;
-						string quest2 = Quests.comp.findNameofValidQuestforSlotNum (1, false, gg1);
-						quest2Label.text = quest2;
-						if ((Quests.comp.hasPlayerBeatenQuestInSlot (1) == true) | (gg1 == true)) {
+						quest2Label.text = Quests.comp.findNameofValidQuestforSlotNum (1, false, wholeGroupBeaten);
+						if ((Quests.comp.hasPlayerBeatenQuestInSlot (1) == true) | (wholeGroupBeaten == true)) {
 							quest2Label.colour = Color.white;
 							quest2background.locked = true;
 							quest2Label2.text = Dravevia.TextHandler.GetString ("completeMess");
@@ -1990,9 +1986,8 @@ public partial class Popup : MonoBehaviour
 						quest2background.lockedColour = col1; 
 
 						quest3background.hiddenRecursive = false;
-						string quest3 = Quests.comp.findNameofValidQuestforSlotNum (2, false, gg1);
-						quest3Label.text = quest3;
-						if ((Quests.comp.hasPlayerBeatenQuestInSlot (2) == true) | (gg1 == true)) {
+						quest3Label.text = Quests.comp.findNameofValidQuestforSlotNum (2, false, wholeGroupBeaten);
+						if ((Quests.comp.hasPlayerBeatenQuestInSlot (2) == true) | (wholeGroupBeaten == true)) {
 							quest3Label.colour = Color.white;
 							quest3background.locked = true;
 							quest3Label2.text = Dravevia.TextHandler.GetString ("completeMess");
@@ -2012,7 +2007,7 @@ public partial class Popup : MonoBehaviour
 						quest3background.lockedColour = col1;
 
 						//Whole group beaten - fade out and show the new quests
-						if (gg1 == true) {
+						if (wholeGroupBeaten == true) {
 							if (popupTimer < 4f) {
 								ColumnRowFlag = true;
 							}
@@ -2363,10 +2358,10 @@ public partial class Popup : MonoBehaviour
 					backButton.hiddenRecursive = false;
 				
 					popuptext2.hiddenRecursive = false;
-					string pturb = Dravevia.TextHandler.GetString ("todaysallowance1Mess");
-					pturb = pturb + " " + Dravevia.ConfigHandler.GetInt ("MaxWatchableAdvertsForFreeTokenPerDay") + " ";
-					pturb = pturb + Dravevia.TextHandler.GetString ("todaysallowance2Mess");
-					popuptext2.text = pturb;
+					string allowanceText = Dravevia.TextHandler.GetString ("todaysallowance1Mess");
+					allowanceText = allowanceText + " " + Dravevia.ConfigHandler.GetInt ("MaxWatchableAdvertsForFreeTokenPerDay") + " ";
+					allowanceText = allowanceText + Dravevia.TextHandler.GetString ("todaysallowance2Mess");
+					popuptext2.text = allowanceText;
 					popuptext2.localPositionY = 220f;
 					popuptext2.scale = new Vector2 (0.6f, 0.6f);
 					popupID = popupMenuArray [popupMenuArrayIndex];
@@ -2734,12 +2729,12 @@ public partial class Popup : MonoBehaviour
 								rewardwatchadvertButton.downColour = Color.green;
 								rewardwatchadvertText.colour = Color.green;
 								//update the rewarded ad type and quantity so that watching gives tokens
-								string rw = Dravevia.TextHandler.GetString ("watchadextraMess");
+								string bonusText = Dravevia.TextHandler.GetString ("watchadextraMess");
 								Main.rewardscreenrewardedadTokensToGive = PlayerProgress.GetVungleRewardScreenRewardTokens ();
 								Main.rewardedadsisCoins = false;
-								rw = rw + " " + Main.rewardscreenrewardedadTokensToGive;
-								rw = rw + Dravevia.TextHandler.GetString ("extrafreetokensMess");
-								rewardwatchadvertText.text = rw;
+								bonusText = bonusText + " " + Main.rewardscreenrewardedadTokensToGive;
+								bonusText = bonusText + Dravevia.TextHandler.GetString ("extrafreetokensMess");
+								rewardwatchadvertText.text = bonusText;
 								offerrewardedadbonus = true;
 							}
 						}
@@ -2751,12 +2746,12 @@ public partial class Popup : MonoBehaviour
 								rewardwatchadvertButton.downColour = Color.yellow;
 								rewardwatchadvertText.colour = Color.yellow;
 								//update the rewarded ad type and quantity so that watching gives coins
-								string rw = Dravevia.TextHandler.GetString ("watchadextraMess");
+								string bonusText = Dravevia.TextHandler.GetString ("watchadextraMess");
 								Main.rewardscreenrewardedadCoinsToGive = PlayerProgress.GetNumFreeCoinsAwardedForWatchingAd ();
 								Main.rewardedadsisCoins = true;
-								rw = rw + " " + Main.rewardscreenrewardedadCoinsToGive;
-								rw = rw + Dravevia.TextHandler.GetString ("extrafreecoinsMess");
-								rewardwatchadvertText.text = rw;
+								bonusText = bonusText + " " + Main.rewardscreenrewardedadCoinsToGive;
+								bonusText = bonusText + Dravevia.TextHandler.GetString ("extrafreecoinsMess");
+								rewardwatchadvertText.text = bonusText;
 								offerrewardedadbonus = true;
 							}
 						}
@@ -2770,11 +2765,11 @@ public partial class Popup : MonoBehaviour
 					//coins at 10 or more, tokens below
 					if (num >= 10) {
 						TreasureBoxBubbleText1.text = "" + num;
-						string xxyy = Dravevia.TextHandler.GetString ("coinsMess");
+						string coinsText = Dravevia.TextHandler.GetString ("coinsMess");
 						if (PlayerProgress.GetCoinDoubler () == 1) {
-							xxyy = xxyy + " x2";
+							coinsText = coinsText + " x2";
 						}
-						TreasureBoxBubbleText2.text = xxyy;
+						TreasureBoxBubbleText2.text = coinsText;
 						TreasureBoxBubbleText1.colour = TreasureBoxBubble.colour = TreasureBoxBubbleText2.colour = Color.yellow;
 					} else {
 						TreasureBoxBubbleText1.text = "" + (num * 10);
@@ -3643,12 +3638,9 @@ public partial class Popup : MonoBehaviour
 					popuptext1.hiddenRecursive = false;
 					popuptext1.scale = new Vector2 (0.4f, 0.4f);
 					popuptext1.localPositionY = 208;
-					string quest = Quests.comp.findNameofValidQuestforSlotNum (0, false, false);
-					quest1Label.text = quest;
-					quest = Quests.comp.findNameofValidQuestforSlotNum (1, false, false);
-					quest2Label.text = quest;
-					quest = Quests.comp.findNameofValidQuestforSlotNum (2, false, false);
-					quest3Label.text = quest;
+					quest1Label.text = Quests.comp.findNameofValidQuestforSlotNum (0, false, false);
+					quest2Label.text = Quests.comp.findNameofValidQuestforSlotNum (1, false, false);
+					quest3Label.text = Quests.comp.findNameofValidQuestforSlotNum (2, false, false);
 					if (Quests.comp.hasPlayerBeatenQuestInSlot (0) == true) {
 						quest1Label.colour = Color.white;
 						quest1background.locked = true;
@@ -3946,7 +3938,7 @@ public partial class Popup : MonoBehaviour
 					page2Button.localPosition = new Vector2 (150f, -240f);
 
 					//page1 and page2 each show five achievements
-					float cc = 240f;
+					float trophyY = 240f;
 					num = 0;
 					Achievements.comp.getAchievementPerCent ();
 				
@@ -3956,15 +3948,15 @@ public partial class Popup : MonoBehaviour
 
 						achievements [i].textTitle.text = Dravevia.TextHandler.GetString (title);
 
-						int hh = Achievements.achievementPerCent [i];
-						string iii = " (" + hh + "%)";
-						achievements [i].textTitle.text = achievements [i].textTitle.text + iii;
+						int percent = Achievements.achievementPerCent [i];
+						string percentText = " (" + percent + "%)";
+						achievements [i].textTitle.text = achievements [i].textTitle.text + percentText;
 						achievements [i].textTask.text = Dravevia.TextHandler.GetString (task);
 
-						achievements [i].trophyPic.localPositionY = cc;
-						cc -= 96f;
+						achievements [i].trophyPic.localPositionY = trophyY;
+						trophyY -= 96f;
 						if (i == 4) {
-							cc = 240f;
+							trophyY = 240f;
 						}
 						num++;
 					}
@@ -3975,15 +3967,15 @@ public partial class Popup : MonoBehaviour
 		
 					//Set wons
 					num = 0;
-					Color ord = Color.white;
-					ord.r = (float)254 / (float)255;
-					ord.g = (float)195 / (float)255;
-					ord.b = (float)67 / (float)255;
+					Color wonColour = Color.white;
+					wonColour.r = (float)254 / 255;
+					wonColour.g = (float)195 / 255;
+					wonColour.b = (float)67 / 255;
 					for (int j = 0; j < 10; j++) {
 						int whatswon = PlayerProgress.GetAchievementWon (num);
 						if (whatswon == 1) {
 							achievements [j].trophyPic.textureIndex = 1;
-							achievements [j].textTask.colour = ord;
+							achievements [j].textTask.colour = wonColour;
 						} else {
 							achievements [j].trophyPic.textureIndex = 0;
 						}
@@ -4045,11 +4037,11 @@ public partial class Popup : MonoBehaviour
 					statsDataLabel [7].text = Dravevia.TextHandler.GetString (levelKey);
 
 					statsDataLabel [6].text = "" + (PlayerProgress.DDscompleted);
-					int vv = PlayerProgress.DDlongeststreak;
-					if (vv == 1) {
-						statsDataLabel [8].text = "" + vv + " " + Dravevia.TextHandler.GetString ("DDdayMess");
+					int longestStreak = PlayerProgress.DDlongeststreak;
+					if (longestStreak == 1) {
+						statsDataLabel [8].text = "" + longestStreak + " " + Dravevia.TextHandler.GetString ("DDdayMess");
 					} else {
-						statsDataLabel [8].text = "" + vv + " " + Dravevia.TextHandler.GetString ("DDdaysMess");
+						statsDataLabel [8].text = "" + longestStreak + " " + Dravevia.TextHandler.GetString ("DDdaysMess");
 					}
 
 					statsMenuItemContainer.hiddenRecursive = false;
@@ -4089,13 +4081,13 @@ public partial class Popup : MonoBehaviour
 					popupTitle.text = Dravevia.TextHandler.GetString ("settingsMess");
 					popupID = popupMenuArray [popupMenuArrayIndex];
 					volumeContainer.hiddenRecursive = false;
-					float vol = Example.comp.musicVolume;
-					float vol2 = Example.comp.sfxVolume;
-					volume [0].slideBar.scale = new Vector2 (vol, 1.01f);
+					float musicVolume = Example.comp.musicVolume;
+					float sfxVolume = Example.comp.sfxVolume;
+					volume [0].slideBar.scale = new Vector2 (musicVolume, 1.01f);
 		
-					volume [0].slider.currentValue = vol;
-					volume [1].slideBar.scale = new Vector2 (vol2, 1.01f);
-					volume [1].slider.currentValue = vol2;
+					volume [0].slider.currentValue = musicVolume;
+					volume [1].slideBar.scale = new Vector2 (sfxVolume, 1.01f);
+					volume [1].slider.currentValue = sfxVolume;
 
 					//hints on/off
 					popuptext1.text = Dravevia.TextHandler.GetString ("hintsMess");
