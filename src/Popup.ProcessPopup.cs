@@ -288,20 +288,20 @@ public partial class Popup : MonoBehaviour
 					popupTitle.text = Dravevia.TextHandler.GetString ("timechallengecapsMess");
 
 					popuptext2.hiddenRecursive = false;
-					string ss = Dravevia.TextHandler.GetString ("ttcompletedMess");
+					string message = Dravevia.TextHandler.GetString ("ttcompletedMess");
 					popuptext2.localPositionY -= 30f;
-					popuptext2.text = ss;
+					popuptext2.text = message;
 					popuptext3.hiddenRecursive = false;
 					popuptext3.localPositionY += 20f;
 					int tokenCost = PlayerProgress.getcostpertimedchallenge();
-					ss = "" + Dravevia.TextHandler.GetString ("ttextra2aMess") + " ";
+					message = "" + Dravevia.TextHandler.GetString ("ttextra2aMess") + " ";
 					if (tokenCost == 1) {
-						ss = ss + tokenCost + " " + Dravevia.TextHandler.GetString ("lowertokenMess");
+						message = message + tokenCost + " " + Dravevia.TextHandler.GetString ("lowertokenMess");
 					} else {
-						ss = ss + tokenCost + " " + Dravevia.TextHandler.GetString ("lowertokensMess");
+						message = message + tokenCost + " " + Dravevia.TextHandler.GetString ("lowertokensMess");
 					}
-					ss = ss + " " + Dravevia.TextHandler.GetString ("ttextra2bMess");
-					popuptext3.text = ss;
+					message = message + " " + Dravevia.TextHandler.GetString ("ttextra2bMess");
+					popuptext3.text = message;
 					popuptext2.lineSpacingScale = 0.9f;
 					popuptext3.lineSpacingScale = 0.9f;
 
@@ -610,8 +610,8 @@ public partial class Popup : MonoBehaviour
 					if (todaynum > 5) {
 						todaynum = 5;
 					}
-					string dmess = "day" + todaynum + "Mess";
-					popuptext1.text = popuptext1.text + " " + Dravevia.TextHandler.GetString (dmess);
+					string dayKey = "day" + todaynum + "Mess";
+					popuptext1.text = popuptext1.text + " " + Dravevia.TextHandler.GetString (dayKey);
 					popuptext1.hiddenRecursive = false;
 					popuptext1.scale = new Vector2(0.55f,0.55f);
 					popuptext1.localPositionY = 270;
@@ -1204,13 +1204,13 @@ public partial class Popup : MonoBehaviour
 						popupButton [1].localPositionY = -310f; 
 						popuptext3.text = Dravevia.TextHandler.GetString ("youdonthaveenoughMess");
 						popuptext3.hiddenRecursive = false;
-						System.DateTime t1 = System.DateTime.Now;
-						int t2 = t1.Second;
-						t2 += (t1.Minute * 60);
-						t2 += ((t1.Hour * 60) * 60);
-						t2 = PlayerProgress.getTokenTime () - t2;
-						string tt2 = PlayerProgress.makeatimestring (t2);
-						popuptext4.text = Dravevia.TextHandler.GetString ("newtokeninMess") + tt2 + ",";
+						System.DateTime now = System.DateTime.Now;
+						int seconds = now.Second;
+						seconds += (now.Minute * 60);
+						seconds += ((now.Hour * 60) * 60);
+						seconds = PlayerProgress.getTokenTime () - seconds;
+						string timeText = PlayerProgress.makeatimestring (seconds);
+						popuptext4.text = Dravevia.TextHandler.GetString ("newtokeninMess") + timeText + ",";
 						popuptext4.hiddenRecursive = false;
 						//Watching adverts for free tokens is turned off
 						bool adTokensOn = false;
@@ -1636,8 +1636,8 @@ public partial class Popup : MonoBehaviour
 						if (coinsCounterScrn == 2) {
 							coinsStrScrn = Dravevia.TextHandler.GetString ("watchadd2FreeCoinsIOSMess");
 						}
-						int whatiswatchingads = PlayerProgress.GetNumFreeCoinsAwardedForWatchingAd ();
-						coinsStrScrn = coinsStrScrn.Replace ("x", "" + whatiswatchingads);
+						int coinsPerAd = PlayerProgress.GetNumFreeCoinsAwardedForWatchingAd ();
+						coinsStrScrn = coinsStrScrn.Replace ("x", "" + coinsPerAd);
 						popupLabel [5].text = coinsStrScrn;
 					}
 					break;
@@ -1786,19 +1786,19 @@ public partial class Popup : MonoBehaviour
 					}
 					//Speech Icon
 					if (popupTimer > 4f) {
-						Color colo = Color.grey;
-						float gg = popupTimer - 4f;
-						gg *= 2f;
-						if (gg > 1f) {
-							gg = 1f;
+						Color colour = Color.grey;
+						float alpha = popupTimer - 4f;
+						alpha *= 2f;
+						if (alpha > 1f) {
+							alpha = 1f;
 						}
-						colo = TreasureBoxBubble.colour;
-						colo.a = gg;
-						TreasureBoxBubble.colour = colo;
-						colo = TreasureBoxBubbleText1.colour;
-						colo.a = gg;
-						TreasureBoxBubbleText1.colour = colo;
-						TreasureBoxBubbleText2.colour = colo;
+						colour = TreasureBoxBubble.colour;
+						colour.a = alpha;
+						TreasureBoxBubble.colour = colour;
+						colour = TreasureBoxBubbleText1.colour;
+						colour.a = alpha;
+						TreasureBoxBubbleText1.colour = colour;
+						TreasureBoxBubbleText2.colour = colour;
 
 						TreasureBoxBubble.hiddenRecursive = false;
 
@@ -1827,20 +1827,20 @@ public partial class Popup : MonoBehaviour
 					//tap to continue
 					if (popupTimer > 5f) {
 						popupButton [0].hiddenRecursive = false;
-						Color colo = popupButton [0].upColour;
-						float gg = popupTimer - 5f;
-						gg = gg * 2f;
-						if (gg > 1f) {
-							gg = 1f;
+						Color colour = popupButton [0].upColour;
+						float alpha = popupTimer - 5f;
+						alpha = alpha * 2f;
+						if (alpha > 1f) {
+							alpha = 1f;
 						}
 
-						float gg2 = gg;
-						gg = gg * Grid.popupbuttoncolup.a;
-						colo.a = gg;
-						popupButton [0].upColour = colo;
-						colo = popupLabel [0].colour;
-						colo.a = gg2;
-						popupLabel [0].colour = colo;
+						float labelAlpha = alpha;
+						alpha = alpha * Grid.popupbuttoncolup.a;
+						colour.a = alpha;
+						popupButton [0].upColour = colour;
+						colour = popupLabel [0].colour;
+						colour.a = labelAlpha;
+						popupLabel [0].colour = colour;
 					}
 
 					break;
@@ -1850,13 +1850,13 @@ public partial class Popup : MonoBehaviour
 
 					if (((PlayerProgress.GetTokens () < tokenCost) & (PlayerProgress.GetTokens () < PlayerProgress.getMaxRegenTokens ())) | ((PlayerProgress.GetTokens () == 0) & (PlayerProgress.getMaxRegenTokens () == 0))) {
 						//Updates the regeneration time on screen
-						System.DateTime t1 = System.DateTime.Now;
-						int t2 = t1.Second;
-						t2 += (t1.Minute * 60);
-						t2 += ((t1.Hour * 60) * 60);
-						t2 = PlayerProgress.getTokenTime () - t2;
-						string tt2 = PlayerProgress.makeatimestring (t2);
-						popuptext4.text = Dravevia.TextHandler.GetString ("newtokeninMess") + tt2 + ",";
+						System.DateTime now = System.DateTime.Now;
+						int seconds = now.Second;
+						seconds += (now.Minute * 60);
+						seconds += ((now.Hour * 60) * 60);
+						seconds = PlayerProgress.getTokenTime () - seconds;
+						string timeText = PlayerProgress.makeatimestring (seconds);
+						popuptext4.text = Dravevia.TextHandler.GetString ("newtokeninMess") + timeText + ",";
 					} else {
 						popuptext3.hiddenRecursive = true;
 						popuptext6.hiddenRecursive = true;
@@ -2221,19 +2221,19 @@ public partial class Popup : MonoBehaviour
 						popupButton [0].hiddenRecursive = false;
 						popupButton [0].localPositionY = -264;
 						popupLabel [0].text = Dravevia.TextHandler.GetString ("continueMess");
-						Color colo = popupButton [0].upColour;
-						float gg = popupTimer - exit;
-						gg = gg * 2f;
-						if (gg > 1f) {
-							gg = 1f;
+						Color colour = popupButton [0].upColour;
+						float alpha = popupTimer - exit;
+						alpha = alpha * 2f;
+						if (alpha > 1f) {
+							alpha = 1f;
 						}
-						float gq = gg;
-						gg = gg * Grid.popupbuttoncolup.a;
-						colo.a = gg;
-						popupButton [0].upColour = colo;
-						colo = popupLabel [0].colour;
-						colo.a = gq;
-						popupLabel [0].colour = colo;
+						float labelAlpha = alpha;
+						alpha = alpha * Grid.popupbuttoncolup.a;
+						colour.a = alpha;
+						popupButton [0].upColour = colour;
+						colour = popupLabel [0].colour;
+						colour.a = labelAlpha;
+						popupLabel [0].colour = colour;
 					}
 					//Area Buttons override until new appears
 					if (popupTimer >= (exit + 1f)) {
@@ -3088,8 +3088,8 @@ public partial class Popup : MonoBehaviour
 						if (coinsCounter == 2) {
 							coinsStr = Dravevia.TextHandler.GetString ("watchadd2FreeCoinsIOSMess");
 						}
-						int whatiswatchingads = PlayerProgress.GetNumFreeCoinsAwardedForWatchingAd ();
-						coinsStr = coinsStr.Replace ("x", "" + whatiswatchingads);
+						int coinsPerAd = PlayerProgress.GetNumFreeCoinsAwardedForWatchingAd ();
+						coinsStr = coinsStr.Replace ("x", "" + coinsPerAd);
 						watchadvertText.text = coinsStr;
 						watchadvertText.localPositionY = 28f;
 					}
@@ -3710,9 +3710,9 @@ public partial class Popup : MonoBehaviour
 					if (todaynumz > 5) {
 						todaynumz = 1;
 					}
-					string dmess = "day" + todaynumz + "Mess";
+					string dayKey = "day" + todaynumz + "Mess";
 					popuptext1.text = Dravevia.TextHandler.GetString ("tomorrowisMess");
-					popuptext1.text = popuptext1.text + " " + Dravevia.TextHandler.GetString (dmess);
+					popuptext1.text = popuptext1.text + " " + Dravevia.TextHandler.GetString (dayKey);
 					popuptext1.hiddenRecursive = false;
 					popuptext1.scale = new Vector2(0.55f,0.55f);
 					popuptext1.localPositionY = 270;
@@ -4237,13 +4237,13 @@ public partial class Popup : MonoBehaviour
 						popupButton [1].hiddenRecursive = false;
 						popupButton [1].localPositionY = -310f; 
 				
-						System.DateTime t1 = System.DateTime.Now;
-						int t2 = t1.Second;
-						t2 += (t1.Minute * 60);
-						t2 += ((t1.Hour * 60) * 60);
-						t2 = PlayerProgress.getTokenTime () - t2;
-						string tt2 = PlayerProgress.makeatimestring (t2);
-						popuptext4.text = Dravevia.TextHandler.GetString ("newtokeninMess") + tt2 + ",";
+						System.DateTime now = System.DateTime.Now;
+						int seconds = now.Second;
+						seconds += (now.Minute * 60);
+						seconds += ((now.Hour * 60) * 60);
+						seconds = PlayerProgress.getTokenTime () - seconds;
+						string timeText = PlayerProgress.makeatimestring (seconds);
+						popuptext4.text = Dravevia.TextHandler.GetString ("newtokeninMess") + timeText + ",";
 						popuptext4.hiddenRecursive = false;
 						//Watching adverts for free tokens is turned off
 						bool adTokensOn = false;
