@@ -108,10 +108,10 @@ public partial class Popup : MonoBehaviour
     public void TurnOffEverything()
     {
 		// This colour is used further down for the achievement task text.
-		Color color = Color.black;
-		color.r = 0.30980393f;
-		color.g = 0.34901962f;
-		color.b = 0.43529412f;
+		Color taskColour = Color.black;
+		taskColour.r = 0.30980393f;
+		taskColour.g = 0.34901962f;
+		taskColour.b = 0.43529412f;
 		this.page3Button.hiddenRecursive = true;
 		this.page4Button.hiddenRecursive = true;
 		this.spacerAbar.localPositionY = 190f;
@@ -216,18 +216,18 @@ public partial class Popup : MonoBehaviour
 			this.trophySet [i].trophysetTitle.hidden = true;
 		}
 		this.volumeContainer.hiddenRecursive = true;
-		Vector2 textSiz;
-		textSiz.x = 0.75f;
-		textSiz.y = 0.75f;
+		Vector2 labelScale;
+		labelScale.x = 0.75f;
+		labelScale.y = 0.75f;
 		// All seven labels get 0.75 scale first. Label 6 is then overridden to 0.45 below, so this
 		// loop must stay before that override.
 		for (int i = 0; i < 7; i++) {
 			this.popupLabel2 [i].text = string.Empty;
-			this.popupLabel [i].scale = textSiz;
+			this.popupLabel [i].scale = labelScale;
 		}
-		textSiz.x = 0.45f;
-		textSiz.y = 0.45f;
-		this.popupLabel [6].scale = textSiz;
+		labelScale.x = 0.45f;
+		labelScale.y = 0.45f;
+		this.popupLabel [6].scale = labelScale;
 
 		for (int i = 0; i < 5; i++) {
 			this.popupLabel [i].localPositionY = 40f;
@@ -278,7 +278,7 @@ public partial class Popup : MonoBehaviour
 			this.achievements [i].trophyPic.colour = Color.white;
 		}
 		for (int i = 0; i < 10; i++) {
-			this.achievements [i].textTask.colour = color;
+			this.achievements [i].textTask.colour = taskColour;
 		}
 		this.specialbackground.hidden = true;
 		this.popupButton [6].scale = new Vector2 (1f, 1f);

@@ -1932,16 +1932,15 @@ public partial class Popup : MonoBehaviour
 						popuptext3.localPositionY = 208;
 						popuptext3.scale = new Vector2 (0.4f, 0.4f);
 
-						float xx = popupTimer * 40;
-						int numx = (int)xx;
-						numx &= 31;
-						if (numx > 15) {
-							numx = 31 - numx;
+						float shimmer = popupTimer * 40;
+						int shimmerStep = (int)shimmer;
+						shimmerStep &= 31;
+						if (shimmerStep > 15) {
+							shimmerStep = 31 - shimmerStep;
 						}//Sawtooth up/down
-						xx = numx;
-						xx /= 24f;
-						xx += 0.3f;
-						float numishx = xx;
+						shimmer = shimmerStep;
+						shimmer /= 24f;
+						shimmer += 0.3f;
 
 						quest1background.hiddenRecursive = false;
 						quest1Label.text = Quests.comp.findNameofValidQuestforSlotNum (0, false, wholeGroupBeaten);
@@ -1958,7 +1957,7 @@ public partial class Popup : MonoBehaviour
 						}
 						Color col1 = quest1background.upColour;
 						if (num % 3 == 0) {
-							col1.a = numishx * 0.33f;
+							col1.a = shimmer * 0.33f;
 						} else {
 							col1.a = 0.33f;
 						}
@@ -1979,7 +1978,7 @@ public partial class Popup : MonoBehaviour
 						}
 						col1 = quest2background.upColour;
 						if (num % 3 == 1) {
-							col1.a = numishx * 0.33f;
+							col1.a = shimmer * 0.33f;
 						} else {
 							col1.a = 0.33f;
 						}
@@ -2000,7 +1999,7 @@ public partial class Popup : MonoBehaviour
 						}
 						col1 = quest3background.upColour;
 						if (num % 3 == 2) {
-							col1.a = numishx * 0.33f;
+							col1.a = shimmer * 0.33f;
 						} else {
 							col1.a = 0.33f;
 						}
