@@ -241,24 +241,24 @@ public partial class Popup : MonoBehaviour
 		this.quest2background.lockedColour = lockedColour;
 		this.quest3background.lockedColour = lockedColour;
 		// Only alpha is reset on the quest labels, so any RGB tint they carry is kept.
-		Color color2 = this.quest1Label.colour;
-		color2.a = 1f;
-		this.quest1Label.colour = color2;
-		color2 = this.quest2Label.colour;
-		color2.a = 1f;
-		this.quest2Label.colour = color2;
-		color2 = this.quest3Label.colour;
-		color2.a = 1f;
-		this.quest3Label.colour = color2;
-		color2 = this.quest1Label2.colour;
-		color2.a = 1f;
-		this.quest1Label2.colour = color2;
-		color2 = this.quest2Label2.colour;
-		color2.a = 1f;
-		this.quest2Label2.colour = color2;
-		color2 = this.quest3Label2.colour;
-		color2.a = 1f;
-		this.quest3Label2.colour = color2;
+		Color questLabelColour = this.quest1Label.colour;
+		questLabelColour.a = 1f;
+		this.quest1Label.colour = questLabelColour;
+		questLabelColour = this.quest2Label.colour;
+		questLabelColour.a = 1f;
+		this.quest2Label.colour = questLabelColour;
+		questLabelColour = this.quest3Label.colour;
+		questLabelColour.a = 1f;
+		this.quest3Label.colour = questLabelColour;
+		questLabelColour = this.quest1Label2.colour;
+		questLabelColour.a = 1f;
+		this.quest1Label2.colour = questLabelColour;
+		questLabelColour = this.quest2Label2.colour;
+		questLabelColour.a = 1f;
+		this.quest2Label2.colour = questLabelColour;
+		questLabelColour = this.quest3Label2.colour;
+		questLabelColour.a = 1f;
+		this.quest3Label2.colour = questLabelColour;
 		this.quest1background.disabled = false;
 		this.quest2background.disabled = false;
 		this.quest3background.disabled = false;
@@ -267,9 +267,9 @@ public partial class Popup : MonoBehaviour
 		// RGB.
 		upColour.a = Grid.popupbuttoncolup.a;
 		this.popupButton [0].upColour = upColour;
-		Color colour2 = this.popupLabel [0].colour;
-		colour2.a = 1f;
-		this.popupLabel [0].colour = colour2;
+		Color labelColour = this.popupLabel [0].colour;
+		labelColour.a = 1f;
+		this.popupLabel [0].colour = labelColour;
 		this.faceBookButton.hiddenRecursive = true;
 		this.twitterButton.hiddenRecursive = true;
 		// Only the first 5 trophy pictures are recoloured, while the task text colour below covers

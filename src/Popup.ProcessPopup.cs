@@ -2062,11 +2062,11 @@ public partial class Popup : MonoBehaviour
 
 								quest1background.hiddenRecursive = false;
 								quest1background.locked = false;
-								string questtoo = Quests.comp.findNameofValidQuestforSlotNum (0, false, false);
+								string quest1Name = Quests.comp.findNameofValidQuestforSlotNum (0, false, false);
 								if (ColumnRowFlag) { 
 									Quests.comp.checkIfTopBottomOrSideRow (0);
 								}
-								quest1Label.text = questtoo;
+								quest1Label.text = quest1Name;
 								quest1Label.colour = Color.white;
 								quest1background.locked = false;
 								quest1Label2.text = GetSkipQuestString ();
