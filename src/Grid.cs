@@ -1049,14 +1049,14 @@ public class Grid : MonoBehaviour
                         }
                     }
 
-                    bool newpuzzle = false;
+                    bool otherpuzzle = false;
                     if (px * GRIDTILESIZE != gridX)
                     {
-                        newpuzzle = true;
+                        otherpuzzle = true;
                     }
                     if (py * GRIDTILESIZE != gridY)
                     {
-                        newpuzzle = true;
+                        otherpuzzle = true;
                     }
 
                     // Until the first puzzle is beaten, any map tap opens the first puzzle zoomed
@@ -1065,7 +1065,7 @@ public class Grid : MonoBehaviour
                     {
                         px = PlayerProgress.firstpuzzleX;
                         py = PlayerProgress.firstpuzzleY;
-                        newpuzzle = false;
+                        otherpuzzle = false;
                         mapzoomMode = 1f;
                     }
 
@@ -1074,7 +1074,7 @@ public class Grid : MonoBehaviour
 
                     // A tap on a different puzzle, or on any puzzle while zoomed out, zooms in and
                     // opens its title box. A second tap on the same zoomed puzzle does nothing.
-                    if (newpuzzle || mapzoomMode != 1f)
+                    if (otherpuzzle || mapzoomMode != 1f)
                     {
                         mapzoomModeAim = 1f;
                         mapzoomModeTimer = 5f;
