@@ -170,7 +170,7 @@ public class VideoAdCascade : MonoBehaviour
         // Advances before testing, so the network just shown is tried last. End wraps to Vungle,
         // and five steps cover all four networks. For example, from Chartboost it tries Tapjoy,
         // Unity, Vungle, then Chartboost.
-        for (int i = 0; i < (int)AdProviderState.End; i++)
+        for (int i = 0; i < 5; i++)
         {
             nextAdToPlay = nextAdToPlay + 1;
 
