@@ -382,12 +382,12 @@ public partial class Popup : MonoBehaviour
 			
 		case popupid.SECTION_LOCKED:
 			// The cost and the puzzle to open both come from the first valid grid.
-			int gridNum = Grid.comp.validGrids[0];
-			int pricetocomplete = TextDataCreator.comp.getTokenCost(gridNum);
+			int vgridnum = Grid.comp.validGrids[0];
+			int pricetocomplete = TextDataCreator.comp.getTokenCost(vgridnum);
 			if(pricetocomplete<=PlayerProgress.GetTokens())
 			{
 				PlayerProgress.SetTokens(PlayerProgress.GetTokens()-pricetocomplete);
-				PlayerProgress.OpenMiniPuzzle(gridNum);
+				PlayerProgress.OpenMiniPuzzle(vgridnum);
 				// The BUY_SECTION lesson is marked done once a section has been bought.
 				Tutorials.lessonStatus[(int)Tutorials.tutorialid.BUY_SECTION]=1;
 				Grid.comp.getGridLetters();
