@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Tutorials : MonoBehaviour
 {
-	// The order is the lessons' index in the arrays below; BUY_SECTION must stay 7 (Popup.IdsAndPopupButtons.cs).
+	// The order is the lessons' index in the arrays below.
 	public enum tutorialid {TAP_PUZZLE, TAP_PLAY_BUTTON, FIRST_WORD, PROGRESS_BUTTON, PAUSE_BUTTON, HINT_BUTTONS, TOKEN_TIMER, BUY_SECTION};
 	public enum tutorialstatus {START, WAITING_FOR_INPUT};
 
