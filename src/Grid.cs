@@ -1246,7 +1246,7 @@ public class Grid : MonoBehaviour
                 FrontEnd.comp.fadeDir = 1.0f;
                 FrontEnd.comp.fadeVal = 0f;
                 PlayerProgress.AdvancePromoOrSocial();
-                Example.newGameStatus = 0;
+                Example.newGameStatus = Example.START_MENU;
                 Popup.comp.restoreDisabledButtons();
                 Popup.comp.popupContainer.hiddenRecursive = true;
 
@@ -2115,7 +2115,7 @@ public class Grid : MonoBehaviour
         {
             Sfx.instance.Play("zoom");
             viewModeAim = 0f;
-            Example.gameStatus = 1;
+            Example.gameStatus = Example.PLAYING_GAME;
 
             Info.comp.topTouchButtonsContainer.lockedRecursive = false;
             Info.comp.pauseButton.lockedRecursive = false;

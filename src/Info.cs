@@ -223,7 +223,7 @@ public class Info : MonoBehaviour
         bool hideit = false;
         if (allowshowfreetokensbutton == false) 
             hideit = true;
-        else if (Example.newGameStatus == 0) 
+        else if (Example.newGameStatus == Example.START_MENU) 
             hideit = true;
         else if (Grid.comp.viewMode != 1.0f) 
             hideit = true;

@@ -251,7 +251,7 @@ public partial class Popup : MonoBehaviour
 					FrontEnd.comp.fadeDir=1; 
 					FrontEnd.comp.fadeVal=0f;
 					PlayerProgress.AdvancePromoOrSocial();
-					Example.newGameStatus=0;
+					Example.newGameStatus=Example.START_MENU;
 					comp.restoreDisabledButtons();
 					comp.popupContainer.hiddenRecursive=true;
 					FrontEnd.comp.fadebackground.hidden=true;
@@ -336,7 +336,7 @@ public partial class Popup : MonoBehaviour
 			FrontEnd.comp.fadeDir=1; 
 			FrontEnd.comp.fadeVal=0f;
 			PlayerProgress.AdvancePromoOrSocial();
-			Example.newGameStatus=0;
+			Example.newGameStatus=Example.START_MENU;
 			comp.restoreDisabledButtons();
 			comp.popupContainer.hiddenRecursive=true;
 			FrontEnd.comp.fadebackground.hidden=true;
